@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Graves : Player
+{
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}
