@@ -29,7 +29,8 @@ public class GameEngine : MonoBehaviour
     {
         Solo,
         PVP,
-        PVP_AI
+        PVP_AI,
+        PVE = Solo, SINGLE = Solo, SinglePlay = Solo
     };
 
     public static Player[] Players;

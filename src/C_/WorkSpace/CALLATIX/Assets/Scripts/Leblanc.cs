@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Photon.Pun;
+using SFX = Global.Sound;
 
 public class Leblanc : Player
 {

@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Bullet : MonoBehaviour
+{
+	public Player p;
+	public Player e;
+	public int champNum;
+	public int skillNum;
+	public bool bShoot;
+	public Vector2 Dir;
+	public bool bCrit;
+	public float angle;
+	public float speed;
+	public SpriteRenderer BulletImage;
+
+	List<Player> hitTargets;
+
+	// A subclass that declares its own Update (Yasuo_W) moves itself instead.
+	void Update()
+	{
+		transform.position += new Vector3(Dir.x, Dir.y, 0f) * (speed * Time.deltaTime);
+
+		if (Mathf.Abs(transform.position.x) > 20f || Mathf.Abs(transform.position.y) > 20f)
+			gameObject.SetActive(false);
+	}
+
+	// a bullet switched off by a hit, a timer or the arena's edge can be pooled again
+	void OnDisable()
+	{
+		bShoot = false;
+		if (hitTargets != null)
+			hitTargets.Clear();
+	}
+
+	public bool CheckHitTarget(Player target)
+	{
+		if (hitTargets == null)
+			hitTargets = new List<Player>();
+		if (hitTargets.Contains(target))
+			return true;
+		hitTargets.Add(target);
+		return false;
+	}
+}

@@ -1,0 +1,51 @@
+using UnityEngine;
+
+public class HP_Status : MonoBehaviour
+{
+	public Player p;
+
+	public GameObject hp_bar_images;
+	public UISprite img_HP;
+	public UISprite img_Shield;
+	public UISprite img_SpellShield;
+	public UILabel txt_HP;
+	public UILabel txt_CrowdControl;
+	public UISprite Yasuo_Guage_Bar;
+
+	float ccTime;
+
+	void LateUpdate()
+	{
+		if (p == null)
+			return;
+
+		transform.position = p.transform.position + new Vector3(0f, 1.5f, 0f);
+
+		if (ccTime > 0f)
+		{
+			ccTime -= Time.deltaTime;
+			if (ccTime <= 0f)
+				txt_CrowdControl.gameObject.SetActive(false);
+		}
+	}
+
+	public void HPStatus(bool bRPC)
+	{
+		int hp = Mathf.Max(p.CurrentHP, 0);
+		float total = Mathf.Max(p.MaxHP, hp + p.nBasicShield_Current + p.nSpell_Shield_Current);
+		if (total <= 0f)
+			total = 1f;
+
+		img_HP.fillAmount = hp / total;
+		img_Shield.fillAmount = (hp + p.nBasicShield_Current) / total;
+		img_SpellShield.fillAmount = (hp + p.nBasicShield_Current + p.nSpell_Shield_Current) / total;
+		txt_HP.text = hp.ToString();
+	}
+
+	public void GetCrowdControll(float time, string text)
+	{
+		ccTime = time;
+		txt_CrowdControl.text = text;
+		txt_CrowdControl.gameObject.SetActive(true);
+	}
+}

@@ -1,0 +1,5 @@
+public class LocalizationText
+{
+	public string text;
+	public LocalizationText() { }
+}

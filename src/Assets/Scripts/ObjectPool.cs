@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class ObjectPool
+{
+	public static GameObject Pool(List<GameObject> list, GameObject prefab, bool isBullet = true)
+	{
+		for (int i = 0; i < list.Count; i++)
+		{
+			if (list[i] != null && !list[i].activeInHierarchy)
+			{
+				if (!isBullet)
+					return list[i];
+				Bullet b = list[i].GetComponent<Bullet>();
+				if (b == null || !b.bShoot)
+					return list[i];
+			}
+		}
+
+		GameObject obj = Object.Instantiate(prefab);
+		obj.SetActive(false);
+		list.Add(obj);
+		return obj;
+	}
+
+	public static GameObject UI_Pool(List<GameObject> list, GameObject prefab, Transform parent)
+	{
+		for (int i = 0; i < list.Count; i++)
+		{
+			if (list[i] != null && !list[i].activeInHierarchy)
+				return list[i];
+		}
+
+		GameObject obj = Object.Instantiate(prefab);
+		obj.SetActive(false);
+		obj.transform.SetParent(parent);
+		obj.transform.localScale = Vector3.one;
+		list.Add(obj);
+		return obj;
+	}
+}

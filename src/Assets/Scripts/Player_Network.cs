@@ -1,0 +1,7 @@
+using Photon.Pun;
+using UnityEngine;
+
+public class Player_Network : MonoBehaviour
+{
+	public PhotonTransformView t_view;
+}
