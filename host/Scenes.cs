@@ -1,15 +1,25 @@
 // The scene and prefab tables: what Unity's scene and prefab files would hold, as code that builds blank placeholders.
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
 	public const string First = "Preload";
 
 	public static void Register()
 	{
 		Engine.Scenes[First] = Preload;
-		// MainScene, GameScene and the prefab entries (Engine.Prefabs) are registered here.
+		Engine.Scenes["MainScene"] = () => MainScene();
+		Engine.Scenes["GameScene"] = () => GameScene();
+		RegisterUIPrefabs();
+		RegisterPrefabs();
+		RegisterKitPrefabs();
 	}
+
+	static partial void MainScene();
+	static partial void GameScene();
+	static partial void RegisterUIPrefabs();
+	static partial void RegisterPrefabs();
+	static partial void RegisterKitPrefabs();
 
 	static void Preload()
 	{
