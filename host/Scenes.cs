@@ -29,5 +29,6 @@ public static partial class Scenes
 		global.AddComponent<Ads>();
 		global.AddComponent<AudioSource>();
 		global.AddComponent<EZ_PhotonNetwork>();
+		new GameObject("Camera").AddComponent<Camera>();
 	}
 }

@@ -26,8 +26,8 @@ namespace UnityEngine
 
 		internal static bool BuildingTemplate => templateDepth > 0;
 
-		/// <summary>Builds the first scene at once and sends Awake/OnEnable.</summary>
-		public static void LoadFirstScene(string name) => OnLoop(() => BuildScene(name));
+		/// <summary>Builds the first scene at once and sends Awake/OnEnable, then OnApplicationFocus(true) as the app comes to the front.</summary>
+		public static void LoadFirstScene(string name) { OnLoop(() => BuildScene(name)); Focus(true); }
 
 		static List<GameObject> Build(Action code, bool template)
 		{
@@ -91,6 +91,7 @@ namespace UnityEngine
 		static void FillBlanks(GameObject go, int depth)
 		{
 			foreach (var c in go.components.ToArray())
+				if (!(c is Transform))
 				foreach (var f in SerializedFields(c.GetType()))
 				{
 					Type ft = f.FieldType;

@@ -182,7 +182,7 @@ namespace UnityEngine
 		[SerializeField] Vector3 m_LocalPosition;
 		[SerializeField] Quaternion m_LocalRotation = Quaternion.identity;
 		[SerializeField] Vector3 m_LocalScale = Vector3.one;
-		Transform parentT;
+		[NonSerialized] Transform parentT;
 		internal readonly List<Transform> children = new List<Transform>();
 
 		internal Transform() { }

@@ -62,6 +62,17 @@ namespace UnityEngine
 		public static SystemLanguage systemLanguage => SystemLanguage.English;
 		public static int targetFrameRate { get; set; } = -1;
 		public static void OpenURL(string url) => Console.WriteLine("open URL: " + url);
+		/// <summary>Set by Quit. With exitOnQuit false (tests) Quit only sets it, as in the editor.</summary>
+		public static bool isQuitting, exitOnQuit = true;
+		/// <summary>Quits as a phone app does: the app loses focus (the game saves), PlayerPrefs are written, the process ends.</summary>
+		public static void Quit()
+		{
+			isQuitting = true;
+			Engine.Focus(false);
+			PlayerPrefs.Save();
+			Console.WriteLine("application quit");
+			if (exitOnQuit) { Console.Out.Flush(); Environment.Exit(0); }
+		}
 	}
 
 	public static class Debug

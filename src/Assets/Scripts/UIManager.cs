@@ -40,7 +40,10 @@ public class UIManager : MonoBehaviour
 	public GameObject PVP_Friend_Room;
 	public GameObject MatchingPanel;
 	public GameObject Exit_Popup;
+	public UILabel txt_Exit, txt_Exit_Yes, txt_Exit_No;
 	public GameObject Loading;
+	public GameObject Popup_Daily;
+	public GameObject Popup_Settings;
 
 	void Awake()
 	{
@@ -77,9 +80,16 @@ public class UIManager : MonoBehaviour
 			txt_GetFreeRP_3.text = Global.Strings[7].text + " 3";
 		}
 
+		txt_Exit.text = Global.Strings[107].text;
+		txt_Exit_Yes.text = Global.Strings[101].text;
+		txt_Exit_No.text = Global.Strings[102].text;
+
 		Back();
 		MainMenu(Tabs[0]);
 		CheckAlarm();
+
+		if (!Global.pData.bGet_Daily)
+			Global.OpenUI(Popup_Daily);
 	}
 
 	public void CheckGoods()
@@ -119,6 +129,17 @@ public class UIManager : MonoBehaviour
 		Global.ClosePopup(popup);
 	}
 
+	public void OpenSettings()
+	{
+		Global.OpenUI(Popup_Settings);
+	}
+
+	// Exit_Popup "yes"
+	public void ExitGame()
+	{
+		Application.Quit();
+	}
+
 	public void CheckChampionsEquipment()
 	{
 		for (int i = 0; i < Champ_Item.Length; i++)
@@ -153,6 +174,20 @@ public class UIManager : MonoBehaviour
 			available = item.tier != 3 && Global.GetMyItemListInfo(item.type)[item.index].currentCard >= item.CheckNeedEXP() && Global.pData.ip >= item.SetUpgradePrice();
 		}
 		Alarm_Item.SetActive(available && !Global.global.isLightVersion);
+	}
+
+	// the battle button: a solo fight against the saved AI
+	public void StartSoloGame()
+	{
+		GameEngine.mode = GameEngine.GameMode.Solo;
+		UnityEngine.SceneManagement.SceneManager.LoadScene("GameScene");
+	}
+
+	// the farming toggle, kept in PlayerPrefs "Farming"
+	public void FarmingMode()
+	{
+		Global.bFarmingMode = !Global.bFarmingMode;
+		PlayerPrefs.SetString("Farming", Global.bFarmingMode.ToString());
 	}
 
 	public void Matching_PVP()
