@@ -157,6 +157,7 @@ public class Yasuo : Player
 				bullet = ObjectPool.Pool(this.Q_List, this.Q_Bullet, true);
 			}
 		}
+		bullet.GetComponent<Yasuo_Q>().Setting();
 		this.Shoot(bullet, dir, bCrit, 0, startPos);
 	}
 

@@ -19,13 +19,14 @@ public class Bullet : MonoBehaviour
 	// A subclass that declares its own Update (Yasuo_W) moves itself instead.
 	void Update()
 	{
-		transform.position += new Vector3(Dir.x, Dir.y, 0f) * (speed * Time.deltaTime);
+		if (bShoot)
+			transform.position += new Vector3(Dir.x, Dir.y, 0f) * (speed * Time.deltaTime);
 
 		if (Mathf.Abs(transform.position.x) > 20f || Mathf.Abs(transform.position.y) > 20f)
 			gameObject.SetActive(false);
 	}
 
-	// a bullet switched off by a hit, a timer or the arena's edge can be pooled again
+	// a bullet switched off by a hit, a timer or the arena's edge stops flying
 	void OnDisable()
 	{
 		bShoot = false;

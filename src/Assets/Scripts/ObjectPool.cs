@@ -8,15 +8,10 @@ public static class ObjectPool
 		for (int i = 0; i < list.Count; i++)
 		{
 			if (list[i] != null && !list[i].activeInHierarchy)
-			{
-				if (!isBullet)
-					return list[i];
-				Bullet b = list[i].GetComponent<Bullet>();
-				if (b == null || !b.bShoot)
-					return list[i];
-			}
+				return list[i];
 		}
 
+		// a bullet is handed out inactive: Player.Shoot sets it up and switches it on
 		GameObject obj = Object.Instantiate(prefab);
 		obj.SetActive(false);
 		list.Add(obj);

@@ -19,7 +19,23 @@ public class UIJoystick : MonoBehaviour
 			x += 1f;
 
 		isKeyboardInput = x != 0f;
-		dir = new Vector2(x, 0f);
+		if (isKeyboardInput || !isPressed)
+			dir = new Vector2(x, 0f);
+	}
+
+	// NGUI touch: pressing holds the stick, dragging tilts it left or right
+	void OnPress(bool pressed)
+	{
+		if (pressed)
+			isPressed = true;
+		else
+			JoystickReset();
+	}
+
+	void OnDrag(Vector2 delta)
+	{
+		if (delta.x != 0f)
+			dir = new Vector2(delta.x > 0f ? 1f : -1f, 0f);
 	}
 
 	public void JoystickReset()

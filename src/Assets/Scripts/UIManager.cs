@@ -98,6 +98,13 @@ public class UIManager : MonoBehaviour
 		txt_RP.text = Global.pData.rp.ToString();
 	}
 
+	// the free-RP button: an ad for 3 RP, once the cooldown is over
+	public void GetRP_AD()
+	{
+		if (Global.pData.rpCooltime <= 0)
+			Global.ads.ShowReward(1);
+	}
+
 	public void MainMenu(GameObject tab)
 	{
 		int n = Array.IndexOf(Tabs, tab);
@@ -122,6 +129,69 @@ public class UIManager : MonoBehaviour
 		{
 			CharacterListButton[i].SetActive(false);
 		}
+	}
+
+	// the champion button on Home: the carousel opens on the selected champion
+	public void OpenCharacterList()
+	{
+		bOpenCharacterList = true;
+		ScrollTo(Global.pData.selected_champ);
+		CharacterScroll.gameObject.SetActive(true);
+		ListArrow_R.SetActive(true);
+		ListArrow_L.SetActive(true);
+		btn_ListClose.SetActive(true);
+	}
+
+	// ListArrow_L / ListArrow_R: the next champion slides under the SelectCollider (ScrollingSelect)
+	public void MoveCharacterList(GameObject pressed)
+	{
+		ScrollTo(Mathf.Max(0, Mathf.Min(CharacterList.Count - 1, nSelectChampion + (pressed == ListArrow_R ? 1 : -1))));
+	}
+
+	void ScrollTo(int n)
+	{
+		Vector3 p = CharacterScroll.transform.localPosition;
+		CharacterScroll.transform.localPosition = new Vector3(-CharacterList[n].transform.localPosition.x, p.y, p.z);
+	}
+
+	// CharacterListButton[2]: IP price; Vayne and Yasuo are unlocked as Strings[148] and [149] say
+	public void BuyChampion()
+	{
+		int n = nSelectChampion;
+		int price = Global.Champion_Base[n].price;
+		bool unlocked = (n != 4 || Global.pData.pvp_win >= 10) && (n != 6 || Global.pData.pvp_tier >= 4);
+		if (!unlocked || Global.pData.ip < price)
+		{
+			SoundManager.PlaySound(Global.SFX, 6);
+			Global.SetNoticeAlarm(n == 4 ? string.Format(Global.Strings[148].text, Global.pData.pvp_win) : n == 6 ? Global.Strings[149].text : Global.Strings[26].text);
+			return;
+		}
+		SoundManager.PlaySound(Global.SFX, 1);
+		Global.UseIP(price);
+		Global.pData.Champs.Add(new ChampionInfo(n));
+		Global.SetNoticeAlarm(Global.Strings[150].text);
+		CharacterList[n].Setting();
+		CharacterListButton[2].SetActive(false);
+		CharacterListButton[0].SetActive(true);
+		PlayerData.Save();
+	}
+
+	// CharacterListButton[0]: play the owned champion under the SelectCollider
+	public void SelectChampion()
+	{
+		Global.pData.selected_champ = nSelectChampion;
+		Global.MySelectedChampion = Global.pData.GetMySelectedChampion(nSelectChampion);
+		Global.SetMyChampion();
+		txt_ChampName.text = Global.ChampName[Global.MySelectedChampion.index].text;
+		txt_ChampLevel.text = "Lv." + Global.MySelectedChampion.level;
+		img_ChampPortrait.spriteName = "portrait_" + Global.MySelectedChampion.index;
+		c_info.champ = Global.MyChampion;
+		c_info.CheckChampionStatus();
+		CheckChampionsEquipment();
+		CheckAlarm();
+		CharacterListButton[0].SetActive(false);
+		CharacterListButton[1].SetActive(true);
+		PlayerData.Save();
 	}
 
 	public void PopupClose(GameObject popup)
@@ -190,13 +260,29 @@ public class UIManager : MonoBehaviour
 		PlayerPrefs.SetString("Farming", Global.bFarmingMode.ToString());
 	}
 
-	public void Matching_PVP()
+	// the ranked and friend battle buttons of the home screen
+	public void OpenPVP()
 	{
-		throw new NotImplementedException("issue 9");
+		Global.OpenUI(PVPPopup);
 	}
 
+	public void OpenFriendRoom()
+	{
+		Global.OpenUI(PVP_Friend_Room);
+	}
+
+	// an opponent was found: accept or decline within 10 s
+	public void Matching_PVP()
+	{
+		MatchingPanel.GetComponent<PVP_MatchingPanel>().matchingTime = 10f;
+		Global.OpenUI(MatchingPanel);
+	}
+
+	// accepted a ranked match against the stored or AI build
 	public void AcceptForLoadAI_PVP()
 	{
-		throw new NotImplementedException("issue 9");
+		GameEngine.mode = GameEngine.GameMode.PVP_AI;
+		Global.bSearchingPlayer = false;
+		UnityEngine.SceneManagement.SceneManager.LoadScene("GameScene");
 	}
 }

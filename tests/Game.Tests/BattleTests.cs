@@ -1,0 +1,324 @@
+// Solo battle: start from the main screen, move, cast, the AI, hits, the crab, items, pause, exit and the result.
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BattleTests
+{
+	static Player Me => GameEngine.Players[0];
+	static Player Ai => GameEngine.Players[1];
+
+	// The save picks my champion and the AI (0 Ezreal .. 6 Yasuo), then the battle button starts the fight.
+	static void Battle(int me = 2, int ai = 2, int seed = 1, bool farming = false, int apItem = -1)
+	{
+		Game.Start(seed);
+		if (Global.pData.GetMySelectedChampion(me) == null)
+			Global.pData.Champs.Add(new ChampionInfo(me));
+		Global.pData.selected_champ = me;
+		Global.MySelectedChampion = Global.pData.GetMySelectedChampion(me);
+		if (apItem >= 0)
+			Global.MySelectedChampion.equip[0] = new Item { type = 1, index = apItem, level = 1 };
+		Global.SetMyChampion();
+		Global.bFarmingMode = false;
+		if (farming)
+			Game.Call("UIManager.FarmingMode");
+		Global.pData.AI = Global.SetAI(ai, 1000);
+		Game.Call("UIManager.StartSoloGame");
+		Game.Wait(0.5f);
+	}
+
+	// No items, armour or shields on either side, so the damage rules can be read off exactly.
+	static void Bare(Player p)
+	{
+		foreach (bool[] type in p.bEquipItem)
+			Array.Clear(type);
+		p.fThrons = 0f;
+		p.fReduce_Damage = 0f;
+		p.Shield_List.Clear();
+		p.ad_Defence = p.ap_Defence = p.ad_Pierce = p.ap_Pierce = 0;
+		p.C.ad_pierce_percent = p.C.ap_pierce_percent = 0f;
+		p.C.lifesteal = 0f;
+		p.C.ad_defence = p.C.ap_defence = p.C.ad_pierce = p.C.ap_pierce = 0;
+		p.C.hp = p.MaxHP = p.CurrentHP = 10000;
+	}
+
+	[Fact]
+	public void BattleButtonStartsSoloFightWithAiCrabAndTimer()
+	{
+		Game.Start(3);
+		Game.Call("UIManager.FarmingMode");
+		Assert.True(Global.bFarmingMode);
+		Assert.Equal("True", PlayerPrefs.GetString("Farming"));
+		Game.Call("UIManager.FarmingMode");
+		Assert.Equal("False", PlayerPrefs.GetString("Farming"));
+
+		Champion ai = Global.pData.AI;
+		Game.Call("UIManager.StartSoloGame");
+		Game.Wait(1.5f);
+
+		Assert.Equal("GameScene", Game.Scene);
+		Assert.Equal(GameEngine.GameMode.Solo, GameEngine.mode);
+		Assert.True(GameEngine.engine.bGameStart);
+		Assert.False(Me.bAI);
+		Assert.Equal(9, Me.gameObject.layer);
+		Assert.True(Ai.bAI);
+		Assert.Same(ai, Ai.C);
+		Assert.Equal(Global.Characters[ai.index].GetComponent<Player>().C_Type, Ai.C_Type);
+		Assert.True(GameEngine.engine.Creature.gameObject.activeInHierarchy);
+		Assert.Equal(11, GameEngine.engine.Creature.gameObject.layer);
+		Assert.Equal("02:58", Game.Label("txt_Timer"));
+	}
+
+	[Fact]
+	public void KeysAndJoystickPressMoveTheChampionAndTheArrowSweeps()
+	{
+		Battle();
+		float x = Me.transform.position.x;
+		float angle = Me.Aim_Arrow.eulerAngles.z;
+		Engine.HoldKey(KeyCode.RightArrow, 1f);
+		Game.Wait(1f);
+		Assert.True(Me.transform.position.x > x + 1f);
+		Assert.NotEqual(angle, Me.Aim_Arrow.eulerAngles.z);
+
+		x = Me.transform.position.x;
+		Game.Call("Joystick_1.OnPress", true);
+		Game.Call("Joystick_1.OnDrag", new Vector2(-5f, 0f));
+		Game.Wait(0.5f);
+		Assert.True(Me.transform.position.x < x - 1f);
+		Game.Call("Joystick_1.OnPress", false);
+		x = Me.transform.position.x;
+		Game.Wait(0.5f);
+		Assert.Equal(x, Me.transform.position.x);
+
+		Engine.HoldKey(KeyCode.RightArrow, 20f);
+		Game.Wait(8f);
+		Assert.Equal(GameEngine.maxScreenSize, Me.transform.position.x);
+	}
+
+	[Fact]
+	public void SkillButtonsCastQWERAndShowCooldowns()
+	{
+		Battle(me: 4);
+		Game.Wait(Me.SkillCooltime[3] + 0.1f);
+		for (int i = 0; i < 4; i++)
+		{
+			Assert.Equal(0f, Me.SkillCooltime[i]);
+			Game.Call("Player_" + "QWER"[i] + "_Skill.OnPress", true);
+			Game.Call("Player_" + "QWER"[i] + "_Skill.OnPress", false);
+			Game.Wait(0.1f);
+			Assert.True(Me.SkillCooltime[i] > 0f);
+			Game.Wait(0.5f);
+		}
+		Assert.Contains(Me.Q_List, b => b.GetComponent<Vayne_Q>() != null);
+		Assert.Contains(Me.W_List, b => b.GetComponent<Vayne_E>() != null);
+		Assert.True(((Vayne)Me).bUltimating);
+		Assert.Equal(Me.SkillCooltime[3].ToString("N1"), Game.Label("Camera/Player_UI_1/Player_R_Skill/Cooltime"));
+	}
+
+	[Fact]
+	public void AiWalksAndCastsOnItsOwn()
+	{
+		Battle(ai: 4);
+		float x = Ai.transform.position.x;
+		Game.Wait(15f);
+		Assert.NotEqual(x, Ai.transform.position.x);
+		Assert.NotEmpty(Ai.Q_List.Concat(Ai.W_List));
+	}
+
+	[Fact]
+	public void BulletFliesThroughTriggersAndHitLowersHpOnBarAndLabel()
+	{
+		Battle(me: 4);
+		Me.transform.position = new Vector3(-15f, -6.5f, 0f);
+		Ai.transform.position = new Vector3(-15f, 6.5f, 0f);
+		Ai.bRooted = true;
+		Ai.fRootTime = 5f;
+		GameEngine.engine.Creature.transform.position = new Vector3(15f, 0f, 0f);
+		Game.Wait(0.1f);
+		int hp = Ai.CurrentHP;
+		Game.Call("Player_Q_Skill.OnPress", true);
+		GameObject bolt = Me.Q_List[0];
+		Assert.True(bolt.GetComponent<Bullet>().bShoot);
+		Game.Wait(0.5f);
+
+		Assert.True(Ai.CurrentHP < hp);
+		Assert.False(bolt.activeSelf);
+		Assert.Equal(Ai.CurrentHP.ToString(), Ai.HP_Bar.txt_HP.text);
+		Assert.Equal((hp - Ai.CurrentHP).ToString(), Game.Label("Camera/DamageLabel(Clone)/text"));
+
+		// the pool hands the same bolt out again
+		Game.Call("Player_Q_Skill.OnPress", false);
+		Game.Wait(Me.SkillCooltime[0] + 0.1f);
+		Game.Call("Player_Q_Skill.OnPress", true);
+		Assert.Single(Me.Q_List);
+		Assert.True(bolt.activeSelf);
+	}
+
+	[Fact]
+	public void DamageFollowsArmourPierceCritShieldsAndLifesteal()
+	{
+		Battle();
+		Bare(Me);
+		Bare(Ai);
+		Ai.ad_Defence = 100;
+		Me.ad_Pierce = 20;
+		Ai.Damaged(100, 0, false, Me);
+		Assert.Equal(10000 - 60, Ai.CurrentHP);
+
+		Me.C.ad_pierce_percent = 0.5f;
+		Ai.CurrentHP = 10000;
+		Ai.Damaged(100, 0, false, Me);
+		Assert.Equal(10000 - 85, Ai.CurrentHP);
+
+		Ai.ap_Defence = Ai.C.ap_defence = 100;
+		Ai.CurrentHP = 10000;
+		Ai.Damaged(150, 1, false, Me);
+		Assert.Equal(10000 - 75, Ai.CurrentHP);
+
+		Ai.CurrentHP = 10000;
+		Me.Crit_D = 2f;
+		Ai.Damaged(100, 2, true, Me);
+		Assert.Equal(10000 - 200, Ai.CurrentHP);
+
+		Ai.CurrentHP = 10000;
+		Ai.Shield_List.Add(new Shield(50, true, 5f, Shield.ShieldType.Hex));
+		Ai.Damaged(30, 2, false, Me);
+		Assert.Equal(10000, Ai.CurrentHP);
+		Assert.Equal(20, Ai.nSpell_Shield_Current);
+		Ai.Damaged(80, 1, false, Me);
+		Assert.Equal(10000 - 20, Ai.CurrentHP);
+		Assert.Empty(Ai.Shield_List);
+
+		Me.CurrentHP = 1000;
+		Me.C.lifesteal = 0.5f;
+		Ai.ad_Defence = 100;
+		Ai.Damaged(100, 0, false, Me, true);
+		Assert.Equal(1000 + 42, Me.CurrentHP);
+	}
+
+	[Fact]
+	public void KillingTheCrabGivesItsBuffAndItemsWorkInBattle()
+	{
+		Battle(apItem: 22);
+		Player crab = GameEngine.engine.Creature.creature;
+		Assert.True(crab.isCreature);
+		float speed = Me.Speed;
+		// the equipped gunblade (AP 22) heals 15% of the damage dealt, the crab's death 10% of the HP missing
+		Assert.True(Me.bEquipItem[1][22]);
+		Me.CurrentHP = 100;
+		int dmg = crab.CurrentHP, hp = 100 + Mathf.CeilToInt(dmg * 0.15f);
+		crab.Damaged(dmg, 2, false, Me);
+		Game.Wait(0.1f);
+		Assert.False(crab.gameObject.activeSelf);
+		Assert.Equal(0.3f, Me.fCreatureSpeed);
+		Assert.True(Me.Speed > speed);
+		Assert.Equal(hp + (int)((Me.MaxHP - hp) * 0.1f), Me.CurrentHP);
+	}
+
+	[Fact]
+	public void PauseResumesByButtonAndEscapeAndDesertingCostsRating()
+	{
+		Battle();
+		Game.Call("GameEngine.Pause");
+		Assert.True(Game.Active("PausePopup"));
+		Assert.Equal(0.001f, Time.timeScale);
+		Engine.HoldKey(KeyCode.Escape, 0.05f);
+		Game.Wait(0.1f);
+		Assert.False(Game.Active("PausePopup"));
+		Assert.Equal(1f, Time.timeScale);
+		Engine.HoldKey(KeyCode.Escape, 0.05f);
+		Game.Wait(0.1f);
+		Assert.True(GameEngine.engine.bPause);
+		Game.Call("GameEngine.ClosePause");
+		Assert.False(GameEngine.engine.bPause);
+
+		int rating = Global.pData.ai_rating;
+		Game.Call("GameEngine.OpenExitPopup");
+		Assert.True(Game.Active("Popup_Exit"));
+		Game.Call("GameEngine.Exit_Talzu");
+		Game.Wait(0.5f);
+		Assert.Equal("MainScene", Game.Scene);
+		Assert.Equal(rating - 11, Global.pData.ai_rating);
+		Assert.Equal(1, Global.pData.ai_lose);
+	}
+
+	[Fact]
+	public void WinShowsRewardsAndCollectingPlacesTheBoxAndIp()
+	{
+		Battle();
+		int rating = Global.pData.ai_rating, ip = Global.pData.ip, exp = Global.MySelectedChampion.exp;
+		Ai.Damaged(Ai.CurrentHP + 10000, 2, false, Me);
+		Game.Wait(1f);
+
+		Assert.True(GameEngine.engine.bGameOver);
+		Assert.True(Game.Active("Panel_Victory"));
+		Assert.True(Game.Active("Reward_Panel"));
+		Assert.Equal((100 + rating / 20).ToString(), Game.Label("txt_ip"));
+		Assert.Equal(rating + 10, Global.pData.ai_rating);
+		Assert.True(Global.MySelectedChampion.exp > exp || Global.MySelectedChampion.level > 0);
+		Assert.True(Game.Active("box_Reward"));
+
+		// no ad: continue and box upgrade change nothing
+		int tier = GameEngine.engine.reward_boxTier;
+		Game.Call("GameEngine.BoxUpgrade");
+		Assert.Equal(tier, GameEngine.engine.reward_boxTier);
+
+		Game.Call("GameEngine.NextLevel");
+		Assert.True(Game.Active("AI_BattlePanel"));
+		Assert.Equal(Global.ChampName[Global.pData.AI.index].text, Game.Label("Camera/AI_BattlePanel/AI_Status/txt_champ"));
+		Game.Call("GameEngine.NextLevel");
+		Game.Wait(0.5f);
+		Assert.Equal("GameScene", Game.Scene);
+		Assert.Equal(ip + 100 + rating / 20, Global.pData.ip);
+		Assert.Contains(Global.pData.boxSlot, b => !b.bEmpty && b.tier == tier);
+		Assert.Same(Global.pData.AI, Ai.C);
+	}
+
+	[Fact]
+	public void TimeRunningOutLosesAndCollectingLeavesWithPenalty()
+	{
+		Battle();
+		int rating = Global.pData.ai_rating, ip = Global.pData.ip;
+		GameEngine.engine.limitTime = 2000000;
+		Game.Wait(0.5f);
+		Assert.True(Me.bDead);
+		Assert.True(Game.Active("Panel_Defeat"));
+		Assert.Equal(rating, Global.pData.ai_rating);
+
+		Game.Call("GameEngine.ContinueGame");
+		Assert.True(Me.bDead);
+
+		Game.Call("GameEngine.TempExit");
+		Game.Wait(0.5f);
+		Assert.Equal("MainScene", Game.Scene);
+		Assert.Equal(rating - 11, Global.pData.ai_rating);
+		Assert.Equal(ip + 100 + rating / 20, Global.pData.ip);
+		Assert.All(Global.pData.boxSlot, b => Assert.True(b.bEmpty));
+	}
+
+	[Fact]
+	public void FarmingModeRatesTheChampionNotTheLadder()
+	{
+		Battle(farming: true);
+		int rating = Global.pData.ai_rating;
+		Assert.Equal(Global.MySelectedChampion.level, Ai.C.level);
+		Ai.Damaged(Ai.CurrentHP + 10000, 2, false, Me);
+		Game.Wait(0.5f);
+		int mmr = Global.MySelectedChampion.farming_mmr;
+		Assert.InRange(mmr, 950 + Global.MySelectedChampion.level * 100, 1050 + Global.MySelectedChampion.level * 100);
+		Assert.Equal(rating, Global.pData.ai_rating);
+		Assert.False(Game.Active("notice_1"));
+		Assert.Equal(Global.Strings[116].text, Game.Label("Camera/Reward_Panel/notice_grid/notice_2/txt_notice"));
+
+		Game.Call("GameEngine.NextLevel");
+		Game.Call("GameEngine.NextLevel");
+		Game.Wait(0.5f);
+		GameEngine.engine.limitTime = 2000000;
+		Game.Wait(0.5f);
+		Game.Call("GameEngine.TempExit");
+		Game.Wait(0.5f);
+		Assert.Equal(mmr - 11, Global.MySelectedChampion.farming_mmr);
+		Assert.Equal(rating, Global.pData.ai_rating);
+	}
+}
