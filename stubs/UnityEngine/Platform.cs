@@ -135,10 +135,13 @@ namespace UnityEngine
 
 		protected void Print(string what, object[] args = null) => Console.WriteLine("android: " + what + "(" + string.Join(", ", args ?? new object[0]) + ")");
 		public void Call(string methodName, params object[] args) => Print(className + "." + methodName, args);
-		public ReturnType Call<ReturnType>(string methodName, params object[] args) { Print(className + "." + methodName, args); return default; }
-		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { Print(className + "." + methodName, args); return default; }
-		public FieldType Get<FieldType>(string fieldName) { Print(className + "." + fieldName); return default; }
-		public FieldType GetStatic<FieldType>(string fieldName) { Print(className + "." + fieldName); return default; }
+		public ReturnType Call<ReturnType>(string methodName, params object[] args) { Print(className + "." + methodName, args); return Result<ReturnType>(methodName); }
+		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { Print(className + "." + methodName, args); return Result<ReturnType>(methodName); }
+		public FieldType Get<FieldType>(string fieldName) { Print(className + "." + fieldName); return Result<FieldType>(fieldName); }
+		public FieldType GetStatic<FieldType>(string fieldName) { Print(className + "." + fieldName); return Result<FieldType>(fieldName); }
+		// An object asked for is another such object; anything else is the type's default (a list's size is 0: no package is installed).
+		T Result<T>(string name) => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(className + "." + name, false) : default;
+		public override string ToString() => className;
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject

@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 [Serializable]
 public class PlayerData
@@ -90,14 +92,35 @@ public class PlayerData
 		PlayerPrefs.Save();
 	}
 
+	// The cloud is the "PlayerData_BackUp" key that Global.Save_iCloud writes.
 	public static void SaveCloud()
 	{
-		throw new NotImplementedException("issue 6");
+		Global.global.Save_iCloud();
 	}
 
 	public static void LoadFromCloud()
 	{
-		throw new NotImplementedException("issue 6");
+		Global.global.StartCoroutine(LoadFrom_iCloud());
+	}
+
+	static IEnumerator LoadFrom_iCloud()
+	{
+		yield return new WaitForSeconds(1f);
+
+		UIManager.uiManager.Loading.SetActive(false);
+		if (!PlayerPrefs.HasKey("PlayerData_BackUp"))
+			yield break;
+
+		PlayerPrefs.SetString("PlayerData", PlayerPrefs.GetString("PlayerData_BackUp"));
+		Load();
+		Global.CheckAllItemStat();
+		Global.MySelectedChampion = Global.pData.GetMySelectedChampion(Global.pData.selected_champ);
+		Global.SetMyChampion();
+		PlayerPrefs.Save();
+
+		SceneManager.LoadScene("MainScene");
+		yield return null;
+		Global.SetNoticeAlarm(Global.Strings[31].text);
 	}
 
 	public bool CheckEmptyBox()
