@@ -66,11 +66,11 @@ public static partial class Scenes
 
 		// home: champion, stats, equipped items, reward boxes, champion carousel
 		Transform home = m.MainUI[0].transform;
-		m.c_info = MsAdd<ChampionStatInfo>(home, "ChampionStat");
+		m.c_info = MsAdd<ChampionStatInfo>(ui, "ChampionStat");
 		m.Champ_Item = new Champ_EquipSlot[6];
 		for (int i = 0; i < 6; i++)
 		{
-			m.Champ_Item[i] = MsAdd<Champ_EquipSlot>(home, "ItemSlot_" + i);
+			m.Champ_Item[i] = MsAdd<Champ_EquipSlot>(ui, "ItemSlot_" + i);
 			m.Champ_Item[i].index = i;
 			m.Champ_Item[i].Empty = MsAdd<UISprite>(m.Champ_Item[i].transform, "Empty").gameObject;
 			m.Champ_Item[i].ItemSlot = MsObj(m.Champ_Item[i].transform, "ItemSlot");
@@ -91,15 +91,18 @@ public static partial class Scenes
 		{
 			var c = MsAdd<SelectScroll_Object>(m.CharacterScroll.transform, "Champ_" + i);
 			c.index = i;
-			c.gameObject.AddComponent<BoxCollider2D>();
+			c.transform.localPosition = new Vector3(i * 250, 0, 0);
+			c.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(200, 200);
 			m.CharacterList.Add(c);
 		}
 		string[] listButtons = { "btn_SelectChamp", "btn_SelectedChamp", "btn_BuyChamp" };
 		m.CharacterListButton = new GameObject[3];
 		for (int i = 0; i < 3; i++)
 			m.CharacterListButton[i] = MsObj(home, listButtons[i], false);
+		MsAdd<UILabel>(m.CharacterListButton[0].transform, "txt_Select").text = Global.Strings[35].text;
+		MsAdd<UILabel>(m.CharacterListButton[1].transform, "txt_Selected").text = Global.Strings[36].text;
 		var select = MsAdd<ScrollingSelect>(home, "SelectCollider");
-		select.gameObject.AddComponent<BoxCollider2D>();
+		select.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(50, 200);
 		select.txt_CharacterPrice = MsAdd<UILabel>(m.CharacterListButton[2].transform, "txt_CharacterPrice");
 		select.txt_Get = MsAdd<UILabel>(m.CharacterListButton[2].transform, "txt_Get");
 		m.ListArrow_R = MsObj(home, "ListArrow_R", false);
@@ -135,7 +138,11 @@ public static partial class Scenes
 
 		// popups
 		m.GetItem_Panel = MsPopup(ui, "GetItem_Panel");
-		m.GetItem_Panel.AddComponent<GetItemPanel>();
+		var getItem = m.GetItem_Panel.AddComponent<GetItemPanel>();
+		getItem.btn_Open = MsButton(m.GetItem_Panel.transform, "btn_Open").gameObject;
+		getItem.txt_Open = MsAdd<UILabel>(getItem.btn_Open.transform, "txt_Open");
+		getItem.txt_Price = MsAdd<UILabel>(getItem.btn_Open.transform, "txt_Price");
+		getItem.btn_AD = MsButton(m.GetItem_Panel.transform, "btn_AD").gameObject;
 		m.Popup_ChampInfo = MsPopup(ui, "ChampInfo");
 		m.Popup_ChampInfo.AddComponent<Champion_Info>().illust_sprite = new Sprite[7];
 
@@ -147,8 +154,20 @@ public static partial class Scenes
 		var pvp = m.PVPPopup.AddComponent<PVP_Popup>();
 		pvp.btn_Accept = matching.btn_Accept;
 		pvp.btn_Decline = matching.btn_Decline;
+		pvp.btn_Search = MsObj(m.PVPPopup.transform, "btn_Search");
+		pvp.lightver = MsObj(pvp.btn_Search.transform, "lightver", false);
+		pvp.txt_Search_lightver = MsAdd<UILabel>(pvp.lightver.transform, "txt_Search_lightver");
+		pvp.txt_price = MsAdd<UILabel>(pvp.lightver.transform, "txt_price");
+		pvp.btn_Cancel = MsObj(m.PVPPopup.transform, "btn_Cancel", false);
+		pvp.txt_Cancel = MsAdd<UILabel>(pvp.btn_Cancel.transform, "txt_Cancel");
+		pvp.txt_SearchingTimer = MsAdd<UILabel>(m.PVPPopup.transform, "txt_SearchingTimer", false);
 		m.PVP_Friend_Room = MsPopup(ui, "PVP_Friend_Room");
-		m.PVP_Friend_Room.AddComponent<PVP_Friend>();
+		var friend = m.PVP_Friend_Room.AddComponent<PVP_Friend>();
+		friend.friend_buttons = MsObj(m.PVP_Friend_Room.transform, "friend_buttons");
+		friend.txt_join = MsAdd<UILabel>(MsObj(friend.friend_buttons.transform, "btn_Join").transform, "txt_join");
+		friend.txt_create = MsAdd<UILabel>(MsObj(friend.friend_buttons.transform, "btn_Create").transform, "txt_create");
+		friend.btn_Cancel = MsObj(m.PVP_Friend_Room.transform, "btn_Cancel", false);
+		friend.txt_cancel = MsAdd<UILabel>(friend.btn_Cancel.transform, "txt_cancel");
 
 		m.Exit_Popup = MsPopup(ui, "Exit_Popup");
 		m.txt_Exit = MsAdd<UILabel>(m.Exit_Popup.transform, "txt_Exit");
@@ -197,6 +216,15 @@ public static partial class Scenes
 		{
 			var go = new GameObject("Item");
 			go.AddComponent<Equip_ItemList_Slot>();
+			return go;
+		};
+		// one reward of an opened box: its picture, name and amount
+		Engine.Prefabs["Prefabs/UI_Prefabs/BoxReward"] = () =>
+		{
+			var go = new GameObject("BoxReward");
+			go.AddComponent<UISprite>();
+			MsAdd<UILabel>(go.transform, "txt_Name");
+			MsAdd<UILabel>(go.transform, "txt_Amount");
 			return go;
 		};
 	}

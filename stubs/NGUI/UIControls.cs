@@ -12,7 +12,10 @@ public class UIButton : MonoBehaviour
 
 public class UIButtonScale : MonoBehaviour { }
 
-public class UIGrid : MonoBehaviour { }
+public class UIGrid : MonoBehaviour
+{
+	public void Reposition() { }
+}
 
 public class UIAnchor : MonoBehaviour { }
 

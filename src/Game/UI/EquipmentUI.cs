@@ -42,6 +42,7 @@ public class EquipmentUI : MonoBehaviour {
 	public GameObject Guage;
 
 	void Start(){
+		equip_ui = this;
 		if (Global.global.isLightVersion) {
 			txt_ItemLevel.gameObject.SetActive (false);
 			SelectItem_Card_Guage.gameObject.SetActive (false);
