@@ -24,11 +24,15 @@ public static partial class Scenes
 	static void Preload()
 	{
 		var global = new GameObject("Global");
-		global.AddComponent<Global>();
+		var game = global.AddComponent<Global>();
 		global.AddComponent<GPGS>();
 		global.AddComponent<Ads>();
 		global.AddComponent<AudioSource>();
 		global.AddComponent<EZ_PhotonNetwork>();
-		new GameObject("Camera").AddComponent<Camera>();
+		var camera = new GameObject("Camera");
+		camera.AddComponent<Camera>();
+		// the loading screen's notice, gone with the preload scene
+		game.txt_warn = new GameObject("txt_warn").AddComponent<UILabel>();
+		game.txt_warn.transform.SetParent(camera.transform);
 	}
 }
