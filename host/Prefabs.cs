@@ -30,7 +30,7 @@ public static partial class Scenes
 			p.Kennen_E_Effect = BOff(go, "Kennen_E_Effect");
 			p.Kennen_Ultimate = BOff(go, "Kennen_Ultimate");
 			p.Kennen_Ultimate.AddComponent<Kennen_R>();
-			p.Kennen_Ultimate.AddComponent<CircleCollider2D>().radius = 8f;
+			p.Kennen_Ultimate.AddComponent<CircleCollider2D>().radius = 13f;
 			p.W_Distance = BOff(go, "W_Distance");
 		});
 		BChampion<Vayne>("Vayne_1", Player.CharacterType.Vayne, (go, p) =>
@@ -62,6 +62,7 @@ public static partial class Scenes
 			{
 				GameObject go = BBody(name, 11, new Vector2(2.5f, 1.5f));
 				Player p = go.AddComponent<Player>();
+				BNetwork(go);
 				p.isCreature = true;
 				BVictim(go, p);
 				Creatures c = go.AddComponent<Creatures>();
@@ -197,6 +198,7 @@ public static partial class Scenes
 			GameObject go = BBody(name, 0, new Vector2(2f, 3f));
 			go.AddComponent<Animator>();
 			T p = go.AddComponent<T>();
+			BNetwork(go);
 			p.C_Type = type;
 			// Aim_Arrow is left empty so that Player.OnEnable takes the scene's arrow: its placeholder goes once the prefab is built
 			p.Aim_Arrow = BOff(go, "Aim_Arrow").transform;
@@ -205,6 +207,13 @@ public static partial class Scenes
 			more?.Invoke(go, p);
 			return go;
 		};
+	}
+
+	// What PhotonNetwork.Instantiate and the RPCs need on a champion or creature: the view, the transform view, Player_Network.
+	static void BNetwork(GameObject go)
+	{
+		go.AddComponent<Photon.Pun.PhotonView>();
+		go.AddComponent<Player_Network>().t_view = go.AddComponent<Photon.Pun.PhotonTransformView>();
 	}
 
 	// A skill bullet prefab: its Bullet class on an inactive root with a trigger circle (none if radius is 0); more adds what the class needs.

@@ -157,8 +157,8 @@ public class Yasuo : Player
 				bullet = ObjectPool.Pool(this.Q_List, this.Q_Bullet, true);
 			}
 		}
-		bullet.GetComponent<Yasuo_Q>().Setting();
 		this.Shoot(bullet, dir, bCrit, 0, startPos);
+		bullet.GetComponent<Yasuo_Q>().Setting();
 	}
 
 	private IEnumerator Q_Cooltime()
