@@ -107,7 +107,7 @@ public static partial class Scenes
 		ge.AI_BattlePanel = BPopup(cam, "AI_BattlePanel");
 		ge.AI_Battle_Status = new[] { BStatus<BattlePanel_Status>(ge.AI_BattlePanel, "AI_Status"), BStatus<BattlePanel_Status>(ge.AI_BattlePanel, "My_Status") };
 		ge.pvp_loadPanel = BNode(cam, "pvp_loadPanel", false);
-		ge.pvp_loadPanel.AddComponent<TweenAlpha>();
+		ge.pvp_loadPanel.AddComponent<TweenAlpha>().enabled = false;
 		ge.load_info = new[] { BStatus<PVP_LoadingInfo>(ge.pvp_loadPanel, "load_info_0"), BStatus<PVP_LoadingInfo>(ge.pvp_loadPanel, "load_info_1") };
 		ge.NetworkLoading = BNode(cam, "NetworkLoading", false);
 	}

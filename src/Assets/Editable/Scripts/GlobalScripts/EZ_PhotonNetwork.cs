@@ -33,6 +33,7 @@ public class EZ_PhotonNetwork : MonoBehaviourPunCallbacks
         int rand = Random.Range(0, 1);
         if (rand == 0)
         {
+            Global.bPlay_pvp_ai = true;
             Global.bSearchingPlayer = true;
             StopCoroutine("WaitforAI_PVP");
             StartCoroutine("WaitforAI_PVP");
@@ -265,6 +266,7 @@ public class EZ_PhotonNetwork : MonoBehaviourPunCallbacks
     public override void OnJoinedRoom()
     {
         Global.EnemyChampion = null;
+        Global.bPlay_pvp_ai = false;
 
         Debug.Log("Room Joined!");
 
