@@ -23,7 +23,9 @@ namespace Photon.Pun
 		public static bool AutomaticallySyncScene { get; set; }
 		public static bool IsConnected { get { return connected; } }
 		public static bool IsConnectedAndReady { get { return connected; } }
-		public static int CountOfPlayers { get { return connected ? 1 : 0; } }
+		// players on the game server from elsewhere: none here; a test may set a crowd to fill the server
+		public static int OtherPlayersOnline;
+		public static int CountOfPlayers { get { return OtherPlayersOnline + (connected ? 1 : 0); } }
 		public static Player LocalPlayer { get; } = new Player(1);
 		public static Room CurrentRoom { get { return LocalPlayer.room; } }
 		public static bool InRoom { get { return CurrentRoom != null; } }

@@ -170,8 +170,9 @@ public class PvpTests
 		Assert.False(Game.Active("NetworkLoading"));
 		Assert.Equal(hp, Me.CurrentHP);
 
+		// a minute and more away counts whole
 		Engine.Focus(false);
-		Global.noneFocus_BattleTime -= 10 * TimeSpan.TicksPerSecond;
+		Global.noneFocus_BattleTime -= 61 * TimeSpan.TicksPerSecond;
 		Engine.Focus(true);
 		Assert.True(Game.Active("NetworkLoading"));
 		Game.Wait(1.1f);
@@ -215,6 +216,18 @@ public class PvpTests
 		Game.Call("PVP_Friend_Room.MatchCancel");
 		Game.Wait(0.1f);
 		Assert.False(PhotonNetwork.IsConnected);
+
+		// a full server turns the player away
+		PhotonNetwork.OtherPlayersOnline = 100;
+		try
+		{
+			Game.Call("PVP_Friend_Room.CreateFriendRoom");
+			Game.Wait(0.2f);
+			Assert.False(PhotonNetwork.IsConnected);
+			Assert.True(friend.friend_buttons.activeSelf);
+			Assert.True(Noticed(Global.Strings[124].text));
+		}
+		finally { PhotonNetwork.OtherPlayersOnline = 0; }
 	}
 
 	[Fact]

@@ -2140,7 +2140,7 @@ public class Global : MonoBehaviour
 					{
 						GameEngine.engine.NetworkLoading.SetActive(true);
 
-						int value1 = TimeSpan.FromTicks(Focus_BattleTime - noneFocus_BattleTime).Seconds;
+						int value1 = (int)TimeSpan.FromTicks(Focus_BattleTime - noneFocus_BattleTime).TotalSeconds;
 						GameEngine.engine.CalcOfflineTimeBattle(value1);
 					}
 				}
