@@ -36,6 +36,8 @@ public class StartTests
 			Assert.Equal("3", Game.Label("txt_RP"));
 			Game.Call("DailyReward.Yes");
 			Assert.Equal("You received 3 RP!", Game.Label("txt_notice"));
+			Game.Wait(2.1f);
+			Assert.Null(Game.Label("txt_notice"));
 			var ui = UIManager.uiManager;
 			foreach (var tab in ui.Tabs.Reverse())
 			{
