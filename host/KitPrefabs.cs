@@ -12,7 +12,7 @@ public static partial class Scenes
 		// Ahri's fox-fire is no Bullet: Ahri.Start copies it three times and switches the copies on itself
 		Engine.Prefabs["Ahri_W"] = () =>
 		{
-			GameObject go = BOff(null, "Ahri_W");
+			GameObject go = Node(null, "Ahri_W", false);
 			go.AddComponent<Ahri_W>();
 			go.AddComponent<CircleCollider2D>();
 			return go;

@@ -4,92 +4,65 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	static GameObject MsObj(Transform parent, string name, bool active = true)
-	{
-		var go = new GameObject(name);
-		if (parent != null) go.transform.SetParent(parent, false);
-		go.SetActive(active);
-		return go;
-	}
-
-	static T MsAdd<T>(Transform parent, string name, bool active = true) where T : Component => MsObj(parent, name, active).AddComponent<T>();
-
-	// A button NGUI can tint: UIButton with its UISprite.
-	static UIButton MsButton(Transform parent, string name)
-	{
-		var b = MsAdd<UIButton>(parent, name);
-		b.gameObject.AddComponent<UISprite>();
-		return b;
-	}
-
-	// A popup Global.OpenUI can open: inactive, with a UIPanel.
-	static GameObject MsPopup(Transform parent, string name)
-	{
-		var go = MsObj(parent, name, false);
-		go.AddComponent<UIPanel>();
-		return go;
-	}
-
 	static partial void MainScene()
 	{
-		var mainCam = MsObj(null, "Main Camera");
+		var mainCam = Node(null, "Main Camera");
 		mainCam.AddComponent<Camera>();
 		mainCam.AddComponent<UICamera_Scaler>();
 
-		var root = MsObj(null, "UI Root");
-		var camGo = MsObj(root.transform, "Camera");
-		var cam = camGo.AddComponent<Camera>();
+		var root = Node(null, "UI Root");
+		var ui = Node(root, "Camera");
+		var cam = ui.AddComponent<Camera>();
 		cam.orthographicSize = 1f;
-		camGo.AddComponent<UICamera>();
+		ui.AddComponent<UICamera>();
 		var scaler = root.AddComponent<ScalableCamera>();
 		scaler.cam = cam;
 		scaler.UI_Camera = true;
 		scaler.baseWidth = 1280;
 		scaler.baseHeight = 720;
-		Transform ui = camGo.transform;
-		MsObj(ui, "NoticeArea");
+		Node(ui, "NoticeArea");
 
-		var ui_go = MsObj(ui, "UIManager");
+		var ui_go = Node(ui, "UIManager");
 		var m = ui_go.AddComponent<UIManager>();
 		ui_go.AddComponent<AudioSource>();
 
 		// bottom menu: tab buttons and their panels
-		var menu = MsObj(ui, "Menu").transform;
+		var menu = Node(ui, "Menu");
 		string[] tabs = { "Home", "Items", "Skills", "Shop" };
 		m.Tabs = new GameObject[4];
 		m.MainUI = new GameObject[4];
 		for (int i = 0; i < 4; i++)
 		{
-			m.Tabs[i] = MsObj(menu, "btn_" + tabs[i]);
-			m.MainUI[i] = MsObj(ui, tabs[i], i == 0);
+			m.Tabs[i] = Node(menu, "btn_" + tabs[i]);
+			m.MainUI[i] = Node(ui, tabs[i], i == 0);
 		}
 
 		// home: champion, stats, equipped items, reward boxes, champion carousel
-		Transform home = m.MainUI[0].transform;
-		m.c_info = MsAdd<ChampionStatInfo>(ui, "ChampionStat");
+		GameObject home = m.MainUI[0];
+		m.c_info = Add<ChampionStatInfo>(ui, "ChampionStat");
 		m.Champ_Item = new Champ_EquipSlot[6];
 		for (int i = 0; i < 6; i++)
 		{
-			m.Champ_Item[i] = MsAdd<Champ_EquipSlot>(ui, "ItemSlot_" + i);
+			m.Champ_Item[i] = Add<Champ_EquipSlot>(ui, "ItemSlot_" + i);
 			m.Champ_Item[i].index = i;
-			m.Champ_Item[i].Empty = MsAdd<UISprite>(m.Champ_Item[i].transform, "Empty").gameObject;
-			m.Champ_Item[i].ItemSlot = MsObj(m.Champ_Item[i].transform, "ItemSlot");
-			m.Champ_Item[i].img_Item = MsAdd<UISprite>(m.Champ_Item[i].ItemSlot.transform, "img_Item");
-			m.Champ_Item[i].txt_Level = MsAdd<UILabel>(MsObj(m.Champ_Item[i].ItemSlot.transform, "img_Level").transform, "txt_Level");
+			m.Champ_Item[i].Empty = Add<UISprite>(m.Champ_Item[i].gameObject, "Empty").gameObject;
+			m.Champ_Item[i].ItemSlot = Node(m.Champ_Item[i].gameObject, "ItemSlot");
+			m.Champ_Item[i].img_Item = Add<UISprite>(m.Champ_Item[i].ItemSlot, "img_Item");
+			m.Champ_Item[i].txt_Level = Add<UILabel>(Node(m.Champ_Item[i].ItemSlot, "img_Level"), "txt_Level");
 		}
 		m.RewardBox = new RewardBox[4];
 		for (int i = 0; i < 4; i++)
 		{
-			m.RewardBox[i] = MsAdd<RewardBox>(home, "RewardBox_" + i);
+			m.RewardBox[i] = Add<RewardBox>(home, "RewardBox_" + i);
 			m.RewardBox[i].index = i;
 			m.RewardBox[i].gameObject.AddComponent<UIButton>();
 			m.RewardBox[i].gameObject.AddComponent<UISprite>();
 		}
-		m.CharacterScroll = MsAdd<UIScrollView>(home, "CharacterScroll", false);
+		m.CharacterScroll = Add<UIScrollView>(home, "CharacterScroll", false);
 		m.CharacterList = new List<SelectScroll_Object>();
 		for (int i = 0; i < 7; i++)
 		{
-			var c = MsAdd<SelectScroll_Object>(m.CharacterScroll.transform, "Champ_" + i);
+			var c = Add<SelectScroll_Object>(m.CharacterScroll.gameObject, "Champ_" + i);
 			c.index = i;
 			c.transform.localPosition = new Vector3(i * 250, 0, 0);
 			c.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(200, 200);
@@ -98,29 +71,27 @@ public static partial class Scenes
 		string[] listButtons = { "btn_SelectChamp", "btn_SelectedChamp", "btn_BuyChamp" };
 		m.CharacterListButton = new GameObject[3];
 		for (int i = 0; i < 3; i++)
-			m.CharacterListButton[i] = MsObj(home, listButtons[i], false);
-		MsAdd<UILabel>(m.CharacterListButton[0].transform, "txt_Select").text = Global.Strings[35].text;
-		MsAdd<UILabel>(m.CharacterListButton[1].transform, "txt_Selected").text = Global.Strings[36].text;
-		var select = MsAdd<ScrollingSelect>(home, "SelectCollider");
+			m.CharacterListButton[i] = Node(home, listButtons[i], false);
+		var select = Add<ScrollingSelect>(home, "SelectCollider");
 		select.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(50, 200);
-		select.txt_CharacterPrice = MsAdd<UILabel>(m.CharacterListButton[2].transform, "txt_CharacterPrice");
-		select.txt_Get = MsAdd<UILabel>(m.CharacterListButton[2].transform, "txt_Get");
-		m.ListArrow_R = MsObj(home, "ListArrow_R", false);
-		m.ListArrow_L = MsObj(home, "ListArrow_L", false);
-		m.btn_ListClose = MsObj(home, "btn_ListClose", false);
+		select.txt_CharacterPrice = Add<UILabel>(m.CharacterListButton[2], "txt_CharacterPrice");
+		select.txt_Get = Add<UILabel>(m.CharacterListButton[2], "txt_Get");
+		m.ListArrow_R = Node(home, "ListArrow_R", false);
+		m.ListArrow_L = Node(home, "ListArrow_L", false);
+		m.btn_ListClose = Node(home, "btn_ListClose", false);
 
 		// items tab
 		var equip = m.MainUI[1].AddComponent<EquipmentUI>();
 		string[] equipTabs = { "btn_All", "btn_AD", "btn_AP", "btn_Armor", "btn_Acc" };
 		equip.Tabs = new GameObject[5];
 		for (int i = 0; i < 5; i++)
-			equip.Tabs[i] = MsObj(m.MainUI[1].transform, equipTabs[i]);
-		equip.btn_Equip = MsButton(m.MainUI[1].transform, "btn_Equip");
-		equip.btn_Upgrade = MsButton(m.MainUI[1].transform, "btn_Upgrade");
+			equip.Tabs[i] = Node(m.MainUI[1], equipTabs[i]);
+		equip.btn_Equip = Button(m.MainUI[1], "btn_Equip");
+		equip.btn_Upgrade = Button(m.MainUI[1], "btn_Upgrade");
 
 		// skills tab
 		for (int i = 0; i < 4; i++)
-			MsAdd<SkillUpgrade>(m.MainUI[2].transform, "Skill_" + i).index = i;
+			Add<SkillUpgrade>(m.MainUI[2], "Skill_" + i).index = i;
 
 		// shop tab
 		var shop = m.MainUI[3].AddComponent<Shop>();
@@ -131,66 +102,66 @@ public static partial class Scenes
 		shop.btn_ItemList = new UIButton[4];
 		for (int i = 0; i < 4; i++)
 		{
-			MsObj(m.MainUI[3].transform, "HextechBox_" + (i + 1));
-			shop.btn_ItemList[i] = MsButton(m.MainUI[3].transform, i.ToString());
+			Node(m.MainUI[3], "HextechBox_" + (i + 1));
+			shop.btn_ItemList[i] = Button(m.MainUI[3], i.ToString());
 			shop.btn_ItemList[i].gameObject.AddComponent<UIButtonScale>();
 		}
 
 		// popups
-		m.GetItem_Panel = MsPopup(ui, "GetItem_Panel");
+		m.GetItem_Panel = Popup(ui, "GetItem_Panel");
 		var getItem = m.GetItem_Panel.AddComponent<GetItemPanel>();
-		getItem.btn_Open = MsButton(m.GetItem_Panel.transform, "btn_Open").gameObject;
-		getItem.txt_Open = MsAdd<UILabel>(getItem.btn_Open.transform, "txt_Open");
-		getItem.txt_Price = MsAdd<UILabel>(getItem.btn_Open.transform, "txt_Price");
-		getItem.btn_AD = MsButton(m.GetItem_Panel.transform, "btn_AD").gameObject;
-		m.Popup_ChampInfo = MsPopup(ui, "ChampInfo");
+		getItem.btn_Open = Button(m.GetItem_Panel, "btn_Open").gameObject;
+		getItem.txt_Open = Add<UILabel>(getItem.btn_Open, "txt_Open");
+		getItem.txt_Price = Add<UILabel>(getItem.btn_Open, "txt_Price");
+		getItem.btn_AD = Button(m.GetItem_Panel, "btn_AD").gameObject;
+		m.Popup_ChampInfo = Popup(ui, "ChampInfo");
 		m.Popup_ChampInfo.AddComponent<Champion_Info>().illust_sprite = new Sprite[7];
 
-		m.MatchingPanel = MsPopup(ui, "Popup_MatchingPVP");
+		m.MatchingPanel = Popup(ui, "Popup_MatchingPVP");
 		var matching = m.MatchingPanel.AddComponent<PVP_MatchingPanel>();
-		matching.btn_Accept = MsButton(m.MatchingPanel.transform, "btn_Accept");
-		matching.btn_Decline = MsButton(m.MatchingPanel.transform, "btn_Decline");
-		m.PVPPopup = MsPopup(ui, "Popup_PVP");
+		matching.btn_Accept = Button(m.MatchingPanel, "btn_Accept");
+		matching.btn_Decline = Button(m.MatchingPanel, "btn_Decline");
+		m.PVPPopup = Popup(ui, "Popup_PVP");
 		var pvp = m.PVPPopup.AddComponent<PVP_Popup>();
 		pvp.btn_Accept = matching.btn_Accept;
 		pvp.btn_Decline = matching.btn_Decline;
-		pvp.btn_Search = MsObj(m.PVPPopup.transform, "btn_Search");
-		pvp.lightver = MsObj(pvp.btn_Search.transform, "lightver", false);
-		pvp.txt_Search_lightver = MsAdd<UILabel>(pvp.lightver.transform, "txt_Search_lightver");
-		pvp.txt_price = MsAdd<UILabel>(pvp.lightver.transform, "txt_price");
-		pvp.btn_Cancel = MsObj(m.PVPPopup.transform, "btn_Cancel", false);
-		pvp.txt_Cancel = MsAdd<UILabel>(pvp.btn_Cancel.transform, "txt_Cancel");
-		pvp.txt_SearchingTimer = MsAdd<UILabel>(m.PVPPopup.transform, "txt_SearchingTimer", false);
-		m.PVP_Friend_Room = MsPopup(ui, "PVP_Friend_Room");
+		pvp.btn_Search = Node(m.PVPPopup, "btn_Search");
+		pvp.lightver = Node(pvp.btn_Search, "lightver", false);
+		pvp.txt_Search_lightver = Add<UILabel>(pvp.lightver, "txt_Search_lightver");
+		pvp.txt_price = Add<UILabel>(pvp.lightver, "txt_price");
+		pvp.btn_Cancel = Node(m.PVPPopup, "btn_Cancel", false);
+		pvp.txt_Cancel = Add<UILabel>(pvp.btn_Cancel, "txt_Cancel");
+		pvp.txt_SearchingTimer = Add<UILabel>(m.PVPPopup, "txt_SearchingTimer", false);
+		m.PVP_Friend_Room = Popup(ui, "PVP_Friend_Room");
 		var friend = m.PVP_Friend_Room.AddComponent<PVP_Friend>();
-		friend.friend_buttons = MsObj(m.PVP_Friend_Room.transform, "friend_buttons");
-		friend.txt_join = MsAdd<UILabel>(MsObj(friend.friend_buttons.transform, "btn_Join").transform, "txt_join");
-		friend.txt_create = MsAdd<UILabel>(MsObj(friend.friend_buttons.transform, "btn_Create").transform, "txt_create");
-		friend.btn_Cancel = MsObj(m.PVP_Friend_Room.transform, "btn_Cancel", false);
-		friend.txt_cancel = MsAdd<UILabel>(friend.btn_Cancel.transform, "txt_cancel");
+		friend.friend_buttons = Node(m.PVP_Friend_Room, "friend_buttons");
+		friend.txt_join = Add<UILabel>(Node(friend.friend_buttons, "btn_Join"), "txt_join");
+		friend.txt_create = Add<UILabel>(Node(friend.friend_buttons, "btn_Create"), "txt_create");
+		friend.btn_Cancel = Node(m.PVP_Friend_Room, "btn_Cancel", false);
+		friend.txt_cancel = Add<UILabel>(friend.btn_Cancel, "txt_cancel");
 
-		m.Exit_Popup = MsPopup(ui, "Exit_Popup");
-		m.txt_Exit = MsAdd<UILabel>(m.Exit_Popup.transform, "txt_Exit");
-		m.txt_Exit_Yes = MsAdd<UILabel>(MsObj(m.Exit_Popup.transform, "btn_Yes").transform, "txt_Exit_Yes");
-		m.txt_Exit_No = MsAdd<UILabel>(MsObj(m.Exit_Popup.transform, "btn_No").transform, "txt_Exit_No");
-		m.Loading = MsPopup(ui, "Loading");
+		m.Exit_Popup = Popup(ui, "Exit_Popup");
+		m.txt_Exit = Add<UILabel>(m.Exit_Popup, "txt_Exit");
+		m.txt_Exit_Yes = Add<UILabel>(Node(m.Exit_Popup, "btn_Yes"), "txt_Exit_Yes");
+		m.txt_Exit_No = Add<UILabel>(Node(m.Exit_Popup, "btn_No"), "txt_Exit_No");
+		m.Loading = Popup(ui, "Loading");
 
-		m.Popup_Daily = MsPopup(ui, "DailyReward");
+		m.Popup_Daily = Popup(ui, "DailyReward");
 		m.Popup_Daily.AddComponent<DailyReward>();
 
-		m.Popup_Settings = MsPopup(ui, "Settings");
+		m.Popup_Settings = Popup(ui, "Settings");
 		var settings = m.Popup_Settings.AddComponent<Settings>();
 		settings.txt_Settings = new UILabel[10];
-		settings.BGM = MsButton(m.Popup_Settings.transform, "btn_Sound").GetComponent<UISprite>();
-		settings.Notify = MsButton(m.Popup_Settings.transform, "btn_Notify").GetComponent<UISprite>();
-		settings.LanguagePanel = MsPopup(m.Popup_Settings.transform, "LanguagePanel");
-		MsObj(settings.LanguagePanel.transform, "ko");
-		MsObj(settings.LanguagePanel.transform, "en");
-		var grid = MsAdd<UIGrid>(m.Popup_Settings.transform, "RecommendGrid");
+		settings.BGM = Button(m.Popup_Settings, "btn_Sound").GetComponent<UISprite>();
+		settings.Notify = Button(m.Popup_Settings, "btn_Notify").GetComponent<UISprite>();
+		settings.LanguagePanel = Popup(m.Popup_Settings, "LanguagePanel");
+		Node(settings.LanguagePanel, "ko");
+		Node(settings.LanguagePanel, "en");
+		var grid = Add<UIGrid>(m.Popup_Settings, "RecommendGrid");
 		int[] recommendRP = { 30, 20, 20, 20, 20 };
 		for (int i = 0; i < 5; i++)
 		{
-			var r = MsAdd<RecommendGame>(grid.transform, "Recommend_" + i);
+			var r = Add<RecommendGame>(grid.gameObject, "Recommend_" + i);
 			r.index = i;
 			r.rp = recommendRP[i];
 			r.grid = grid;
@@ -199,32 +170,21 @@ public static partial class Scenes
 
 	static partial void RegisterUIPrefabs()
 	{
-		Engine.Prefabs["Prefabs/UI_Prefabs/Notice"] = () =>
-		{
-			var go = new GameObject("Notice");
-			go.AddComponent<NoticeAlarm>();
-			return go;
-		};
+		Engine.Prefabs["Prefabs/UI_Prefabs/Notice"] = () => Add<NoticeAlarm>(null, "Notice").gameObject;
+		// the warning the integrity check shows: its text is part of the prefab
 		Engine.Prefabs["Prefabs/UI_Prefabs/Popup_Warning"] = () =>
 		{
 			var go = new GameObject("Popup_Warning");
-			go.AddComponent<UIPanel>();
-			MsAdd<UILabel>(go.transform, "txt_warning").text = "Your save data has been tampered with. The game cannot continue.";
+			Add<UILabel>(go, "txt_warning").text = "Your save data has been tampered with. The game cannot continue.";
 			return go;
 		};
-		Engine.Prefabs["Prefabs/UI_Prefabs/Item"] = () =>
-		{
-			var go = new GameObject("Item");
-			go.AddComponent<Equip_ItemList_Slot>();
-			return go;
-		};
+		Engine.Prefabs["Prefabs/UI_Prefabs/Item"] = () => Add<Equip_ItemList_Slot>(null, "Item").gameObject;
 		// one reward of an opened box: its picture, name and amount
 		Engine.Prefabs["Prefabs/UI_Prefabs/BoxReward"] = () =>
 		{
-			var go = new GameObject("BoxReward");
-			go.AddComponent<UISprite>();
-			MsAdd<UILabel>(go.transform, "txt_Name");
-			MsAdd<UILabel>(go.transform, "txt_Amount");
+			var go = Add<UISprite>(null, "BoxReward").gameObject;
+			Add<UILabel>(go, "txt_Name");
+			Add<UILabel>(go, "txt_Amount");
 			return go;
 		};
 	}

@@ -1,10 +1,10 @@
-// The battle's prefabs: champions, creatures, skill bullets, hit bEffects, the HP bar and the damage label.
+// The battle's prefabs: champions, creatures, skill bullets, hit effects, the HP bar and the damage label.
 using System;
 using UnityEngine;
 
 public static partial class Scenes
 {
-	// Effects the victim shows, and the item bEffects shown where they hit: inactive until the code switches them on.
+	// Effects the victim shows, and the item effects shown where they hit: inactive until the code switches them on.
 	static readonly string[] bVictimEffects = {
 		"Leblanc_W_RangeEffect", "Ez_W_Effect", "Ez_W_Hit_Effect", "Lelanc_W_RootEffect", "Lelanc_W_RootEffect_R", "Ahri_E_Effect",
 		"Liandry_Effect", "Shield_Angel", "Shield_Sterak", "Shield_Spell", "Shield_Blood", "Shield_Ghost", "Shield_Banshee",
@@ -19,37 +19,37 @@ public static partial class Scenes
 
 	static partial void RegisterPrefabs()
 	{
-		BChampion<Ezreal>("Ezreal_1", Player.CharacterType.Ezreal, (go, p) => p.Ezreal_R_PrepareEffect = BOff(go, "Ezreal_R_PrepareEffect"));
+		BChampion<Ezreal>("Ezreal_1", Player.CharacterType.Ezreal, (go, p) => p.Ezreal_R_PrepareEffect = Node(go, "Ezreal_R_PrepareEffect", false));
 		BChampion<Leblanc>("Leblanc_1", Player.CharacterType.Leblanc, null);
-		BChampion<Lucian>("Lucian_1", Player.CharacterType.Lucian, (go, p) => p.DashEffect = BOff(go, "DashEffect"));
+		BChampion<Lucian>("Lucian_1", Player.CharacterType.Lucian, (go, p) => p.DashEffect = Node(go, "DashEffect", false));
 		BChampion<Kennen>("Kennen_1", Player.CharacterType.Kennen, (go, p) =>
 		{
-			p.LightiningEffect = BOff(go, "LightiningEffect");
+			p.LightiningEffect = Node(go, "LightiningEffect", false);
 			p.LightiningEffect.AddComponent<LineRenderer>().positionCount = 2;
 			p.LightiningEffect.AddComponent<Kennen_W>();
-			p.Kennen_E_Effect = BOff(go, "Kennen_E_Effect");
-			p.Kennen_Ultimate = BOff(go, "Kennen_Ultimate");
+			p.Kennen_E_Effect = Node(go, "Kennen_E_Effect", false);
+			p.Kennen_Ultimate = Node(go, "Kennen_Ultimate", false);
 			p.Kennen_Ultimate.AddComponent<Kennen_R>();
 			p.Kennen_Ultimate.AddComponent<CircleCollider2D>().radius = 13f;
-			p.W_Distance = BOff(go, "W_Distance");
+			p.W_Distance = Node(go, "W_Distance", false);
 		});
 		BChampion<Vayne>("Vayne_1", Player.CharacterType.Vayne, (go, p) =>
 		{
-			p.R_Effect = BOff(go, "R_Effect");
-			p.AddDamage_Effect = new[] { BOff(go, "AddDamage_Effect0"), BOff(go, "AddDamage_Effect1") };
-			p.Vayne_Q_Transform = BOff(go, "Vayne_Q_Transform").transform;
-			p.Vayne_Q_Effect = new[] { BOff(p.Vayne_Q_Transform.gameObject, "Vayne_Q_Effect0"), BOff(p.Vayne_Q_Transform.gameObject, "Vayne_Q_Effect1") };
+			p.R_Effect = Node(go, "R_Effect", false);
+			p.AddDamage_Effect = new[] { Node(go, "AddDamage_Effect0", false), Node(go, "AddDamage_Effect1", false) };
+			p.Vayne_Q_Transform = Node(go, "Vayne_Q_Transform", false).transform;
+			p.Vayne_Q_Effect = new[] { Node(p.Vayne_Q_Transform.gameObject, "Vayne_Q_Effect0", false), Node(p.Vayne_Q_Transform.gameObject, "Vayne_Q_Effect1", false) };
 		});
 		BChampion<Ahri>("Ahri_1", Player.CharacterType.Ahri, (go, p) =>
 		{
-			p.Ball = BOff(go, "Ball");
+			p.Ball = Node(go, "Ball", false);
 			p.Ball.AddComponent<SpriteRenderer>();
 		});
 		BChampion<Yasuo>("Yasuo_1", Player.CharacterType.Yasuo, (go, p) =>
 		{
-			p.Shield_Passive = BOff(go, "Shield_Passive");
-			p.ChargeEffect = BOff(go, "ChargeEffect");
-			p.Ult_Arrow = BOff(go, "Ult_Arrow").AddComponent<LineRenderer>();
+			p.Shield_Passive = Node(go, "Shield_Passive", false);
+			p.ChargeEffect = Node(go, "ChargeEffect", false);
+			p.Ult_Arrow = Add<LineRenderer>(go, "Ult_Arrow", false);
 			p.Ult_Arrow.positionCount = 2;
 		});
 
@@ -80,16 +80,15 @@ public static partial class Scenes
 			BulletPrefab<Leblanc_W>(w, 0.5f, go =>
 			{
 				go.AddComponent<AudioSource>();
-				LineRenderer chain = go.GetComponent<Leblanc_W>().chain = new GameObject("chain").AddComponent<LineRenderer>();
-				chain.transform.SetParent(go.transform, false);
-				chain.positionCount = 2;
+				go.GetComponent<Leblanc_W>().chain = Add<LineRenderer>(go, "chain");
+				go.GetComponent<Leblanc_W>().chain.positionCount = 2;
 			});
 		BulletPrefab<Lucian_Passive>("Lucian_Passive");
 		BulletPrefab<Lucian_Q>("Lucian_Q", 0f, go => { BTimed(go); BBeam(go, 11f); });
 		BulletPrefab<Lucian_W>("Lucian_W", 0.5f, go =>
 		{
 			BTimed(go);
-			GameObject ex = BOff(go, "Explosion");
+			GameObject ex = Node(go, "Explosion", false);
 			ex.AddComponent<Lucian_W_Explosion>();
 			ex.AddComponent<CircleCollider2D>().radius = 3f;
 			go.GetComponent<Lucian_W>().Explosion = ex;
@@ -106,14 +105,14 @@ public static partial class Scenes
 		foreach (string name in bEffects)
 		{
 			string path = "Prefabs/Effects/" + name;
-			Engine.Prefabs[path] = () => { GameObject go = BOff(null, name); BTimed(go); return go; };
+			Engine.Prefabs[path] = () => { GameObject go = Node(null, name, false); BTimed(go); return go; };
 		}
-		Engine.Prefabs["Prefabs/Effects/Leblanc_W_Hit"] = () => BOff(null, "Leblanc_W_Hit");
-		Engine.Prefabs["Prefabs/Effects/Leblanc_W_Hit_R"] = () => BOff(null, "Leblanc_W_Hit_R");
+		Engine.Prefabs["Prefabs/Effects/Leblanc_W_Hit"] = () => Node(null, "Leblanc_W_Hit", false);
+		Engine.Prefabs["Prefabs/Effects/Leblanc_W_Hit_R"] = () => Node(null, "Leblanc_W_Hit_R", false);
 		Engine.Prefabs["Prefabs/Effects/FrozenGauntlet_Field"] = () => BFrozenField(null);
 		Engine.Prefabs["Prefabs/Effects/Leblanc_Sigil"] = () =>
 		{
-			GameObject go = BOff(null, "Leblanc_Sigil");
+			GameObject go = Node(null, "Leblanc_Sigil", false);
 			go.AddComponent<SpriteRenderer>();
 			go.AddComponent<ParticleSystem>();
 			return go;
@@ -121,27 +120,11 @@ public static partial class Scenes
 
 		Engine.Prefabs["Prefabs/UI_Prefabs/HP_Bar"] = () =>
 		{
-			GameObject go = new GameObject("HP_Bar");
-			HP_Status hp = go.AddComponent<HP_Status>();
-			hp.txt_CrowdControl = BOff(go, "txt_CrowdControl").AddComponent<UILabel>();
-			return go;
+			HP_Status hp = Add<HP_Status>(null, "HP_Bar");
+			hp.txt_CrowdControl = Add<UILabel>(hp.gameObject, "txt_CrowdControl", false);
+			return hp.gameObject;
 		};
-		Engine.Prefabs["Prefabs/UI_Prefabs/DamageLabel"] = () =>
-		{
-			GameObject go = BOff(null, "DamageLabel");
-			go.AddComponent<DamageLabel>();
-			return go;
-		};
-	}
-
-	// An inactive object (a child of parent, or a prefab root), carrying no component yet.
-	static GameObject BOff(GameObject parent, string name)
-	{
-		var go = new GameObject(name);
-		if (parent != null)
-			go.transform.SetParent(parent.transform, false);
-		go.SetActive(false);
-		return go;
+		Engine.Prefabs["Prefabs/UI_Prefabs/DamageLabel"] = () => Add<DamageLabel>(null, "DamageLabel", false).gameObject;
 	}
 
 	// A stationary hitbox reaching length forward along the shooter's side (Player.Shoot flips the top side's bullets)
@@ -157,7 +140,7 @@ public static partial class Scenes
 
 	static GameObject BFrozenField(GameObject parent)
 	{
-		GameObject go = BOff(parent, "FrozenGauntlet_Field");
+		GameObject go = Node(parent, "FrozenGauntlet_Field", false);
 		go.AddComponent<FrozenField>();
 		go.AddComponent<CircleCollider2D>().radius = 3f;
 		return go;
@@ -166,29 +149,27 @@ public static partial class Scenes
 	// An inactive root on a layer, with a trigger box sized to be hit.
 	static GameObject BBody(string name, int layer, Vector2 size)
 	{
-		GameObject go = BOff(null, name);
+		GameObject go = Node(null, name, false);
 		go.layer = layer;
 		go.AddComponent<BoxCollider2D>().size = size;
 		return go;
 	}
 
-	// What every Player needs because bEffects are shown on whoever is hit.
+	// What every Player needs because effects are shown on whoever is hit.
 	static void BVictim(GameObject go, Player p)
 	{
-		p.character_images = new GameObject("character_images").transform;
-		p.character_images.SetParent(go.transform, false);
-		p.character_images.gameObject.AddComponent<SpriteRenderer>();
+		p.character_images = Add<SpriteRenderer>(go, "character_images").transform;
 		foreach (string f in bVictimEffects)
-			typeof(Player).GetField(f).SetValue(p, BOff(go, f));
-		p.Lelanc_Q_Effect = BOff(go, "Lelanc_Q_Effect");
+			typeof(Player).GetField(f).SetValue(p, Node(go, f, false));
+		p.Lelanc_Q_Effect = Node(go, "Lelanc_Q_Effect", false);
 		p.Lelanc_Q_Effect.AddComponent<SpriteRenderer>();
 		p.Frozen_Hit_Effect = BFrozenField(go);
 		p.HandEffects = new GameObject[0];
-		p.SheenEffect = new[] { BOff(go, "SheenEffect") };
+		p.SheenEffect = new[] { Node(go, "SheenEffect", false) };
 		p.SheenEffect[0].AddComponent<SpriteRenderer>();
-		p.Stattik_ReadyEffect = new[] { BOff(go, "Stattik_ReadyEffect") };
-		p.Draktharr_ReadyEffect = new[] { BOff(go, "Draktharr_ReadyEffect") };
-		p.Kennen_PassiveEffect = new[] { BOff(go, "Kennen_PassiveEffect0"), BOff(go, "Kennen_PassiveEffect1"), BOff(go, "Kennen_PassiveEffect2") };
+		p.Stattik_ReadyEffect = new[] { Node(go, "Stattik_ReadyEffect", false) };
+		p.Draktharr_ReadyEffect = new[] { Node(go, "Draktharr_ReadyEffect", false) };
+		p.Kennen_PassiveEffect = new[] { Node(go, "Kennen_PassiveEffect0", false), Node(go, "Kennen_PassiveEffect1", false), Node(go, "Kennen_PassiveEffect2", false) };
 	}
 
 	static void BChampion<T>(string name, Player.CharacterType type, Action<GameObject, T> more) where T : Player
@@ -201,7 +182,7 @@ public static partial class Scenes
 			BNetwork(go);
 			p.C_Type = type;
 			// Aim_Arrow is left empty so that Player.OnEnable takes the scene's arrow: its placeholder goes once the prefab is built
-			p.Aim_Arrow = BOff(go, "Aim_Arrow").transform;
+			p.Aim_Arrow = Node(go, "Aim_Arrow", false).transform;
 			UnityEngine.Object.Destroy(p.Aim_Arrow.gameObject);
 			BVictim(go, p);
 			more?.Invoke(go, p);
@@ -217,11 +198,11 @@ public static partial class Scenes
 	}
 
 	// A skill bullet prefab: its Bullet class on an inactive root with a trigger circle (none if radius is 0); more adds what the class needs.
-	internal static void BulletPrefab<T>(string path, float radius = 0.5f, Action<GameObject> more = null) where T : Bullet
+	static void BulletPrefab<T>(string path, float radius = 0.5f, Action<GameObject> more = null) where T : Bullet
 	{
 		Engine.Prefabs[path] = () =>
 		{
-			GameObject go = BOff(null, path);
+			GameObject go = Node(null, path, false);
 			go.AddComponent<T>();
 			if (radius > 0f)
 				go.AddComponent<CircleCollider2D>().radius = radius;

@@ -21,6 +21,28 @@ public static partial class Scenes
 	static partial void RegisterPrefabs();
 	static partial void RegisterKitPrefabs();
 
+	// An object under parent (or a root), active or not.
+	static GameObject Node(GameObject parent, string name, bool active = true)
+	{
+		var go = new GameObject(name);
+		if (parent != null) go.transform.SetParent(parent.transform, false);
+		go.SetActive(active);
+		return go;
+	}
+
+	static T Add<T>(GameObject parent, string name, bool active = true) where T : Component => Node(parent, name, active).AddComponent<T>();
+
+	// A popup Global.OpenUI can open: inactive, with a UIPanel.
+	static GameObject Popup(GameObject parent, string name) => Add<UIPanel>(parent, name, false).gameObject;
+
+	// A button NGUI can tint: UIButton with its UISprite.
+	static UIButton Button(GameObject parent, string name)
+	{
+		var b = Add<UIButton>(parent, name);
+		b.gameObject.AddComponent<UISprite>();
+		return b;
+	}
+
 	static void Preload()
 	{
 		var global = new GameObject("Global");
@@ -32,7 +54,6 @@ public static partial class Scenes
 		var camera = new GameObject("Camera");
 		camera.AddComponent<Camera>();
 		// the loading screen's notice, gone with the preload scene
-		game.txt_warn = new GameObject("txt_warn").AddComponent<UILabel>();
-		game.txt_warn.transform.SetParent(camera.transform);
+		game.txt_warn = Add<UILabel>(camera, "txt_warn");
 	}
 }

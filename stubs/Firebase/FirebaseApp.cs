@@ -1,14 +1,13 @@
-// Stands in for the Firebase app and its editor set-up: dependencies are always available and the database URL is only recorded.
+// Stands in for the Firebase app and its editor set-up: dependencies are always available and the database URL is not needed.
 using System.Threading.Tasks;
 
 namespace Firebase
 {
-	public enum DependencyStatus { Available, UnavailableOther }
+	public enum DependencyStatus { Available }
 
 	public class FirebaseApp
 	{
 		public static FirebaseApp DefaultInstance { get; } = new FirebaseApp();
-		public string DatabaseUrl { get; internal set; }
 
 		public static Task<DependencyStatus> CheckAndFixDependenciesAsync()
 		{
@@ -21,9 +20,6 @@ namespace Firebase.Unity.Editor
 {
 	public static class FirebaseEditorExtensions
 	{
-		public static void SetEditorDatabaseUrl(this FirebaseApp app, string databaseUrl)
-		{
-			app.DatabaseUrl = databaseUrl;
-		}
+		public static void SetEditorDatabaseUrl(this FirebaseApp app, string databaseUrl) { }
 	}
 }

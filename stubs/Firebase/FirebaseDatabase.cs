@@ -39,11 +39,11 @@ namespace Firebase.Database
 		}
 	}
 
-	public class Query
+	public class DatabaseReference
 	{
-		internal readonly string[] keys;
+		readonly string[] keys;
 
-		internal Query(string path)
+		internal DatabaseReference(string path)
 		{
 			keys = (path ?? "").Split('/', StringSplitOptions.RemoveEmptyEntries);
 		}
@@ -61,11 +61,6 @@ namespace Firebase.Database
 				return Task.FromException<DataSnapshot>(e);
 			}
 		}
-	}
-
-	public class DatabaseReference : Query
-	{
-		internal DatabaseReference(string path) : base(path) { }
 
 		public Task SetRawJsonValueAsync(string jsonValue)
 		{

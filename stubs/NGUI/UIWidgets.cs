@@ -2,18 +2,12 @@
 using System;
 using UnityEngine;
 
-public class UIRect : MonoBehaviour
-{
-	public virtual float alpha { get; set; } = 1f;
-}
-
-public class UIWidget : UIRect
+public class UIWidget : MonoBehaviour
 {
 	public Color color { get; set; } = new Color(1f, 1f, 1f, 1f);
-	public int width { get; set; } = 100;
 	public int height { get; set; } = 100;
 
-	public override float alpha
+	public float alpha
 	{
 		get { return color.a; }
 		set { Color c = color; c.a = value; color = c; }
@@ -44,7 +38,7 @@ public class UILabel : UIWidget
 	public Color gradientBottom { get; set; } = new Color(0.7f, 0.7f, 0.7f, 1f);
 }
 
-public class UIPanel : UIRect
+public class UIPanel : MonoBehaviour
 {
 	public int depth { get; set; }
 	public int sortingOrder { get; set; }

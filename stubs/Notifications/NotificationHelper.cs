@@ -5,13 +5,13 @@ using UnityEngine;
 
 namespace Assets.SimpleAndroidNotifications
 {
-	public enum NotificationIcon { Bell, Star }
+	public enum NotificationIcon { Star }
 
 	public static class NotificationHelper
 	{
 		public static readonly List<(TimeSpan Delay, string Title, string Message)> Scheduled = new List<(TimeSpan, string, string)>();
 
-		public static int SendWithAppIcon(TimeSpan delay, string title, string message, Color smallIconColor, NotificationIcon smallIcon = 0, bool silent = false)
+		public static int SendWithAppIcon(TimeSpan delay, string title, string message, Color smallIconColor, NotificationIcon smallIcon)
 		{
 			Scheduled.Add((delay, title, message));
 			Console.WriteLine("notification in " + delay + ": " + title + " - " + message);

@@ -18,7 +18,7 @@ namespace Photon.Pun
 		static PhotonHandler handler;
 		static bool connected;
 		static int lastViewId;
-		static int session;
+		static int connection;
 
 		public static bool AutomaticallySyncScene { get; set; }
 		public static bool IsConnected { get { return connected; } }
@@ -48,7 +48,7 @@ namespace Photon.Pun
 			if (!connected) return;
 			LeaveRoom();
 			connected = false;
-			session++;
+			connection++;
 			pending.Clear();
 			ready.Clear();
 			Enqueue(t => t.OnDisconnected(DisconnectCause.DisconnectByClientLogic));
@@ -56,7 +56,7 @@ namespace Photon.Pun
 
 		public static bool LeaveLobby() { return false; }
 
-		public static bool CreateRoom(string roomName, RoomOptions roomOptions = null, TypedLobby typedLobby = null, string[] expectedUsers = null)
+		public static bool CreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby)
 		{
 			if (!connected || InRoom) return false;
 			if (roomName != null && rooms.Any(r => r.Name == roomName))
@@ -70,7 +70,7 @@ namespace Photon.Pun
 			return true;
 		}
 
-		public static bool JoinOrCreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby, string[] expectedUsers = null)
+		public static bool JoinOrCreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby)
 		{
 			if (!connected || InRoom) return false;
 			Room room = rooms.FirstOrDefault(r => r.Name == roomName);
@@ -92,7 +92,7 @@ namespace Photon.Pun
 			return true;
 		}
 
-		public static bool LeaveRoom(bool becomeInactive = true)
+		public static bool LeaveRoom()
 		{
 			Room room = CurrentRoom;
 			if (room == null) return false;
@@ -114,7 +114,7 @@ namespace Photon.Pun
 			SceneManager.LoadScene(levelName);
 		}
 
-		public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, byte group = 0, object[] data = null)
+		public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, byte group)
 		{
 			GameObject prefab = Resources.Load(prefabName) as GameObject;
 			if (prefab == null)
@@ -167,10 +167,10 @@ namespace Photon.Pun
 		{
 			List<Action<MonoBehaviourPunCallbacks>> now = ready;
 			ready = new List<Action<MonoBehaviourPunCallbacks>>();
-			int s = session;
+			int s = connection;
 			foreach (Action<MonoBehaviourPunCallbacks> callback in now)
 				foreach (MonoBehaviourPunCallbacks t in targets.ToArray())
-					if (s == session && t != null && t.enabled) callback(t);
+					if (s == connection && t != null && t.enabled) callback(t);
 		}
 
 		internal static void EndFrame()

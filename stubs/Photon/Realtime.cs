@@ -4,7 +4,7 @@ using ExitGames.Client.Photon;
 
 namespace Photon.Realtime
 {
-	public enum DisconnectCause { None, DisconnectByClientLogic }
+	public enum DisconnectCause { DisconnectByClientLogic }
 
 	public class TypedLobby
 	{
@@ -24,7 +24,6 @@ namespace Photon.Realtime
 	{
 		internal Room room;
 		public int ActorNumber { get; internal set; }
-		public string NickName { get; set; } = "";
 		public Hashtable CustomProperties { get; set; } = new Hashtable();
 		public bool IsMasterClient { get { return room != null && room.MasterClient == this; } }
 

@@ -358,7 +358,6 @@ namespace UnityEngine
 			protected override void QueueTask(Task task) { lock (queue) queue.Enqueue(task); }
 			protected override bool TryExecuteTaskInline(Task task, bool taskWasPreviouslyQueued) => TryExecuteTask(task);
 			protected override IEnumerable<Task> GetScheduledTasks() { lock (queue) return queue.ToArray(); }
-			public override int MaximumConcurrencyLevel => 1;
 			public void Pump()
 			{
 				int n;
@@ -377,8 +376,6 @@ namespace UnityEngine
 	{
 		public static float deltaTime => Engine.Step * Engine.timeScale;
 		public static float unscaledDeltaTime => Engine.Step;
-		public static float time => (float)Engine.time;
-		public static float unscaledTime => (float)Engine.unscaledTime;
 		public static float timeScale { get => Engine.timeScale; set => Engine.timeScale = value; }
 	}
 }

@@ -77,8 +77,8 @@ namespace UnityEngine
 		public struct MainModule
 		{
 			internal ParticleSystem ps;
-			public float duration { get => ps.m_Duration; set => ps.m_Duration = value; }
-			public MinMaxCurve startLifetime { get => new MinMaxCurve(ps.m_StartLifetime); set => ps.m_StartLifetime = value.constantMax; }
+			public float duration => ps.m_Duration;
+			public MinMaxCurve startLifetime => new MinMaxCurve(ps.m_StartLifetime);
 		}
 
 		public struct EmissionModule
@@ -90,8 +90,7 @@ namespace UnityEngine
 		public struct MinMaxCurve
 		{
 			public MinMaxCurve(float constant) { constantMax = constant; }
-			public float constantMax { get; set; }
-			public static implicit operator MinMaxCurve(float constant) => new MinMaxCurve(constant);
+			public float constantMax { get; }
 		}
 	}
 

@@ -18,7 +18,6 @@ namespace UnityEngine
 		internal virtual void SetName(string n) => objName = n;
 
 		internal static bool IsNull(Object o) => (object)o == null || o.destroyed;
-		public static implicit operator bool(Object o) => !IsNull(o);
 		public static bool operator ==(Object a, Object b)
 		{
 			bool an = IsNull(a), bn = IsNull(b);
@@ -55,7 +54,6 @@ namespace UnityEngine
 		bool active = true;
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -109,7 +107,6 @@ namespace UnityEngine
 		internal override string GetName() => go?.name;
 		internal override void SetName(string n) { if (go != null) go.name = n; }
 		public T GetComponent<T>() => go.GetComponent<T>();
-		public Component GetComponent(Type type) => go.GetComponent(type);
 		public T[] GetComponents<T>() => go.GetComponents<T>();
 	}
 
@@ -125,7 +122,7 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		internal bool awoken, started, onEnabled;
+		[NonSerialized] internal bool awoken, started, onEnabled;
 
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
 		public Coroutine StartCoroutine(string methodName)
@@ -147,9 +144,7 @@ namespace UnityEngine
 		public void StopAllCoroutines() => Engine.StopCoroutines(this, null);
 	}
 
-	public class YieldInstruction { }
-
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
@@ -160,7 +155,7 @@ namespace UnityEngine
 		internal Coroutine waitFor;
 	}
 
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
@@ -173,9 +168,6 @@ namespace UnityEngine
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-
-	public enum Space { World, Self }
 
 	public sealed class Transform : Component
 	{
@@ -188,7 +180,6 @@ namespace UnityEngine
 		internal Transform() { }
 
 		public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
-		public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value; }
 		public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
 		public Vector3 position
 		{
@@ -216,8 +207,7 @@ namespace UnityEngine
 		}
 		static float Div(float a, float b) => b == 0f ? 0f : a / b;
 
-		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
-		public void Translate(Vector3 t, Space relativeTo = Space.Self) => position += relativeTo == Space.Self ? rotation * t : t;
+		public void Translate(float x, float y, float z) => position += rotation * new Vector3(x, y, z);
 
 		public Transform parent { get => parentT; set => SetParent(value, true); }
 		public void SetParent(Transform p) => SetParent(p, true);

@@ -8,7 +8,6 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		public Vector2 offset;
-		public bool isTrigger = true;
 	}
 
 	public class CircleCollider2D : Collider2D

@@ -12,12 +12,10 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None, Backspace, Tab, Return, Escape, Space,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow, DownArrow, RightArrow, LeftArrow
+		Escape, A, D, E, Q, R, W, RightArrow, LeftArrow
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Ended }
 
 	public struct Touch
 	{
@@ -36,16 +34,15 @@ namespace UnityEngine
 	{
 		public static int width => 1280;
 		public static int height => 720;
-		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+		public static int sleepTimeout { get; set; }
 	}
 
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
-	public enum SystemLanguage { English, Korean, Japanese }
+	public enum SystemLanguage { English, Korean }
 
 	public static class Application
 	{
@@ -155,23 +152,15 @@ namespace UnityEngine
 		class LocalUser : ILocalUser
 		{
 			public string id => "0";
-			public string userName => "";
-			public bool authenticated => false;
 		}
 	}
 }
 
 namespace UnityEngine.SocialPlatforms
 {
-	public interface IUserProfile
+	public interface ILocalUser
 	{
 		string id { get; }
-		string userName { get; }
-	}
-
-	public interface ILocalUser : IUserProfile
-	{
-		bool authenticated { get; }
 	}
 }
 

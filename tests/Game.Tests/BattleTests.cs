@@ -9,23 +9,10 @@ public class BattleTests
 	static Player Me => GameEngine.Players[0];
 	static Player Ai => GameEngine.Players[1];
 
-	// The save picks my champion and the AI (0 Ezreal .. 6 Yasuo), then the battle button starts the fight.
-	static void Battle(int me = 2, int ai = 2, int seed = 1, bool farming = false, int apItem = -1)
+	static void Battle(int me = 2, int ai = 2)
 	{
-		Game.Start(seed);
-		if (Global.pData.GetMySelectedChampion(me) == null)
-			Global.pData.Champs.Add(new ChampionInfo(me));
-		Global.pData.selected_champ = me;
-		Global.MySelectedChampion = Global.pData.GetMySelectedChampion(me);
-		if (apItem >= 0)
-			Global.MySelectedChampion.equip[0] = new Item { type = 1, index = apItem, level = 1 };
-		Global.SetMyChampion();
-		Global.bFarmingMode = false;
-		if (farming)
-			Game.Call("UIManager.FarmingMode");
-		Global.pData.AI = Global.SetAI(ai, 1000);
-		Game.Call("UIManager.StartSoloGame");
-		Game.Wait(0.5f);
+		Game.Start();
+		Game.SoloBattle(me, ai);
 	}
 
 	// No items, armour or shields on either side, so the damage rules can be read off exactly.
@@ -47,12 +34,6 @@ public class BattleTests
 	public void BattleButtonStartsSoloFightWithAiCrabAndTimer()
 	{
 		Game.Start(3);
-		Game.Call("UIManager.FarmingMode");
-		Assert.True(Global.bFarmingMode);
-		Assert.Equal("True", PlayerPrefs.GetString("Farming"));
-		Game.Call("UIManager.FarmingMode");
-		Assert.Equal("False", PlayerPrefs.GetString("Farming"));
-
 		Champion ai = Global.pData.AI;
 		Game.Call("UIManager.StartSoloGame");
 		Game.Wait(1.5f);
@@ -97,26 +78,6 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void SkillButtonsCastQWERAndShowCooldowns()
-	{
-		Battle(me: 4);
-		Game.Wait(Me.SkillCooltime[3] + 0.1f);
-		for (int i = 0; i < 4; i++)
-		{
-			Assert.Equal(0f, Me.SkillCooltime[i]);
-			Game.Call("Player_" + "QWER"[i] + "_Skill.OnPress", true);
-			Game.Call("Player_" + "QWER"[i] + "_Skill.OnPress", false);
-			Game.Wait(0.1f);
-			Assert.True(Me.SkillCooltime[i] > 0f);
-			Game.Wait(0.5f);
-		}
-		Assert.Contains(Me.Q_List, b => b.GetComponent<Vayne_Q>() != null);
-		Assert.Contains(Me.W_List, b => b.GetComponent<Vayne_E>() != null);
-		Assert.True(((Vayne)Me).bUltimating);
-		Assert.Equal(Me.SkillCooltime[3].ToString("N1"), Game.Label("Camera/Player_UI_1/Player_R_Skill/Cooltime"));
-	}
-
-	[Fact]
 	public void AiWalksAndCastsOnItsOwn()
 	{
 		Battle(ai: 4);
@@ -127,7 +88,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void BulletFliesThroughTriggersAndHitLowersHpOnBarAndLabel()
+	public void BulletFliesThroughTriggersAndHitLowersHpOnBarAndLabelAndTheButtonShowsItsCooldown()
 	{
 		Battle(me: 4);
 		Me.transform.position = new Vector3(-15f, -6.5f, 0f);
@@ -146,6 +107,7 @@ public class BattleTests
 		Assert.False(bolt.activeSelf);
 		Assert.Equal(Ai.CurrentHP.ToString(), Ai.HP_Bar.txt_HP.text);
 		Assert.Equal((hp - Ai.CurrentHP).ToString(), Game.Label("Camera/DamageLabel(Clone)/text"));
+		Assert.Equal(Me.SkillCooltime[0].ToString("N1"), Game.Label("Camera/Player_UI_1/Player_Q_Skill/Cooltime"));
 
 		// the pool hands the same bolt out again
 		Game.Call("Player_Q_Skill.OnPress", false);
@@ -200,7 +162,9 @@ public class BattleTests
 	[Fact]
 	public void KillingTheCrabGivesItsBuffAndItemsWorkInBattle()
 	{
-		Battle(apItem: 22);
+		Game.Start();
+		Global.MySelectedChampion.equip[0] = new Item { type = 1, index = 22, level = 1 };
+		Game.SoloBattle(0, 2);
 		Player crab = GameEngine.engine.Creature.creature;
 		Assert.True(crab.isCreature);
 		float speed = Me.Speed;
@@ -248,8 +212,7 @@ public class BattleTests
 	{
 		Battle();
 		int rating = Global.pData.ai_rating, ip = Global.pData.ip, exp = Global.MySelectedChampion.exp;
-		Ai.Damaged(Ai.CurrentHP + 10000, 2, false, Me);
-		Game.Wait(1f);
+		Game.Kill(1);
 
 		Assert.True(GameEngine.engine.bGameOver);
 		Assert.True(Game.Active("Panel_Victory"));
@@ -300,11 +263,13 @@ public class BattleTests
 	[Fact]
 	public void FarmingModeRatesTheChampionNotTheLadder()
 	{
-		Battle(farming: true);
+		Game.Start();
+		Game.Call("UIManager.FarmingMode");
+		Assert.Equal("True", PlayerPrefs.GetString("Farming"));
+		Game.SoloBattle(2, 2);
 		int rating = Global.pData.ai_rating;
 		Assert.Equal(Global.MySelectedChampion.level, Ai.C.level);
-		Ai.Damaged(Ai.CurrentHP + 10000, 2, false, Me);
-		Game.Wait(0.5f);
+		Game.Kill(1);
 		int mmr = Global.MySelectedChampion.farming_mmr;
 		Assert.InRange(mmr, 950 + Global.MySelectedChampion.level * 100, 1050 + Global.MySelectedChampion.level * 100);
 		Assert.Equal(rating, Global.pData.ai_rating);

@@ -11,8 +11,6 @@ public class ChampionTests
 
 	const string Skills = "UI Root/Camera/Skills/";
 
-	static string[] Notices() => Engine.ActiveObjects().Where(g => g.name == "txt_notice").Select(g => g.GetComponent<UILabel>().text).ToArray();
-
 	static void Open()
 	{
 		Game.Call("UIManager.OpenCharacterList");
@@ -109,17 +107,17 @@ public class ChampionTests
 		Open();
 		Arrow(1);
 		Game.Call("UIManager.BuyChampion");
-		Assert.Contains("Not enough IP.", Notices());
+		Assert.Contains("Not enough IP.", Game.Notices());
 		Arrow(3);
 		Global.pData.pvp_win = 9;
 		Game.Call("UIManager.BuyChampion");
-		Assert.Contains("Unlocked by winning 10 ranked PVP games (9/10)", Notices());
+		Assert.Contains("Unlocked by winning 10 ranked PVP games (9/10)", Game.Notices());
 		Global.pData.pvp_win = 10;
 		Game.Call("UIManager.BuyChampion");
 		Arrow(2);
 		Global.pData.pvp_tier = 3;
 		Game.Call("UIManager.BuyChampion");
-		Assert.Contains("Unlocked by reaching Gold tier in ranked PVP", Notices());
+		Assert.Contains("Unlocked by reaching Gold tier in ranked PVP", Game.Notices());
 		Global.pData.pvp_tier = 4;
 		Game.Call("UIManager.BuyChampion");
 		Assert.Equal(new[] { 0, 4, 6 }, Global.pData.Champs.Select(c => c.index));
@@ -177,15 +175,15 @@ public class ChampionTests
 		Game.Call("Items.Upgrade");
 		Assert.Equal(1, Global.pData.Items_Acc[1].level);
 		Equip("0_01");
-		Assert.Contains("Not enough IP.", Notices());
+		Assert.Contains("Not enough IP.", Game.Notices());
 		Global.GetIP(1000);
 		Equip("0_01");
 		Equip("1_0");
-		Assert.Contains("You can equip only one pair of boots.", Notices());
+		Assert.Contains("You can equip only one pair of boots.", Game.Notices());
 		Tab("@btn_AD");
 		foreach (string slot in new[] { "0_01", "0_02", "0_03", "0_05", "0_06", "0_08" })
 			Equip(slot);
-		Assert.Contains("All item slots are full.", Notices());
+		Assert.Contains("All item slots are full.", Game.Notices());
 		Assert.Equal(1000 - 50 - 50 - 60 - 50 - 70 - 70, Global.pData.ip);
 	}
 
@@ -205,7 +203,7 @@ public class ChampionTests
 		Assert.Equal("Lv.2", Game.Label("txt_ItemLevel"));
 		Assert.Equal("0/4", Game.Label("txt_ItemCards"));
 		Game.Call("Items.Upgrade");
-		Assert.Contains("Not enough IP.", Notices());
+		Assert.Contains("Not enough IP.", Game.Notices());
 		Global.pData.Items_Acc[0].level = 30;
 		Tab("@btn_Acc");
 		Game.Call("0_01.OnClick");
@@ -228,10 +226,10 @@ public class ChampionTests
 		Assert.Equal("Lv.1", Game.Label(Skills + "Skill_0/txt_SkillLevel"));
 		Assert.StartsWith("Fires a bolt that deals 48 ", Game.Label(Skills + "Skill_0/txt_SkillDescription"));
 		Game.Call("Skill_0.Upgrade");
-		Assert.Contains("Not enough IP.", Notices());
+		Assert.Contains("Not enough IP.", Game.Notices());
 		Global.GetIP(1000);
 		Game.Call("Skill_0.Upgrade");
-		Assert.Contains("Not enough skill cards.", Notices());
+		Assert.Contains("Not enough skill cards.", Game.Notices());
 		Assert.Equal(1, Global.MySelectedChampion.skill_levels[0]);
 	}
 

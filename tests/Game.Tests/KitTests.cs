@@ -8,14 +8,8 @@ public class KitTests
 	// (the aim arrow locks on a crowd-controlled enemy) and the crab is off the field.
 	static Player Battle(int me, int ai)
 	{
-		Game.Start(1);
-		Global.pData.Champs.Add(new ChampionInfo(me));
-		Global.pData.selected_champ = me;
-		Global.MySelectedChampion = Global.pData.GetMySelectedChampion(me);
-		Global.SetMyChampion();
-		Global.pData.AI = Global.SetAI(ai, 1000);
-		Game.Call("UIManager.StartSoloGame");
-		Game.Wait(0.5f);
+		Game.Start();
+		Game.SoloBattle(me, ai);
 		GameEngine.engine.Creature.gameObject.SetActive(false);
 		Player p = GameEngine.Players[0];
 		p.enemy.transform.position = new Vector3(p.transform.position.x, p.enemy.transform.position.y, 0f);

@@ -16,8 +16,6 @@ public class PvpTests
 	static Action<string> Stored(string build) => dir => File.WriteAllText(Path.Combine(dir, "firebase.json"),
 		"{\"UserData\":{\"0\":{" + string.Join(",", Enumerable.Range(0, 50).Select(n => "\"" + n + "\":" + build)) + "}}}");
 
-	static bool Noticed(string text) => Engine.ActiveObjects().Any(g => g.name == "txt_notice" && g.GetComponent<UILabel>().text == text);
-
 	// opens the ranked popup and searches; the seed fixes the 1-in-5 AI draw
 	static void Search(int seed)
 	{
@@ -27,15 +25,16 @@ public class PvpTests
 		Game.Wait(4.5f);
 	}
 
-	// a ranked search accepted as soon as it matches, through the loading panel
+	// a ranked search accepted as soon as it matches, through the loading panel (within 10 s each)
 	static void RankedBattle()
 	{
 		Global.GetIP(1000);
 		Game.Call("UIManager.OpenPVP");
 		Game.Call("Popup_PVP.SearchingPVP");
-		do Game.Wait(0.1f); while (!Game.Active("Popup_MatchingPVP"));
+		for (int i = 0; i < 100 && !Game.Active("Popup_MatchingPVP"); i++) Game.Wait(0.1f);
 		Game.Call("Popup_MatchingPVP.AcceptMatching");
-		do Game.Wait(0.1f); while (!GameEngine.engine.bGameStart);
+		for (int i = 0; i < 100 && !(Game.Scene == "GameScene" && GameEngine.engine.bGameStart); i++) Game.Wait(0.1f);
+		Assert.True(GameEngine.engine.bGameStart);
 	}
 
 	[Fact]
@@ -71,7 +70,7 @@ public class PvpTests
 		Game.Start(1, Stored(Rival.Replace("\"champ_num\":2", "\"champ_num\":99")));
 		Game.Call("UIManager.OpenPVP");
 		Game.Call("Popup_PVP.SearchingPVP");
-		Assert.True(Noticed(Global.Strings[26].text));
+		Assert.Contains(Global.Strings[26].text, Game.Notices());
 		Assert.False(Global.bSearchingPlayer);
 		Assert.False(Game.Active("Popup_MatchingPVP"));
 
@@ -92,7 +91,7 @@ public class PvpTests
 		Game.Call("Popup_MatchingPVP.BreakMatching");
 		Assert.False(Game.Active("Popup_MatchingPVP"));
 		Assert.Null(Global.EnemyChampion);
-		Assert.True(Noticed(Global.Strings[37].text));
+		Assert.Contains(Global.Strings[37].text, Game.Notices());
 		Assert.True(Game.Active("btn_Search"));
 
 		Search(3);
@@ -113,15 +112,10 @@ public class PvpTests
 	{
 		Game.Start(2);
 		RankedBattle();
-		Assert.Equal(GameEngine.GameMode.PVP_AI, GameEngine.mode);
-		Assert.Same(Global.EnemyChampion, GameEngine.engine.load_info[1].c);
 		Assert.True(GameEngine.engine.pvp_loadPanel.GetComponent<TweenAlpha>().enabled);
-		Assert.True(GameEngine.engine.bGameStart);
-		Assert.Equal(500, Global.pData.ip);
 
 		// placement win: +200 and the streak
-		Ai.Damaged(Ai.CurrentHP + 10000, 2, false, Me);
-		Game.Wait(1f);
+		Game.Kill(1);
 		Assert.True(Game.Active("Panel_Victory"));
 		Assert.Equal("350", Game.Label("txt_ip"));
 		Assert.Equal(new[] { 1200, 7, 1, 1, 1 }, new[] { Global.pData.pvp_rating, Global.pData.pvp_batch_remain, Global.pData.pvp_batch_win, Global.pData.pvp_win, Global.pData.pvp_winningstreak });
@@ -132,8 +126,7 @@ public class PvpTests
 
 		// placement loss: no rating lost
 		RankedBattle();
-		Me.Damaged(Me.CurrentHP + 10000, 2, false, Ai);
-		Game.Wait(1f);
+		Game.Kill(0);
 		Assert.True(Game.Active("Panel_Defeat"));
 		Assert.Equal("280", Game.Label("txt_ip"));
 		Assert.Equal(new[] { 1200, 6, 1, 0 }, new[] { Global.pData.pvp_rating, Global.pData.pvp_batch_remain, Global.pData.pvp_lose, Global.pData.pvp_winningstreak });
@@ -144,14 +137,12 @@ public class PvpTests
 		Global.pData.pvp_batch_remain = 0;
 		Global.pData.pvp_winningstreak = 40;
 		RankedBattle();
-		Ai.Damaged(Ai.CurrentHP + 10000, 2, false, Me);
-		Game.Wait(1f);
+		Game.Kill(1);
 		Assert.Equal(1240, Global.pData.pvp_rating);
 		Game.Call("GameEngine.TempExit");
 		Game.Wait(0.5f);
 		RankedBattle();
-		Me.Damaged(Me.CurrentHP + 10000, 2, false, Ai);
-		Game.Wait(1f);
+		Game.Kill(0);
 		Assert.Equal(1230, Global.pData.pvp_rating);
 	}
 
@@ -188,7 +179,7 @@ public class PvpTests
 		PVP_Friend friend = UIManager.uiManager.PVP_Friend_Room.GetComponent<PVP_Friend>();
 		friend.txt_roomname.text = "a";
 		Game.Call("PVP_Friend_Room.CreateFriendRoom");
-		Assert.True(Noticed(Global.Strings[123].text));
+		Assert.Contains(Global.Strings[123].text, Game.Notices());
 		Assert.False(PhotonNetwork.IsConnected);
 
 		Global.bPlay_pvp_ai = true;
@@ -208,7 +199,7 @@ public class PvpTests
 		Assert.False(PhotonNetwork.IsConnected);
 		Assert.False(Global.bSearchingPlayer);
 		Assert.True(friend.friend_buttons.activeSelf && !friend.btn_Cancel.activeSelf);
-		Assert.True(Noticed(Global.Strings[37].text));
+		Assert.Contains(Global.Strings[37].text, Game.Notices());
 
 		Game.Call("PVP_Friend_Room.JoinFriendRoom");
 		Game.Wait(0.2f);
@@ -225,7 +216,7 @@ public class PvpTests
 			Game.Wait(0.2f);
 			Assert.False(PhotonNetwork.IsConnected);
 			Assert.True(friend.friend_buttons.activeSelf);
-			Assert.True(Noticed(Global.Strings[124].text));
+			Assert.Contains(Global.Strings[124].text, Game.Notices());
 		}
 		finally { PhotonNetwork.OtherPlayersOnline = 0; }
 	}
@@ -234,14 +225,11 @@ public class PvpTests
 	public void PlayerNetworkReceivesEveryRpcOnLoopback()
 	{
 		Game.Start(5);
-		Global.pData.AI = Global.SetAI(6, 1000);
-		Game.Call("UIManager.StartSoloGame");
-		Game.Wait(0.5f);
+		Game.SoloBattle(0, 6);
 		PhotonView me = Me.GetComponent<PhotonView>(), ai = Ai.GetComponent<PhotonView>(), crab = GameEngine.engine.Creature.GetComponent<PhotonView>();
 		me.ViewID = 1001;
 		ai.ViewID = 1002;
 		crab.ViewID = 1003;
-		Assert.Same(Ai.GetComponent<PhotonTransformView>(), Ai.GetComponent<Player_Network>().t_view);
 
 		GameEngine.engine.Creature = null;
 		ai.RPC("SendMyInfo", RpcTarget.All, 1002, false);

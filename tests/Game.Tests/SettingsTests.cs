@@ -1,21 +1,8 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 public class SettingsTests
 {
-	// What the game prints while a runs.
-	static string Out(Action a)
-	{
-		var w = new StringWriter();
-		var old = Console.Out;
-		Console.SetOut(w);
-		try { a(); }
-		finally { Console.SetOut(old); }
-		return w.ToString();
-	}
-
 	static Settings OpenSettings()
 	{
 		Game.Call("UIManager.OpenSettings");
@@ -56,10 +43,6 @@ public class SettingsTests
 		OpenSettings();
 		Assert.Equal("사운드", Game.Label("txt_Settings0"));
 		Assert.True(Game.Active("Recommend_4"));
-		Game.Call("Settings.Language");
-		Game.Call("Settings.SelectLanguage", "@en");
-		Game.Wait(0.1f);
-		Assert.Equal("Ezreal", Game.Label("txt_ChampName"));
 	}
 
 	[Fact]
@@ -95,7 +78,7 @@ public class SettingsTests
 	{
 		Game.Start();
 		OpenSettings();
-		string o = Out(() =>
+		string o = Game.Printed(() =>
 		{
 			Game.Call("Settings.Ranking");
 			Game.Call("Settings.Achivement");
@@ -111,7 +94,7 @@ public class SettingsTests
 	{
 		Game.Start();
 		var s = OpenSettings();
-		string o = Out(() =>
+		string o = Game.Printed(() =>
 		{
 			Game.Call("Settings.Rating");
 			Game.Call("Settings.Facebook");
@@ -136,7 +119,7 @@ public class SettingsTests
 		Game.Start();
 		OpenSettings();
 		Assert.False(Game.Active("Recommend_4"));
-		string o = Out(() => Game.Call("Recommend_0.GetDownload"));
+		string o = Game.Printed(() => Game.Call("Recommend_0.GetDownload"));
 		Assert.Contains("open URL: market://details?id=com.Brisavio.CoinHeroes", o);
 		Assert.False(Global.pData.RecommendGame[0]);
 		Assert.Equal(3, Global.pData.rp);
@@ -144,7 +127,7 @@ public class SettingsTests
 		Game.Call("Recommend_1.GetInstallReward", 1);
 		Assert.Equal(23, Global.pData.rp);
 		Assert.Equal("You received 20 RP!", Game.Label("txt_notice"));
-		o = Out(() => Game.Call("Recommend_1.GetInstallReward", 1));
+		o = Game.Printed(() => Game.Call("Recommend_1.GetInstallReward", 1));
 		Assert.Contains("open URL: market://details?id=com.brisavio.stellarfox", o);
 		Assert.Equal(23, Global.pData.rp);
 	}

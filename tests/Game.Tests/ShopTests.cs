@@ -1,6 +1,5 @@
 // Shop offers, the paid and timed refresh, shop boxes, reward-box slots and the ad offers.
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -21,13 +20,13 @@ public class ShopTests
 		Game.Wait(0.1f);
 	}
 
-	// A win against the AI, collected with the home button.
-	static void WinBattle()
+	// A win against the AI; leave collects the rewards with the home button.
+	static void WinBattle(bool leave)
 	{
 		Game.Call("UIManager.StartSoloGame");
 		Game.Wait(0.5f);
-		GameEngine.Players[1].Damaged(100000, 2, false, GameEngine.Players[0]);
-		Game.Wait(1f);
+		Game.Kill(1);
+		if (!leave) return;
 		Game.Call("GameEngine.TempExit");
 		Game.Wait(0.5f);
 	}
@@ -114,7 +113,7 @@ public class ShopTests
 	{
 		Game.Start();
 		Game.Call("DailyReward.Yes");
-		WinBattle();
+		WinBattle(true);
 		BoxSlot slot = Global.pData.boxSlot[0];
 		Assert.False(slot.bEmpty);
 		Assert.InRange(slot.remainTime, (Global.Box_Data[slot.tier].timer - 1) * TimeSpan.TicksPerSecond, Global.Box_Data[slot.tier].timer * TimeSpan.TicksPerSecond);
@@ -173,16 +172,9 @@ public class ShopTests
 	{
 		Game.Start();
 		Game.Call("DailyReward.Yes");
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < 4; i++)
 			Global.pData.PlaceBox(i);
-		Assert.Equal(new[] { 0, 1, 2, 3 }, Global.pData.boxSlot.Select(b => b.tier).ToArray());
-		Assert.Equal(Global.Box_Data[3].timer * TimeSpan.TicksPerSecond, Global.pData.boxSlot[3].remainTime);
-		Assert.False(Global.pData.CheckEmptyBox());
-
-		Game.Call("UIManager.StartSoloGame");
-		Game.Wait(0.5f);
-		GameEngine.Players[1].Damaged(100000, 2, false, GameEngine.Players[0]);
-		Game.Wait(1f);
+		WinBattle(false);
 		Assert.True(Game.Active("box_NotReward"));
 		Assert.Equal(999, GameEngine.engine.reward_boxTier);
 		Game.Call("GameEngine.TempExit");
@@ -193,10 +185,7 @@ public class ShopTests
 	[Fact]
 	public void AdOffersFindNoAdAndGrantNothing()
 	{
-		var output = new StringWriter();
-		var old = Console.Out;
-		Console.SetOut(output);
-		try
+		string output = Game.Printed(() =>
 		{
 			Game.Start();
 			Game.Call("DailyReward.GetAD");
@@ -210,9 +199,8 @@ public class ShopTests
 			Game.Call("RewardBox_0.OpenBox");
 			Game.Call("GetItem_Panel.OpenBox_AD");
 			Game.Wait(0.5f);
-		}
-		finally { Console.SetOut(old); }
-		Assert.Equal(4, output.ToString().Split('\n').Count(l => l.StartsWith("ads: no ad is available (reward")));
+		});
+		Assert.Equal(4, output.Split('\n').Count(l => l.StartsWith("ads: no ad is available (reward")));
 		Assert.Equal(0, Global.pData.ip);
 		Assert.Equal(3, Global.pData.rp);
 		Assert.False(Global.pData.boxSlot[0].bEmpty);

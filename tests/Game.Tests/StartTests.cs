@@ -7,7 +7,7 @@ using Xunit;
 
 public class StartTests
 {
-	// Plays a first session, lets edit change the saved progress, and returns the save file.
+	// Plays a first start, lets edit change the saved progress, and returns the save file.
 	static string SavedGame(Action<PlayerData> edit)
 	{
 		Game.Start();
@@ -24,10 +24,7 @@ public class StartTests
 	[Fact]
 	public void StartsIntoTheMainScreenWithTheDailyRewardAndEveryPanelShowsWithoutError()
 	{
-		var err = new StringWriter();
-		var old = Console.Error;
-		Console.SetError(err);
-		try
+		string log = Game.Printed(() =>
 		{
 			Game.Start();
 			Assert.Equal("MainScene", Game.Scene);
@@ -50,10 +47,9 @@ public class StartTests
 				Game.Wait(0.1f);
 				Global.ClosePopup(popup);
 			}
-		}
-		finally { Console.SetError(old); }
-		Assert.DoesNotContain("Exception", err.ToString());
-		Assert.DoesNotContain("Error", err.ToString());
+		});
+		Assert.DoesNotContain("Exception", log);
+		Assert.DoesNotContain("Error", log);
 	}
 
 	[Fact]
@@ -112,9 +108,8 @@ public class StartTests
 		Assert.Equal("Quit the game?", Game.Label("txt_Exit"));
 		Game.Call("UIManager.PopupClose", "@Exit_Popup");
 		Assert.False(Game.Active("Exit_Popup"));
-		Application.exitOnQuit = false;
-		Application.isQuitting = false;
-		Global.OpenUI(UIManager.uiManager.Exit_Popup);
+		Engine.HoldKey(KeyCode.Escape, 0.1f);
+		Game.Wait(0.3f);
 		Global.GetIP(50);
 		Game.Call("UIManager.ExitGame");
 		Assert.True(Application.isQuitting);

@@ -17,9 +17,6 @@ public class BattlePanel_Status : MonoBehaviour
 
 	void OnEnable()
 	{
-		if (champ == null)
-			return;
-
 		// CheckTier also stores the tier as the player's own; this panel only shows it
 		int ai_tier = Global.pData.ai_tier;
 		Global.CheckTier(rating, img_tier, txt_tier, null);

@@ -46,7 +46,7 @@ public class ChampionInfo
 			exp -= CheckNeedEXP();
 			level++;
 
-			if (Global.global != null && Global.global.isLightVersion && level < lightSkillUp.Length)
+			if (Global.global.isLightVersion)
 			{
 				int s = lightSkillUp[level];
 				if (Global.Skill_Data[index][s].available_upgrade)

@@ -16,9 +16,6 @@ public class HP_Status : MonoBehaviour
 
 	void LateUpdate()
 	{
-		if (p == null)
-			return;
-
 		transform.position = p.transform.position + new Vector3(0f, 1.5f, 0f);
 
 		if (ccTime > 0f)
@@ -33,8 +30,6 @@ public class HP_Status : MonoBehaviour
 	{
 		int hp = Mathf.Max(p.CurrentHP, 0);
 		float total = Mathf.Max(p.MaxHP, hp + p.nBasicShield_Current + p.nSpell_Shield_Current);
-		if (total <= 0f)
-			total = 1f;
 
 		img_HP.fillAmount = hp / total;
 		img_Shield.fillAmount = (hp + p.nBasicShield_Current) / total;

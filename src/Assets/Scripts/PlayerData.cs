@@ -72,13 +72,10 @@ public class PlayerData
 		for (int c = 0; c < data.Champs.Count; c++)
 		{
 			Item[] equip = data.Champs[c].equip;
-			for (int k = 0; equip != null && k < equip.Length; k++)
+			for (int k = 0; k < equip.Length; k++)
 			{
-				if (equip[k] == null || equip[k].index == 999)
-					continue;
-				Item[] list = Global.GetMyItemListInfo(equip[k].type);
-				if (list != null && equip[k].index < list.Length && list[equip[k].index] != null)
-					equip[k] = list[equip[k].index];
+				if (equip[k].index != 999)
+					equip[k] = Global.GetMyItemListInfo(equip[k].type)[equip[k].index];
 			}
 		}
 

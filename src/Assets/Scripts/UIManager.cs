@@ -16,8 +16,6 @@ public class UIManager : MonoBehaviour
 	public UILabel txt_GetFreeRP_3;
 
 	public UILabel txt_ChampName;
-	public UILabel txt_ChampLevel;
-	public UISprite img_ChampPortrait;
 	public ChampionStatInfo c_info;
 	public Champ_EquipSlot[] Champ_Item;
 
@@ -57,13 +55,7 @@ public class UIManager : MonoBehaviour
 		GetComponent<AudioSource>().enabled = !Global.bMute;
 
 		CheckGoods();
-
-		txt_ChampName.text = Global.ChampName[Global.MySelectedChampion.index].text;
-		txt_ChampLevel.text = "Lv." + Global.MySelectedChampion.level;
-		img_ChampPortrait.spriteName = "portrait_" + Global.MySelectedChampion.index;
-		c_info.champ = Global.MyChampion;
-		c_info.CheckChampionStatus();
-		CheckChampionsEquipment();
+		ShowMyChampion();
 
 		for (int i = 0; i < RewardBox.Length; i++)
 		{
@@ -108,9 +100,6 @@ public class UIManager : MonoBehaviour
 	public void MainMenu(GameObject tab)
 	{
 		int n = Array.IndexOf(Tabs, tab);
-		if (n < 0)
-			return;
-
 		nSelectedTab = n;
 		for (int i = 0; i < MainUI.Length; i++)
 		{
@@ -182,16 +171,19 @@ public class UIManager : MonoBehaviour
 		Global.pData.selected_champ = nSelectChampion;
 		Global.MySelectedChampion = Global.pData.GetMySelectedChampion(nSelectChampion);
 		Global.SetMyChampion();
-		txt_ChampName.text = Global.ChampName[Global.MySelectedChampion.index].text;
-		txt_ChampLevel.text = "Lv." + Global.MySelectedChampion.level;
-		img_ChampPortrait.spriteName = "portrait_" + Global.MySelectedChampion.index;
-		c_info.champ = Global.MyChampion;
-		c_info.CheckChampionStatus();
-		CheckChampionsEquipment();
+		ShowMyChampion();
 		CheckAlarm();
 		CharacterListButton[0].SetActive(false);
 		CharacterListButton[1].SetActive(true);
 		PlayerData.Save();
+	}
+
+	void ShowMyChampion()
+	{
+		txt_ChampName.text = Global.ChampName[Global.MySelectedChampion.index].text;
+		c_info.champ = Global.MyChampion;
+		c_info.CheckChampionStatus();
+		CheckChampionsEquipment();
 	}
 
 	public void PopupClose(GameObject popup)
@@ -215,7 +207,7 @@ public class UIManager : MonoBehaviour
 		for (int i = 0; i < Champ_Item.Length; i++)
 		{
 			Item equip = Global.MySelectedChampion.equip[i];
-			Champ_Item[i].item = (equip == null || equip.index == 999) ? null : Global.PickItemData(equip);
+			Champ_Item[i].item = equip.index == 999 ? null : Global.PickItemData(equip);
 			Champ_Item[i].Setting();
 		}
 	}

@@ -19,15 +19,10 @@ public class Global : MonoBehaviour
 	public enum Layers { Monster = 11 }
 	public enum PlayerIndex { p1, p2 }
 	public enum Sound {
-		Click = 0, Buy, PopupOpen, PopupClose, BoxOpen, Upgrade, Ani_Failed, Seraph_Shield, Deadman_Hit, Draktharr_Hit,
-		Ezreal_Q = 10, Ezreal_W, Ezreal_E, Ezreal_W_Hit, Ezreal_W_Proc, Ezreal_R, Ezreal_Q_Hit, Ezreal_R_Hit, Ezreal_Dead, FrozenGauntlet, Reward,
-		Kennen_Dead = 21, Kennen_E, Kennen_E_End, Kennen_Q_Hit, Kennen_Q, Kennen_R, Kennen_R_Hit, Kennen_Stun, Kennen_W,
-		Leblanc_Dead = 30, Leblanc_Q, Leblanc_W, Leblanc_E, Leblanc_Q_Hit, Leblanc_E_2, CommonDash, Leblanc_W_Hit, Leblanc_W_Chain, Leblanc_R, LevelUp,
-		Lucian_Dead = 41, Lucian_E, Lucian_Passive_Hit, Lucian_Passive, Lucian_Q, Lucian_R_Hit, Lucian_R_Shot, Lucian_R, Lucian_W_Hit, Lucian_W,
-		Luden = 51, Spell_Shield, Item_Proc, Item_Charged, Sterak, GetItem, GetGold, GetCard, TierUp, TierDown, Countdown, Win, Lose, Match, Match_Decline, Search_Cancel,
-		Ahri_Q = 67, Ahri_Dead, Ahri_W, Ahri_W2, Ahri_E, Ahri_R_Dash, Ahri_R, Ahri_Q_Hit, Ahri_E_Hit, Ahri_Passive,
-		Vayne_Dead = 77, Vayne_E, Vayne_Q_Hit, Vayne_Q, Vayne_R, Vayne_Silver_Bolts, Vayne_W_Hit,
-		Yasuo_Dead = 84, Yasuo_E, Yasuo_Shield, Yasuo_Q_Cast, Yasuo_Q2_Cast, Yasuo_Q3_Cast, Yasuo_Q, Yasuo_EQ, Yasuo_Q2, Yasuo_Q3, Yasuo_R, Yasuo_W, Vayne_W
+		Ani_Failed = 6, Ezreal_Q = 10, Ezreal_W, Ezreal_E, Ezreal_R = 15, Ezreal_Q_Hit,
+		Leblanc_Q = 31, Leblanc_W, Leblanc_E, Leblanc_E_2 = 35, CommonDash,
+		Ahri_Q = 67, Ahri_W = 69, Ahri_W2, Ahri_E, Ahri_R_Dash, Ahri_R, Ahri_Q_Hit, Ahri_E_Hit,
+		Yasuo_Q = 90, Yasuo_Q2 = 92, Yasuo_Q3
 	}
 	public bool isLightVersion;
 

@@ -13,7 +13,7 @@ public class Ezreal_E : Bullet
     void OnEnable()
     {
         target = e;
-        if (e != null && e.b_Ez_W_Hit <= 0 && e.GetComponent<Leblanc>() != null && e.GetComponent<Leblanc>().MirrorPassive != null)
+        if (e.b_Ez_W_Hit <= 0 && e.GetComponent<Leblanc>() != null && e.GetComponent<Leblanc>().MirrorPassive != null)
         {
             target = e.GetComponent<Leblanc>().MirrorPassive;
         }
