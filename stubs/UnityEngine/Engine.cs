@@ -14,7 +14,8 @@ namespace UnityEngine
 	public static partial class Engine
 	{
 		public const float Step = 1f / 60f;
-		internal static double time, unscaledTime;
+		internal static double time, unscaledTime, fixedTime;
+		internal static bool inFixedStep;
 		internal static int frameCount;
 		internal static float timeScale = 1f;
 
@@ -225,8 +226,13 @@ namespace UnityEngine
 			time += Step * timeScale;
 			loop.Pump();
 			Pass(Msg.Start);
-			Pass(Msg.FixedUpdate);
-			Triggers();
+			// fixed steps follow scaled time as Unity's do: one a frame at full speed, hardly any while the game is slowed down
+			for (inFixedStep = true; fixedTime + Step <= time + 1e-9; fixedTime += Step)
+			{
+				Pass(Msg.FixedUpdate);
+				Triggers();
+			}
+			inFixedStep = false;
 			Pass(Msg.Update);
 			RunCoroutines();
 			Pass(Msg.LateUpdate);
@@ -337,7 +343,7 @@ namespace UnityEngine
 			building = templateDepth = 0;
 			built = null;
 			loop = new LoopScheduler();
-			time = unscaledTime = 0;
+			time = unscaledTime = fixedTime = 0;
 			frameCount = 0;
 			timeScale = 1f;
 			PlayerPrefs.Reload();
@@ -374,7 +380,7 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float deltaTime => Engine.Step * Engine.timeScale;
+		public static float deltaTime => Engine.inFixedStep ? Engine.Step : Engine.Step * Engine.timeScale;
 		public static float unscaledDeltaTime => Engine.Step;
 		public static float timeScale { get => Engine.timeScale; set => Engine.timeScale = value; }
 	}
