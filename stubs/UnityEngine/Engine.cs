@@ -290,7 +290,8 @@ namespace UnityEngine
 			return objects.FirstOrDefault(g => !g.destroyed && g.name == name && g.activeInHierarchy);
 		}
 
-		/// <summary>What an NGUI button does: invokes method on a MonoBehaviour of the active object (name or path A/B) that has it.</summary>
+		/// <summary>What an NGUI button does: invokes method on a MonoBehaviour of the active object (name or path A/B), or of its nearest parent, that has it;
+		/// a disabled button, the named one or one passed, runs no click handler, though its object still gets the touch messages.</summary>
 		public static object Call(string objectPathOrName, string method, params object[] args)
 		{
 			args = args ?? new object[0];
@@ -298,13 +299,16 @@ namespace UnityEngine
 				? new[] { Find(objectPathOrName) }.Where(g => g != null)
 				: objects.Where(g => !g.destroyed && g.name == objectPathOrName && g.activeInHierarchy).ToArray();
 			foreach (var go in candidates)
-				foreach (var b in go.components.OfType<MonoBehaviour>().ToArray())
+				for (var h = go.transform; h != null; h = h.parent)
+				foreach (var b in h.gameObject.components.OfType<MonoBehaviour>().ToArray())
 					for (var t = b.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
 						foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 						{
 							var ps = m.GetParameters();
 							if (m.Name != method || m.IsGenericMethodDefinition || ps.Length < args.Length || ps.Skip(args.Length).Any(p => !p.IsOptional)) continue;
 							var conv = ps.Select((p, i) => i < args.Length ? ConvertArg(args[i], p.ParameterType) : p.DefaultValue).ToArray();
+							var off = touchMessages.Contains(method) ? null : args.OfType<GameObject>().Prepend(go).FirstOrDefault(g => g.GetComponent<UIButton>() is UIButton u && !u.enabled);
+							if (off != null) { Console.WriteLine("button " + off.name + " is disabled"); return null; }
 							return OnLoop(() =>
 							{
 								try { return m.Invoke(b, conv); }
@@ -313,6 +317,8 @@ namespace UnityEngine
 						}
 			throw new InvalidOperationException("no active object '" + objectPathOrName + "' with a method '" + method + "'");
 		}
+
+		static readonly string[] touchMessages = { "OnPress", "OnClick", "OnDrag" };
 
 		static object ConvertArg(object a, Type p)
 		{

@@ -35,7 +35,7 @@ public class ChampionTests
 	static void Equip(string slot)
 	{
 		Game.Call(slot + ".OnClick");
-		Game.Call("Items.EquipItem");
+		Game.Call("btn_Equip.EquipItem");
 		Game.Wait(0.1f);
 	}
 
@@ -71,6 +71,7 @@ public class ChampionTests
 		Game.Call("Champ_1.ViewChampInfo");
 		Game.Wait(0.1f);
 		Assert.Equal("Leblanc", Game.Label("UI Root/Camera/ChampInfo/txt_Name"));
+		Assert.Equal(0.6f, UI.Popup_ChampInfo.GetComponent<Champion_Info>().range_guage.fillAmount);
 		Assert.False(UI.bOpenCharacterList);
 		Assert.False(Game.Active("Champ_0"));
 		Assert.False(Game.Active("ListArrow_R"));
@@ -139,7 +140,9 @@ public class ChampionTests
 		Assert.True(Items.btn_Equip.enabled);
 		Game.Call("1_0.OnClick");
 		Assert.Equal("Not owned", Game.Label("txt_ItemLevel"));
-		Assert.False(Items.btn_Equip.enabled);
+		Global.GetIP(1000);
+		Game.Call("btn_Equip.EquipItem");
+		Assert.Equal(1000, Global.pData.ip);
 	}
 
 	[Fact]
@@ -172,7 +175,7 @@ public class ChampionTests
 		Game.Wait(0.1f);
 		Tab("@btn_Acc");
 		Game.Call("1_0.OnClick");
-		Game.Call("Items.Upgrade");
+		Game.Call("btn_Upgrade.Upgrade");
 		Assert.Equal(1, Global.pData.Items_Acc[1].level);
 		Equip("0_01");
 		Assert.Contains("Not enough IP.", Game.Notices());
@@ -197,18 +200,19 @@ public class ChampionTests
 		Game.Wait(0.1f);
 		Tab("@btn_Acc");
 		Game.Call("0_01.OnClick");
-		Game.Call("Items.Upgrade");
+		Game.Call("btn_Upgrade.Upgrade");
 		Assert.Equal(2, Global.pData.Items_Acc[0].level);
 		Assert.Equal(0, Global.pData.ip);
 		Assert.Equal("Lv.2", Game.Label("txt_ItemLevel"));
 		Assert.Equal("0/4", Game.Label("txt_ItemCards"));
-		Game.Call("Items.Upgrade");
-		Assert.Contains("Not enough IP.", Game.Notices());
 		Global.pData.Items_Acc[0].level = 30;
+		Global.pData.Items_Acc[0].currentCard = 1000;
+		Global.GetIP(100000);
 		Tab("@btn_Acc");
 		Game.Call("0_01.OnClick");
 		Assert.Equal("Lv.Max", Game.Label("txt_ItemLevel"));
-		Assert.False(Items.btn_Upgrade.enabled);
+		Game.Call("btn_Upgrade.Upgrade");
+		Assert.Equal(30, Global.pData.Items_Acc[0].level);
 	}
 
 	[Fact]

@@ -32,7 +32,7 @@ public class PvpTests
 		Game.Call("UIManager.OpenPVP");
 		Game.Call("Popup_PVP.SearchingPVP");
 		for (int i = 0; i < 100 && !Game.Active("Popup_MatchingPVP"); i++) Game.Wait(0.1f);
-		Game.Call("Popup_MatchingPVP.AcceptMatching");
+		Game.Call("btn_Accept.AcceptMatching");
 		for (int i = 0; i < 100 && !(Game.Scene == "GameScene" && GameEngine.engine.bGameStart); i++) Game.Wait(0.1f);
 		Assert.True(GameEngine.engine.bGameStart);
 	}
@@ -52,7 +52,7 @@ public class PvpTests
 		Assert.Equal(49, tree.Split("Rival").Length - 1);
 		Assert.Contains("\"userid\": \"Player", tree);
 
-		Game.Call("Popup_MatchingPVP.AcceptMatching");
+		Game.Call("btn_Accept.AcceptMatching");
 		Game.Wait(0.5f);
 		Assert.Equal("GameScene", Game.Scene);
 		Assert.Equal(GameEngine.GameMode.PVP_AI, GameEngine.mode);
@@ -79,7 +79,7 @@ public class PvpTests
 		Assert.True(Game.Active("Popup_MatchingPVP"));
 		Assert.NotEqual(99, Global.EnemyChampion.index);
 		Assert.InRange(Global.EnemyChampion.rating, 990, 1010);
-		Game.Call("Popup_MatchingPVP.BreakMatching");
+		Game.Call("btn_Decline.BreakMatching");
 	}
 
 	[Fact]
@@ -88,7 +88,7 @@ public class PvpTests
 		Game.Start();
 		Global.GetIP(500);
 		Search(3);
-		Game.Call("Popup_MatchingPVP.BreakMatching");
+		Game.Call("btn_Decline.BreakMatching");
 		Assert.False(Game.Active("Popup_MatchingPVP"));
 		Assert.Null(Global.EnemyChampion);
 		Assert.Contains(Global.Strings[37].text, Game.Notices());

@@ -47,10 +47,12 @@ public class ShopTests
 		Assert.Equal(5, Global.MySelectedChampion.skill_Cards[1]);
 		Assert.Equal("Sold out", Game.Label("txt_ItemListPrice0"));
 		Assert.False(UIManager.uiManager.MainUI[3].GetComponent<Shop>().btn_ItemList[0].enabled);
+		Global.GetIP(2500);
+		Game.Call("Shop.BuyItem", "@0");
 
 		int cards = ItemCards, price = Global.pData.ShopList[1].price;
 		Game.Call("Shop.BuyItem", "@1");
-		Assert.Equal(500 - price, Global.pData.ip);
+		Assert.Equal(3000 - price, Global.pData.ip);
 		Assert.Equal(cards + 5, ItemCards);
 
 		Global.pData.refreshShopList = TimeSpan.TicksPerSecond / 2;
@@ -149,6 +151,7 @@ public class ShopTests
 		Game.Call("UIManager.PopupClose", "@GetItem_Panel");
 
 		Global.pData.PlaceBox(1);
+		UIManager.uiManager.RewardBox[0].BoxSetting();
 		Global.GetRP(199 - Global.pData.rp);
 		Game.Call("UIManager.MainMenu", "@btn_Home");
 		Game.Call("RewardBox_0.OpenBox");
@@ -190,6 +193,7 @@ public class ShopTests
 			Game.Start();
 			Game.Call("DailyReward.GetAD");
 			Global.pData.PlaceBox(0);
+			UIManager.uiManager.RewardBox[0].BoxSetting();
 			OpenShop();
 			Game.Call("Shop.GetIP_AD");
 			Game.Call("UIManager.GetRP_AD");

@@ -73,8 +73,9 @@ public class StartTests
 		Game.Wait(0.1f);
 		Assert.Equal("Open!", Game.Label(Box + "OpenText"));
 
-		StartFrom(SavedGame(d => d.PlayTime = DateTime.Now.AddDays(-1).Ticks));
+		StartFrom(SavedGame(d => { d.PlaceBox(0); d.PlayTime = DateTime.Now.AddDays(-1).Ticks; }));
 		Assert.True(Game.Active("DailyReward"));
+		Assert.Equal("Open!", Game.Label(Box + "OpenText"));
 		Assert.Equal(6, Global.pData.rp);
 	}
 

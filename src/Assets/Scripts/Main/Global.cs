@@ -780,8 +780,6 @@ public class Global : MonoBehaviour
 			yield return null;
 		}
 
-		CheckDaily();
-
         for (int i = 0; i < pData.Champs.Count; i++)
 		{
             if (pData.Champs[i].farming_mmr <= 0)
@@ -1167,6 +1165,7 @@ public class Global : MonoBehaviour
 					t.lifesteal = Convert.ToSingle(xe.GetAttribute("lifesteal"));
 					t.ap_pierce = Convert.ToInt32(xe.GetAttribute("ap_pierce"));
 					t.ad_pierce = Convert.ToInt32(xe.GetAttribute("ad_pierce"));
+					t.range = Convert.ToSingle(xe.GetAttribute("range"));
 					Champion_Base.Add(t);
 					count5++;
 				}
