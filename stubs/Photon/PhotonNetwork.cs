@@ -1,4 +1,4 @@
-// Stands in for PUN 2's PhotonNetwork and the game server: one client, rooms kept in this process, callbacks delivered on a later frame.
+// Stands in for PUN 2's PhotonNetwork and the game server: one client (a test may add a second player to its room), rooms kept in this process, callbacks delivered on a later frame.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -33,6 +33,15 @@ namespace Photon.Pun
 		public static Player[] PlayerListOthers
 		{
 			get { return InRoom ? CurrentRoom.players.Where(p => p != LocalPlayer).ToArray() : new Player[0]; }
+		}
+
+		// a second player entering the room (or leaving it), as PUN tells it: a test's stand-in for another client
+		public static Player OtherPlayer(bool enters)
+		{
+			Player other = enters ? new Player(2) : PlayerListOthers[0];
+			if (enters) CurrentRoom.players.Add(other); else CurrentRoom.players.Remove(other);
+			Enqueue(t => { if (enters) t.OnPlayerEnteredRoom(other); else t.OnPlayerLeftRoom(other); });
+			return other;
 		}
 
 		public static bool ConnectUsingSettings()

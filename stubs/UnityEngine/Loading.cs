@@ -38,6 +38,8 @@ namespace UnityEngine
 			try { code(); }
 			catch (Exception e) { LogException(e); }
 			foreach (var g in mine.ToArray()) FillBlanks(g, 0);
+			// a prefab is loaded whole, as from its file: what its code destroyed is gone before anything copies it
+			if (template) foreach (var o in toDestroy.ToArray()) if (o is GameObject { template: true }) { toDestroy.Remove(o); DestroyNow(o, false); }
 			if (template) templateDepth--;
 			building--;
 			built = saved;
@@ -85,8 +87,9 @@ namespace UnityEngine
 			return prefabCache[path] = root;
 		}
 
+		// a PhotonView reference left empty is filled by the code at run time, so it stays empty
 		static bool IsBlankType(Type t) => t == typeof(GameObject)
-			|| (typeof(Component).IsAssignableFrom(t) && t.Assembly == typeof(Component).Assembly && !t.IsAbstract);
+			|| (typeof(Component).IsAssignableFrom(t) && t.Assembly == typeof(Component).Assembly && !t.IsAbstract && t != typeof(Photon.Pun.PhotonView));
 
 		static void FillBlanks(GameObject go, int depth)
 		{

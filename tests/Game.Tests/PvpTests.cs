@@ -221,6 +221,46 @@ public class PvpTests
 		finally { PhotonNetwork.OtherPlayersOnline = 0; }
 	}
 
+	// a friend room that a second player joins as PUN delivers it: their build, then, in GameScene, their champion and its SendMyInfo
+	static void FriendBattle()
+	{
+		Game.Call("UIManager.OpenFriendRoom");
+		UIManager.uiManager.PVP_Friend_Room.GetComponent<PVP_Friend>().txt_roomname.text = "room2";
+		Game.Call("PVP_Friend_Room.CreateFriendRoom");
+		Game.Wait(0.2f);
+		PhotonNetwork.OtherPlayer(true).CustomProperties = EZ_PhotonNetwork.ez_network.PrepareNetworkData();
+		Game.Wait(0.1f);
+		Game.Call("Popup_MatchingPVP.AcceptMatching");
+		Game.Wait(1.5f);
+		PhotonView theirs = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Ezreal_1")).GetComponent<PhotonView>();
+		theirs.ViewID = 2001;
+		theirs.RPC("SendMyInfo", RpcTarget.All, 2001, false);
+		Game.Wait(6.5f);
+	}
+
+	[Fact]
+	public void FriendBattleStartsMyChampionAtZeroHpDiesAndTheOtherLeavingWins()
+	{
+		Game.Start(6);
+		Assert.DoesNotContain("Exception", Game.Printed(FriendBattle));
+		Assert.Equal(GameEngine.GameMode.PVP, GameEngine.mode);
+		Assert.True(GameEngine.engine.bGameStart && Me.p_view.IsMine && Ai.p_view.ViewID == 2001);
+		Game.Call("Player_Q_Skill.OnPress", true);
+		Assert.Contains(Me.Q_List, b => b.activeSelf);
+		Game.Kill(0);
+		Assert.True(Me.bDead && Game.Active("Panel_Defeat"));
+
+		// the winner leaves, then a new battle, which their leaving wins
+		PhotonNetwork.OtherPlayer(false);
+		Game.Call("GameEngine.TempExit");
+		Game.Wait(0.5f);
+		FriendBattle();
+		PhotonNetwork.OtherPlayer(false);
+		Game.Wait(0.1f);
+		Assert.True(Game.Active("Panel_Victory"));
+		Assert.False(PhotonNetwork.IsConnected);
+	}
+
 	[Fact]
 	public void PlayerNetworkReceivesEveryRpcOnLoopback()
 	{

@@ -1,3 +1,4 @@
+using Photon.Pun;
 using UnityEngine;
 
 public class HP_Status : MonoBehaviour
@@ -26,8 +27,11 @@ public class HP_Status : MonoBehaviour
 		}
 	}
 
+	// in a Photon battle the owner's client says its champion's HP to all clients
 	public void HPStatus(bool bRPC)
 	{
+		if (GameEngine.mode == GameEngine.GameMode.PVP && !bRPC && p.p_view.IsMine)
+			p.p_view.RPC("SendHP", RpcTarget.All, p.CurrentHP);
 		int hp = Mathf.Max(p.CurrentHP, 0);
 		float total = Mathf.Max(p.MaxHP, hp + p.nBasicShield_Current + p.nSpell_Shield_Current);
 

@@ -93,6 +93,15 @@ public class Player_Network : MonoBehaviour
 		}
 	}
 
+	// the HP the champion's owner says, on every client
+	[PunRPC]
+	void SendHP(int hp)
+	{
+		Player c = GetComponent<Player>();
+		c.CurrentHP = hp;
+		c.CheckHP(true);
+	}
+
 	// a charged item is ready: Statikk (0,29), Luden (1,13), Deadman (2,14)
 	[PunRPC]
 	void ChargingItem(int playerIndex, int itemType, int itemIndex)
