@@ -230,7 +230,7 @@ public class PvpTests
 		Game.Wait(0.2f);
 		PhotonNetwork.OtherPlayer(true).CustomProperties = EZ_PhotonNetwork.ez_network.PrepareNetworkData();
 		Game.Wait(0.1f);
-		Game.Call("Popup_MatchingPVP.AcceptMatching");
+		Game.Call("btn_Accept.AcceptMatching");
 		Game.Wait(1.5f);
 		PhotonView theirs = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Ezreal_1")).GetComponent<PhotonView>();
 		theirs.ViewID = 2001;
