@@ -15,7 +15,7 @@ public static partial class Scenes
 		"Leblanc_Q_Hit", "Leblanc_Q_Hit_R", "HitEffect", "Ezreal_W_Hit", "Ezreal_R_Hit", "Kennen_Q_Hit", "Kennen_R_Hit",
 		"Lucian_Q_Hit", "Lucian_PassiveHit", "Lucian_R_Hit", "Ahri_Q_Hit", "Ahri_W_Hit", "Ahri_E_Hit", "Vayne_Q_Hit",
 		"Vayne_QStack_Hit", "Vayne_W_Hit", "Yasuo_Q_Hit", "Yasuo_R_Hit", "Dragtharr_Hit_Effect", "Stormrazor_Hit_Effect",
-		"Stattik_Hit_Effect", "Deadman_Hit_Effect", "Gunblade_Hit_Effect", "Ruden_Hit_Effect" };
+		"Stattik_Hit_Effect", "Deadman_Hit_Effect", "Gunblade_Hit_Effect", "Ruden_Effect" };
 
 	static partial void RegisterPrefabs()
 	{

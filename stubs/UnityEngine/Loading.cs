@@ -103,6 +103,8 @@ namespace UnityEngine
 					{
 						if (Object.IsNull(v as Object)) f.SetValue(c, Blank(go, f.Name, ft, depth));
 					}
+					// a field of a [Serializable] class holds a default instance, as Unity's serializer gives it
+					else if (v == null && SerializableClass(ft)) f.SetValue(c, Activator.CreateInstance(ft, true));
 					else if (v is IList list && ElementType(ft) is Type et && IsBlankType(et))
 					{
 						for (int i = 0; i < list.Count; i++)

@@ -181,6 +181,35 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void SlowingDraktharrAndLudenProcsHitTheCrabAndTheBoltStopsThere()
+	{
+		Game.Start();
+		// Hextech Gunblade (slows), Draktharr and Luden's Echo
+		Global.MySelectedChampion.equip[0] = new Item { type = 1, index = 22, level = 1 };
+		Global.MySelectedChampion.equip[1] = new Item { type = 0, index = 18, level = 1 };
+		Global.MySelectedChampion.equip[2] = new Item { type = 1, index = 13, level = 1 };
+		Game.SoloBattle(0, 2);
+		Player crab = GameEngine.engine.Creature.creature;
+		// Luden's Echo charges as the champion walks
+		Engine.HoldKey(KeyCode.RightArrow, 4f);
+		Game.Wait(4f);
+		Me.transform.position = new Vector3(-15f, -6.5f, 0f);
+		Ai.transform.position = new Vector3(-15f, 6.5f, 0f);
+		crab.transform.position = new Vector3(-15f, 0f, 0f);
+		Ai.bRooted = crab.bRooted = true;
+		Ai.fRootTime = crab.fRootTime = 5f;
+		Game.Wait(0.1f);
+		int hp = crab.CurrentHP, aiHp = Ai.CurrentHP;
+		string log = Game.Printed(() =>
+		{
+			Game.Call("Player_Q_Skill.OnPress", true);
+			Game.Wait(0.5f);
+		});
+		Assert.DoesNotContain("Exception", log);
+		Assert.True(hp - crab.CurrentHP > 275 && crab.item_slow > 0 && Ai.CurrentHP == aiHp && Me.Ruden_Hit_Effect.activeSelf);
+	}
+
+	[Fact]
 	public void PauseResumesByButtonAndEscapeAndDesertingCostsRating()
 	{
 		Battle();
@@ -211,7 +240,8 @@ public class BattleTests
 	public void WinShowsRewardsAndCollectingPlacesTheBoxAndIp()
 	{
 		Battle();
-		int rating = Global.pData.ai_rating, ip = Global.pData.ip, exp = Global.MySelectedChampion.exp;
+		Global.MySelectedChampion.exp = 99;
+		int rating = Global.pData.ai_rating, ip = Global.pData.ip;
 		Game.Kill(1);
 
 		Assert.True(GameEngine.engine.bGameOver);
@@ -219,7 +249,7 @@ public class BattleTests
 		Assert.True(Game.Active("Reward_Panel"));
 		Assert.Equal((100 + rating / 20).ToString(), Game.Label("txt_ip"));
 		Assert.Equal(rating + 10, Global.pData.ai_rating);
-		Assert.True(Global.MySelectedChampion.exp > exp || Global.MySelectedChampion.level > 0);
+		Assert.Equal(1, Global.MySelectedChampion.level);
 		Assert.True(Game.Active("box_Reward"));
 
 		// no ad: continue and box upgrade change nothing
@@ -230,12 +260,14 @@ public class BattleTests
 		Game.Call("GameEngine.NextLevel");
 		Assert.True(Game.Active("AI_BattlePanel"));
 		Assert.Equal(Global.ChampName[Global.pData.AI.index].text, Game.Label("Camera/AI_BattlePanel/AI_Status/txt_champ"));
+		Assert.Equal("Lv.1", Game.Label("Camera/AI_BattlePanel/My_Status/txt_level"));
 		Game.Call("GameEngine.NextLevel");
 		Game.Wait(0.5f);
 		Assert.Equal("GameScene", Game.Scene);
 		Assert.Equal(ip + 100 + rating / 20, Global.pData.ip);
 		Assert.Contains(Global.pData.boxSlot, b => !b.bEmpty && b.tier == tier);
 		Assert.Same(Global.pData.AI, Ai.C);
+		Assert.Equal(1, Me.C.level);
 	}
 
 	[Fact]

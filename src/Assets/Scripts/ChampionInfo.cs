@@ -40,6 +40,7 @@ public class ChampionInfo
 
 	public void GetEXP(int amount)
 	{
+		int oldLevel = level;
 		exp += amount;
 		while (level < Global.limitlevel && exp >= CheckNeedEXP())
 		{
@@ -53,6 +54,8 @@ public class ChampionInfo
 					skill_levels[s]++;
 			}
 		}
+		if (level != oldLevel && this == Global.MySelectedChampion)
+			Global.SetMyChampion();
 	}
 
 	public int CheckNeedSkillCards(int skillIndex)
