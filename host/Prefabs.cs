@@ -97,7 +97,7 @@ public static partial class Scenes
 		BulletPrefab<Kennen_Q>("Kennen_Q");
 		BulletPrefab<Vayne_Q>("Vayne_Q");
 		BulletPrefab<Vayne_E>("Vayne_W");
-		BulletPrefab<Yasuo_Q>("Yasuo_Q_0", 0f, go => { BTimed(go); BBeam(go, 6f); });
+		BulletPrefab<Yasuo_Q>("Yasuo_Q_0", 0f, go => { BTimed(go); BBeam(go, 11f); });
 		BulletPrefab<Yasuo_Q>("Yasuo_Q_1", 1.5f, go => { BTimed(go); go.GetComponent<Yasuo_Q>().bWind = true; });
 		BulletPrefab<Yasuo_Q>("Yasuo_Q_2", 3f, go => { BTimed(go); go.GetComponent<Yasuo_Q>().bDash_Q = true; });
 		BulletPrefab<Yasuo_W>("Yasuo_W", 2f);

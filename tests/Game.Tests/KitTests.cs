@@ -4,15 +4,15 @@ using Xunit;
 
 public class KitTests
 {
-	// A solo battle of champion me against the AI champion ai; the enemy is held stunned in front of the player
+	// A solo battle of champion me against the AI champion ai; the enemy is held stunned dx to the side of the player
 	// (the aim arrow locks on a crowd-controlled enemy) and the crab is off the field.
-	static Player Battle(int me, int ai)
+	static Player Battle(int me, int ai, float dx = 0f)
 	{
 		Game.Start();
 		Game.SoloBattle(me, ai);
 		GameEngine.engine.Creature.gameObject.SetActive(false);
 		Player p = GameEngine.Players[0];
-		p.enemy.transform.position = new Vector3(p.transform.position.x, p.enemy.transform.position.y, 0f);
+		p.enemy.transform.position = new Vector3(p.transform.position.x + dx, p.enemy.transform.position.y, 0f);
 		p.enemy.Stuned(60f);
 		Game.Wait(0.1f);
 		return p;
@@ -99,19 +99,44 @@ public class KitTests
 		hp = e.CurrentHP;
 		Press("R");
 		Assert.True(e.CurrentHP < hp && p.prevSkill == 0);
+		e.CurrentHP = e.MaxHP;
+		Press("W", 0.1f);
+		RReady(p);
+		Press("R", 2.2f);
+		Assert.True(e.Lelanc_W_RootEffect_R.activeSelf);
 		p.Damaged(p.CurrentHP - p.MaxHP / 3, 2, false, e);
 		Game.Wait(0.2f);
 		Assert.True(p.MirrorPassive != null && p.MirrorPassive.gameObject.activeSelf && p.bInvisible);
 	}
 
 	[Fact]
+	public void AhriCharmOnLeblancsIllusionWearsOff()
+	{
+		Player p = Battle(5, 1);
+		Leblanc e = (Leblanc)p.enemy;
+		e.Damaged(e.CurrentHP - e.MaxHP / 3, 2, false, p);
+		Game.Wait(0.2f);
+		Leblanc i = e.MirrorPassive;
+		i.transform.position = i.ai_pos = new Vector3(p.transform.position.x, 0f, 0f);
+		Press("E", 0.3f);
+		Assert.True(i.bCharmed);
+		Game.Wait(1.5f);
+		Assert.False(i.bCharmed);
+	}
+
+	[Fact]
 	public void LucianBeamAndWExplosionThenPassiveShotsWhoseHitsCutTheDashRFiresAVolley()
 	{
-		Player p = Battle(2, 0);
+		Player p = Battle(2, 0, -4f);
 		Player e = p.enemy;
+		// the beam aimed at the enemy on the left spares the crab held ahead on the right
+		Player crab = GameEngine.engine.Creature.GetComponent<Player>();
+		crab.gameObject.SetActive(true);
+		crab.transform.position = new Vector3(p.transform.position.x + 1.5f, 0f, 0f);
+		crab.Stuned(60f);
 		int hp = e.CurrentHP;
 		Press("Q", 0.2f);
-		Assert.True(e.CurrentHP < hp);
+		Assert.True(e.CurrentHP < hp && crab.CurrentHP == crab.MaxHP);
 		hp = e.CurrentHP;
 		Game.Wait(1f);
 		Assert.True(e.CurrentHP < hp);
@@ -176,17 +201,12 @@ public class KitTests
 	[Fact]
 	public void YasuoStabsStackTheTornadoLiftsRFollowsThenShieldDashAndWall()
 	{
-		Yasuo p = (Yasuo)Battle(6, 3);
+		Yasuo p = (Yasuo)Battle(6, 3, 4f);
 		Player e = p.enemy;
-		// the stab reaches the crab held in front of Yasuo, the tornado the enemy behind it
-		Player crab = GameEngine.engine.Creature.GetComponent<Player>();
-		crab.gameObject.SetActive(true);
-		crab.transform.position = new Vector3(p.transform.position.x, 0f, 0f);
-		crab.Stuned(60f);
 		int hp = e.CurrentHP;
 		Press("Q", 3.5f);
 		Press("Q", 3.5f);
-		Assert.True(crab.CurrentHP < crab.MaxHP && p.Q_Stack == 2);
+		Assert.True(e.CurrentHP < hp && p.Q_Stack == 2);
 		Press("Q", 0.5f);
 		Assert.True(e.bAirborne);
 		RReady(p);

@@ -26,6 +26,12 @@ public class Bullet : MonoBehaviour
 			gameObject.SetActive(false);
 	}
 
+	// turned to its aim as Leblanc_W turns its chain, against Player.Shoot's flipped scale on the top side
+	void OnEnable()
+	{
+		transform.rotation = Quaternion.Euler(0, 0, p.downSide ? angle - 90 : angle + 90);
+	}
+
 	// a bullet switched off by a hit, a timer or the arena's edge stops flying
 	void OnDisable()
 	{

@@ -179,7 +179,7 @@ public class Leblanc_W : Bullet
                     chain.SetPosition(1, player.transform.position);
                     bChain = false;
 
-                    if (!player.bCopySkill)
+                    if (!bCopy)
                     {
                         e.Damaged(player.second_skillDamage[1], Global.Skill_Data[player.C.index][2].AttackType, false, player, false, false, false);
                         e.Lelanc_W_RootEffect.SetActive(true);

@@ -250,6 +250,7 @@ public class Leblanc : Player
                     MirrorPassive.bAI = false;
                     MirrorPassive.bIllusion = true;
                     MirrorPassive.Player_Index = Player_Index;
+                    MirrorPassive.enemy = enemy;
                     MirrorPassive.transform.position = transform.position;
                     MirrorPassive.ai_pos = transform.position;
                     MirrorPassive.StartSetting();
