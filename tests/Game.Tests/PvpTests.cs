@@ -245,6 +245,15 @@ public class PvpTests
 		Assert.DoesNotContain("Exception", Game.Printed(FriendBattle));
 		Assert.Equal(GameEngine.GameMode.PVP, GameEngine.mode);
 		Assert.True(GameEngine.engine.bGameStart && Me.p_view.IsMine && Ai.p_view.ViewID == 2001);
+		// their position arrives as PUN delivers it, and their champion walks there; mine goes out
+		Vector3 start = Ai.transform.position;
+		Ai.GetComponent<Player_Network>().OnPhotonSerializeView(new PhotonStream(false, start.x - 3f, start.y), new PhotonMessageInfo());
+		Game.Wait(1.5f);
+		Assert.Equal(start.x - 3f, Ai.transform.position.x, 3);
+		Assert.False(Ai.lookRight);
+		PhotonStream mine = new PhotonStream(true);
+		Me.GetComponent<Player_Network>().OnPhotonSerializeView(mine, new PhotonMessageInfo());
+		Assert.Equal(new object[] { Me.transform.position.x, Me.transform.position.y }, new[] { mine.ReceiveNext(), mine.ReceiveNext() });
 		Game.Call("Player_Q_Skill.OnPress", true);
 		Assert.Contains(Me.Q_List, b => b.activeSelf);
 		Game.Kill(0);

@@ -2,7 +2,7 @@ using Photon.Pun;
 using UnityEngine;
 
 // Photon glue of a champion or creature: the receivers of the RPCs sent through its PhotonView, and the other player's moves
-public class Player_Network : MonoBehaviour
+public class Player_Network : MonoBehaviour, IPunObservable
 {
 	public PhotonTransformView t_view;
 
@@ -20,6 +20,21 @@ public class Player_Network : MonoBehaviour
 	{
 		if (!GetComponent<PhotonView>().IsMine && !p.isCreature && GameEngine.engine.bGameStart)
 			p.PVP_Move();
+	}
+
+	// the owner's client sends where it stands; on the other, the champion walks there and the crab takes it as it comes
+	public void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
+	{
+		if (stream.IsWriting)
+		{
+			stream.SendNext(transform.position.x);
+			stream.SendNext(transform.position.y);
+			return;
+		}
+		p.pvp_pos_x = (float)stream.ReceiveNext();
+		p.pvp_pos_y = (float)stream.ReceiveNext();
+		if (p.isCreature)
+			transform.position = new Vector3(p.pvp_pos_x, p.pvp_pos_y, transform.position.z);
 	}
 
 	// each client tells the other which view is its champion (or, from the master, the creature)
