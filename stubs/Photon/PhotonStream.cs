@@ -13,19 +13,18 @@ namespace Photon.Pun
 	// the values one view sends in one update, read back in the order they were sent
 	public class PhotonStream
 	{
-		readonly List<object> values;
-		int read;
+		readonly Queue<object> values;
 
 		public bool IsWriting { get; }
 
 		public PhotonStream(bool write, params object[] incoming)
 		{
 			IsWriting = write;
-			values = new List<object>(incoming);
+			values = new Queue<object>(incoming);
 		}
 
-		public void SendNext(object value) { values.Add(value); }
+		public void SendNext(object value) { values.Enqueue(value); }
 
-		public object ReceiveNext() { return values[read++]; }
+		public object ReceiveNext() { return values.Dequeue(); }
 	}
 }
