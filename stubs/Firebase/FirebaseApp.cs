@@ -1,4 +1,7 @@
-// Stands in for the Firebase app and its editor set-up: dependencies are always available and the database URL is not needed.
+// Stands in for the Firebase app, its editor set-up and its task extension: dependencies are always available, the database URL is not needed,
+// and a main-thread continuation runs on the game loop.
+using System;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace Firebase
@@ -21,5 +24,16 @@ namespace Firebase.Unity.Editor
 	public static class FirebaseEditorExtensions
 	{
 		public static void SetEditorDatabaseUrl(this FirebaseApp app, string databaseUrl) { }
+	}
+}
+
+namespace Firebase.Extensions
+{
+	public static class TaskExtension
+	{
+		public static Task ContinueWithOnMainThread<T>(this Task<T> task, Action<Task<T>> continuation)
+		{
+			return task.ContinueWith(continuation, CancellationToken.None, TaskContinuationOptions.None, UnityEngine.Engine.MainThread);
+		}
 	}
 }

@@ -25,6 +25,8 @@ namespace UnityEngine
 		static readonly List<Object> toDestroy = new List<Object>();
 		static readonly Dictionary<KeyCode, double> heldKeys = new Dictionary<KeyCode, double>();
 		static LoopScheduler loop = new LoopScheduler();
+		// the game loop's thread, where Firebase's main-thread continuations run
+		internal static TaskScheduler MainThread => loop;
 
 		enum Msg { Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationFocus, OnTriggerEnter2D, OnTriggerStay2D, OnTriggerExit2D }
 		static readonly Dictionary<Type, MethodInfo[]> messageTable = new Dictionary<Type, MethodInfo[]>();

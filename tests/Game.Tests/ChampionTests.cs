@@ -138,7 +138,7 @@ public class ChampionTests
 		Assert.Equal("Lv.1", Game.Label("txt_ItemLevel"));
 		Assert.Equal("50", Game.Label("txt_BuyPrice"));
 		Assert.True(Items.btn_Equip.enabled);
-		Game.Call("1_0.OnClick");
+		Game.Call("1_00.OnClick");
 		Assert.Equal("Not owned", Game.Label("txt_ItemLevel"));
 		Global.GetIP(1000);
 		Game.Call("btn_Equip.EquipItem");
@@ -174,14 +174,14 @@ public class ChampionTests
 		Game.Call("UIManager.MainMenu", "@btn_Items");
 		Game.Wait(0.1f);
 		Tab("@btn_Acc");
-		Game.Call("1_0.OnClick");
+		Game.Call("1_00.OnClick");
 		Game.Call("btn_Upgrade.Upgrade");
 		Assert.Equal(1, Global.pData.Items_Acc[1].level);
 		Equip("0_01");
 		Assert.Contains("Not enough IP.", Game.Notices());
 		Global.GetIP(1000);
 		Equip("0_01");
-		Equip("1_0");
+		Equip("1_00");
 		Assert.Contains("You can equip only one pair of boots.", Game.Notices());
 		Tab("@btn_AD");
 		foreach (string slot in new[] { "0_01", "0_02", "0_03", "0_05", "0_06", "0_08" })

@@ -23,6 +23,7 @@ public static class Game
 		dataDir = dir;
 		Scenes.Register();
 		Engine.Reset();
+		Photon.Pun.PhotonNetwork.Disconnect();
 		Global.bCreated = false;
 		Global.bFarmingMode = false;
 		Application.exitOnQuit = false;

@@ -16,7 +16,7 @@ public class PvpTests
 	static Action<string> Stored(string build) => dir => File.WriteAllText(Path.Combine(dir, "firebase.json"),
 		"{\"UserData\":{\"0\":{" + string.Join(",", Enumerable.Range(0, 50).Select(n => "\"" + n + "\":" + build)) + "}}}");
 
-	// opens the ranked popup and searches; the seed fixes the 1-in-5 AI draw
+	// opens the ranked popup and searches; the seed fixes the draws of the stored builds (not the game server) and of the 1-in-5 AI build
 	static void Search(int seed)
 	{
 		Game.Call("UIManager.OpenPVP");
@@ -29,8 +29,7 @@ public class PvpTests
 	static void RankedBattle()
 	{
 		Global.GetIP(1000);
-		Game.Call("UIManager.OpenPVP");
-		Game.Call("Popup_PVP.SearchingPVP");
+		Search(1);
 		for (int i = 0; i < 100 && !Game.Active("Popup_MatchingPVP"); i++) Game.Wait(0.1f);
 		Game.Call("btn_Accept.AcceptMatching");
 		for (int i = 0; i < 100 && !(Game.Scene == "GameScene" && GameEngine.engine.bGameStart); i++) Game.Wait(0.1f);
@@ -42,7 +41,7 @@ public class PvpTests
 	{
 		Game.Start(1, Stored(Rival));
 		Global.GetIP(2000);
-		Search(2);
+		Search(3);
 
 		Assert.True(Game.Active("Popup_MatchingPVP"));
 		Assert.True(Global.bPlay_pvp_ai);
@@ -75,7 +74,7 @@ public class PvpTests
 		Assert.False(Game.Active("Popup_MatchingPVP"));
 
 		Global.GetIP(500);
-		Search(2);
+		Search(3);
 		Assert.True(Game.Active("Popup_MatchingPVP"));
 		Assert.NotEqual(99, Global.EnemyChampion.index);
 		Assert.InRange(Global.EnemyChampion.rating, 990, 1010);
@@ -144,6 +143,25 @@ public class PvpTests
 		RankedBattle();
 		Game.Kill(0);
 		Assert.Equal(1230, Global.pData.pvp_rating);
+		Game.Call("GameEngine.TempExit");
+		Game.Wait(0.5f);
+
+		// a search that goes to the game server opens a room; a player joins, then leaves: a placement win there adds 200 alone
+		Global.pData.pvp_batch_remain = 5;
+		Global.pData.pvp_winningstreak = 0;
+		OnlineBattle(() =>
+		{
+			Game.Call("UIManager.OpenPVP");
+			UnityEngine.Random.InitState(4);
+			Game.Call("Popup_PVP.SearchingPVP");
+			Game.Wait(0.2f);
+			Assert.True(PhotonNetwork.InRoom && !Global.bPlay_pvp_ai);
+		});
+		Assert.True(GameEngine.mode == GameEngine.GameMode.PVP && GameEngine.engine.bGameStart && !Global.bFriendBattle);
+		PhotonNetwork.OtherPlayer(false);
+		Game.Wait(0.1f);
+		Assert.True(Game.Active("Panel_Victory"));
+		Assert.Equal(new[] { 1430, 4 }, new[] { Global.pData.pvp_rating, Global.pData.pvp_batch_remain });
 	}
 
 	[Fact]
@@ -221,12 +239,18 @@ public class PvpTests
 		finally { PhotonNetwork.OtherPlayersOnline = 0; }
 	}
 
-	// a friend room that a second player joins as PUN delivers it: their build, then, in GameScene, their champion and its SendMyInfo
-	static void FriendBattle()
+	// a friend room (or a ranked search that opens a room) that a second player joins as PUN delivers it: their build, then,
+	// in GameScene, their champion and its SendMyInfo
+	static void FriendBattle() => OnlineBattle(() =>
 	{
 		Game.Call("UIManager.OpenFriendRoom");
 		UIManager.uiManager.PVP_Friend_Room.GetComponent<PVP_Friend>().txt_roomname.text = "room2";
 		Game.Call("PVP_Friend_Room.CreateFriendRoom");
+	});
+
+	static void OnlineBattle(Action open)
+	{
+		open();
 		Game.Wait(0.2f);
 		PhotonNetwork.OtherPlayer(true).CustomProperties = EZ_PhotonNetwork.ez_network.PrepareNetworkData();
 		Game.Wait(0.1f);

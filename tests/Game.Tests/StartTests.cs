@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Assets.SimpleAndroidNotifications;
@@ -50,6 +51,18 @@ public class StartTests
 		});
 		Assert.DoesNotContain("Exception", log);
 		Assert.DoesNotContain("Error", log);
+		// the main camera on a screen wider than 9:16 keeps its base size (5 for the menu, 11.25 otherwise), zooming out on none
+		Assert.Contains(GameObject.Find("Main Camera").GetComponent<Camera>().orthographicSize, new[] { 5f, 11.25f });
+
+		// a device whose locale writes decimals with a comma reads the item tables as written
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		int items = Global.AllItem.Count, ad = Global.Item_Data_Origin[0].Count;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try { Global.LoadXML(0); }
+		finally { CultureInfo.CurrentCulture = culture; }
+		Assert.Equal(0.03f, Global.Item_Data_Origin[0][ad + 1].lifesteal);
+		Global.AllItem.RemoveRange(items, Global.AllItem.Count - items);
+		Global.Item_Data_Origin[0].RemoveRange(ad, Global.Item_Data_Origin[0].Count - ad);
 	}
 
 	[Fact]

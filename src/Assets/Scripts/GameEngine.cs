@@ -230,7 +230,7 @@ public class GameEngine : MonoBehaviour
 
     public void DisablePanel()
     {
-        pvp_loadPanel.SetActive(true);
+        pvp_loadPanel.SetActive(false);
     }
 
     void FixedUpdate()
@@ -685,8 +685,8 @@ public class GameEngine : MonoBehaviour
                         Global.pData.pvp_batch_remain--;
                         Global.pData.pvp_batch_win++;
                     }
-
-                    Global.pData.pvp_rating += (10 + streak);
+                    else
+                        Global.pData.pvp_rating += (10 + streak);
 
                     Global.pData.pvp_win++;
                     Global.pData.pvp_winningstreak++;

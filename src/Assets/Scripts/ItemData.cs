@@ -90,14 +90,14 @@ public class ItemData
 					case 11:
 					case 18:
 					case 24:
-						this.special_stat = Global.Item_Data_Origin[this.type][this.index].special_stat * temp_base * 100 * 0.01f;
+						this.special_stat = Mathf.Round(Global.Item_Data_Origin[this.type][this.index].special_stat * temp_base * 100) * 0.01f;
 						break;
 
 					case 15:
 					case 26:
 					case 29:
 					case 30:
-						this.special_stat = Global.Item_Data_Origin[this.type][this.index].special_stat * temp_base2 * 100 * 0.01f;
+						this.special_stat = Mathf.Round(Global.Item_Data_Origin[this.type][this.index].special_stat * temp_base2 * 100) * 0.01f;
 						break;
 
 					case 12:
@@ -108,11 +108,11 @@ public class ItemData
 						{
 							temp_base3 = 1.0f + (0.01f * this.level);
 						}
-						else
+						else if (this.level > 0)
 						{
 							temp_base3 = 1.0f + (0.01f * (this.level - 1));
 						}
-						this.special_stat = Global.Item_Data_Origin[this.type][this.index].special_stat * temp_base3 * 100 * 0.01f;
+						this.special_stat = Mathf.Round(Global.Item_Data_Origin[this.type][this.index].special_stat * temp_base3 * 100) * 0.01f;
 						break;
 				}
 				break;
@@ -127,11 +127,11 @@ public class ItemData
 						{
 							temp_base3 = 1.0f + (0.01f * this.level);
 						}
-						else
+						else if (this.level > 0)
 						{
 							temp_base3 = 1.0f + (0.01f * (this.level - 1));
 						}
-						this.special_stat = Global.Item_Data_Origin[this.type][this.index].special_stat * temp_base3 * 100 * 0.01f;
+						this.special_stat = Mathf.Round(Global.Item_Data_Origin[this.type][this.index].special_stat * temp_base3 * 100) * 0.01f;
 
 						
 						break;
@@ -144,7 +144,7 @@ public class ItemData
 				switch (this.index)
 				{
 					case 0:
-						this.special_stat = Global.Item_Data_Origin[this.type][this.index].special_stat * temp_base * 100 * 0.01f;
+						this.special_stat = Mathf.Round(Global.Item_Data_Origin[this.type][this.index].special_stat * temp_base * 100) * 0.01f;
 						break;
 				}
 				break;
@@ -156,11 +156,11 @@ public class ItemData
 				{
 					temp_base4 = 1.0f + (0.1f * this.level);
 				}
-				else
+				else if (this.level > 0)
 				{
 					temp_base4 = 1.0f + (0.1f * (this.level - 1));
 				}
-				this.special_stat = Global.Item_Data_Origin[this.type][this.index].special_stat * temp_base4 * 100 * 0.01f;
+				this.special_stat = Mathf.Round(Global.Item_Data_Origin[this.type][this.index].special_stat * temp_base4 * 100) * 0.01f;
 				break;
 		}
 

@@ -24,7 +24,7 @@ public class PVP_MatchingPanel : MonoBehaviour
         if (this.bAccept)
             return;
 
-        matchingTime -= Time.deltaTime / Time.timeScale;
+        matchingTime -= Time.unscaledDeltaTime;
         this.LoadingBar.fillAmount = matchingTime / 10;
 
         if (matchingTime <= 0)

@@ -20,11 +20,11 @@ public class UICamera_Scaler : MonoBehaviour {
 		float optimalAspectRatio = optimalNumerator / optimalDenominator;
 		float currentAspectRatio = ((float)Screen.width / (float)Screen.height);
 
-		float constantSizeFromWidth = baseSize / optimalAspectRatio;
+		float constantSizeFromWidth = baseSize * optimalAspectRatio;
 
-		if (currentAspectRatio > optimalAspectRatio) {
-			// user's screen is wider than expected ratio
-			size = constantSizeFromWidth * currentAspectRatio;
+		if (currentAspectRatio < optimalAspectRatio) {
+			// user's screen is narrower than expected ratio
+			size = constantSizeFromWidth / currentAspectRatio;
 
 		} else
 			size = baseSize;

@@ -228,7 +228,7 @@ public class EquipmentUI : MonoBehaviour {
 
 		for (int i = 0; i < listItem.Count; i++) {
 			if (listItem [i].item.level == 0) {
-				listItem [i].gameObject.name = "1_" + index;
+				listItem [i].gameObject.name = "1_" + index.ToString("00");
 				index++;
 			}
 		}

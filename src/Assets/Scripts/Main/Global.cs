@@ -1,12 +1,14 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Xml;
 using Assets.SimpleAndroidNotifications;
 using Firebase;
 using Firebase.Database;
+using Firebase.Extensions;
 using Firebase.Unity.Editor;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -277,7 +279,7 @@ public class Global : MonoBehaviour
 		{
 			int k = PVP_NumCheck();
 			DatabaseReference mDatabaseReference = FirebaseDatabase.DefaultInstance.GetReference("/UserData/" + pData.pvp_tier + "/" + k);
-			mDatabaseReference.GetValueAsync().ContinueWith(x =>
+			mDatabaseReference.GetValueAsync().ContinueWithOnMainThread(x =>
 			{
 				if (x.IsFaulted)
 					global.Matching_AI();
@@ -936,16 +938,16 @@ public class Global : MonoBehaviour
 					t.ad_defence = Convert.ToInt32(xe.GetAttribute("ad_defence"));
 					t.ap_defence = Convert.ToInt32(xe.GetAttribute("ap_defence"));
 					t.hp = Convert.ToInt32(xe.GetAttribute("hp"));
-					t.speed = Convert.ToSingle(xe.GetAttribute("speed"));
+					t.speed = Convert.ToSingle(xe.GetAttribute("speed"), CultureInfo.InvariantCulture);
 					t.crit = Convert.ToInt32(xe.GetAttribute("crit"));
-					t.cooltime = Convert.ToSingle(xe.GetAttribute("cooltime"));
-					t.lifesteal = Convert.ToSingle(xe.GetAttribute("lifesteal"));
+					t.cooltime = Convert.ToSingle(xe.GetAttribute("cooltime"), CultureInfo.InvariantCulture);
+					t.lifesteal = Convert.ToSingle(xe.GetAttribute("lifesteal"), CultureInfo.InvariantCulture);
 					t.ap_pierce = Convert.ToInt32(xe.GetAttribute("ap_pierce"));
 					t.ad_pierce = Convert.ToInt32(xe.GetAttribute("ad_pierce"));
 					t.special = Convert.ToBoolean(xe.GetAttribute("special"));
-					t.special_stat = Convert.ToSingle(xe.GetAttribute("special_stat"));
+					t.special_stat = Convert.ToSingle(xe.GetAttribute("special_stat"), CultureInfo.InvariantCulture);
 					t.price = Convert.ToInt32(xe.GetAttribute("price"));
-					t.attackspeed = Convert.ToSingle(xe.GetAttribute("attackspeed"));
+					t.attackspeed = Convert.ToSingle(xe.GetAttribute("attackspeed"), CultureInfo.InvariantCulture);
 
 					t.name = AD_Name[t.index].text;
 
@@ -960,16 +962,16 @@ public class Global : MonoBehaviour
 					t_origin.ad_defence = Convert.ToInt32(xe.GetAttribute("ad_defence"));
 					t_origin.ap_defence = Convert.ToInt32(xe.GetAttribute("ap_defence"));
 					t_origin.hp = Convert.ToInt32(xe.GetAttribute("hp"));
-					t_origin.speed = Convert.ToSingle(xe.GetAttribute("speed"));
+					t_origin.speed = Convert.ToSingle(xe.GetAttribute("speed"), CultureInfo.InvariantCulture);
 					t_origin.crit = Convert.ToInt32(xe.GetAttribute("crit"));
-					t_origin.cooltime = Convert.ToSingle(xe.GetAttribute("cooltime"));
-					t_origin.lifesteal = Convert.ToSingle(xe.GetAttribute("lifesteal"));
+					t_origin.cooltime = Convert.ToSingle(xe.GetAttribute("cooltime"), CultureInfo.InvariantCulture);
+					t_origin.lifesteal = Convert.ToSingle(xe.GetAttribute("lifesteal"), CultureInfo.InvariantCulture);
 					t_origin.ap_pierce = Convert.ToInt32(xe.GetAttribute("ap_pierce"));
 					t_origin.ad_pierce = Convert.ToInt32(xe.GetAttribute("ad_pierce"));
 					t_origin.special = Convert.ToBoolean(xe.GetAttribute("special"));
-					t_origin.special_stat = Convert.ToSingle(xe.GetAttribute("special_stat"));
+					t_origin.special_stat = Convert.ToSingle(xe.GetAttribute("special_stat"), CultureInfo.InvariantCulture);
 					t_origin.price = Convert.ToInt32(xe.GetAttribute("price"));
-					t_origin.attackspeed = Convert.ToSingle(xe.GetAttribute("attackspeed"));
+					t_origin.attackspeed = Convert.ToSingle(xe.GetAttribute("attackspeed"), CultureInfo.InvariantCulture);
 
 					t_origin.name = AD_Name[t_origin.index].text;
 
@@ -993,14 +995,14 @@ public class Global : MonoBehaviour
 					t.ad_defence = Convert.ToInt32(xe.GetAttribute("ad_defence"));
 					t.ap_defence = Convert.ToInt32(xe.GetAttribute("ap_defence"));
 					t.hp = Convert.ToInt32(xe.GetAttribute("hp"));
-					t.speed = Convert.ToSingle(xe.GetAttribute("speed"));
+					t.speed = Convert.ToSingle(xe.GetAttribute("speed"), CultureInfo.InvariantCulture);
 					t.crit = Convert.ToInt32(xe.GetAttribute("crit"));
-					t.cooltime = Convert.ToSingle(xe.GetAttribute("cooltime"));
-					t.lifesteal = Convert.ToSingle(xe.GetAttribute("lifesteal"));
+					t.cooltime = Convert.ToSingle(xe.GetAttribute("cooltime"), CultureInfo.InvariantCulture);
+					t.lifesteal = Convert.ToSingle(xe.GetAttribute("lifesteal"), CultureInfo.InvariantCulture);
 					t.ap_pierce = Convert.ToInt32(xe.GetAttribute("ap_pierce"));
 					t.ad_pierce = Convert.ToInt32(xe.GetAttribute("ad_pierce"));
 					t.special = Convert.ToBoolean(xe.GetAttribute("special"));
-					t.special_stat = Convert.ToSingle(xe.GetAttribute("special_stat"));
+					t.special_stat = Convert.ToSingle(xe.GetAttribute("special_stat"), CultureInfo.InvariantCulture);
 					t.price = Convert.ToInt32(xe.GetAttribute("price"));
 
 					t.name = AP_Name[t.index].text;
@@ -1016,14 +1018,14 @@ public class Global : MonoBehaviour
 					t_origin.ad_defence = Convert.ToInt32(xe.GetAttribute("ad_defence"));
 					t_origin.ap_defence = Convert.ToInt32(xe.GetAttribute("ap_defence"));
 					t_origin.hp = Convert.ToInt32(xe.GetAttribute("hp"));
-					t_origin.speed = Convert.ToSingle(xe.GetAttribute("speed"));
+					t_origin.speed = Convert.ToSingle(xe.GetAttribute("speed"), CultureInfo.InvariantCulture);
 					t_origin.crit = Convert.ToInt32(xe.GetAttribute("crit"));
-					t_origin.cooltime = Convert.ToSingle(xe.GetAttribute("cooltime"));
-					t_origin.lifesteal = Convert.ToSingle(xe.GetAttribute("lifesteal"));
+					t_origin.cooltime = Convert.ToSingle(xe.GetAttribute("cooltime"), CultureInfo.InvariantCulture);
+					t_origin.lifesteal = Convert.ToSingle(xe.GetAttribute("lifesteal"), CultureInfo.InvariantCulture);
 					t_origin.ap_pierce = Convert.ToInt32(xe.GetAttribute("ap_pierce"));
 					t_origin.ad_pierce = Convert.ToInt32(xe.GetAttribute("ad_pierce"));
 					t_origin.special = Convert.ToBoolean(xe.GetAttribute("special"));
-					t_origin.special_stat = Convert.ToSingle(xe.GetAttribute("special_stat"));
+					t_origin.special_stat = Convert.ToSingle(xe.GetAttribute("special_stat"), CultureInfo.InvariantCulture);
 					t_origin.price = Convert.ToInt32(xe.GetAttribute("price"));
 
 					t_origin.name = AP_Name[t_origin.index].text;
@@ -1048,14 +1050,14 @@ public class Global : MonoBehaviour
 					t.ad_defence = Convert.ToInt32(xe.GetAttribute("ad_defence"));
 					t.ap_defence = Convert.ToInt32(xe.GetAttribute("ap_defence"));
 					t.hp = Convert.ToInt32(xe.GetAttribute("hp"));
-					t.speed = Convert.ToSingle(xe.GetAttribute("speed"));
+					t.speed = Convert.ToSingle(xe.GetAttribute("speed"), CultureInfo.InvariantCulture);
 					t.crit = Convert.ToInt32(xe.GetAttribute("crit"));
-					t.cooltime = Convert.ToSingle(xe.GetAttribute("cooltime"));
-					t.lifesteal = Convert.ToSingle(xe.GetAttribute("lifesteal"));
+					t.cooltime = Convert.ToSingle(xe.GetAttribute("cooltime"), CultureInfo.InvariantCulture);
+					t.lifesteal = Convert.ToSingle(xe.GetAttribute("lifesteal"), CultureInfo.InvariantCulture);
 					t.ap_pierce = Convert.ToInt32(xe.GetAttribute("ap_pierce"));
 					t.ad_pierce = Convert.ToInt32(xe.GetAttribute("ad_pierce"));
 					t.special = Convert.ToBoolean(xe.GetAttribute("special"));
-					t.special_stat = Convert.ToSingle(xe.GetAttribute("special_stat"));
+					t.special_stat = Convert.ToSingle(xe.GetAttribute("special_stat"), CultureInfo.InvariantCulture);
 					t.price = Convert.ToInt32(xe.GetAttribute("price"));
 
 					t.name = Armor_Name[t.index].text;
@@ -1071,14 +1073,14 @@ public class Global : MonoBehaviour
 					t_origin.ad_defence = Convert.ToInt32(xe.GetAttribute("ad_defence"));
 					t_origin.ap_defence = Convert.ToInt32(xe.GetAttribute("ap_defence"));
 					t_origin.hp = Convert.ToInt32(xe.GetAttribute("hp"));
-					t_origin.speed = Convert.ToSingle(xe.GetAttribute("speed"));
+					t_origin.speed = Convert.ToSingle(xe.GetAttribute("speed"), CultureInfo.InvariantCulture);
 					t_origin.crit = Convert.ToInt32(xe.GetAttribute("crit"));
-					t_origin.cooltime = Convert.ToSingle(xe.GetAttribute("cooltime"));
-					t_origin.lifesteal = Convert.ToSingle(xe.GetAttribute("lifesteal"));
+					t_origin.cooltime = Convert.ToSingle(xe.GetAttribute("cooltime"), CultureInfo.InvariantCulture);
+					t_origin.lifesteal = Convert.ToSingle(xe.GetAttribute("lifesteal"), CultureInfo.InvariantCulture);
 					t_origin.ap_pierce = Convert.ToInt32(xe.GetAttribute("ap_pierce"));
 					t_origin.ad_pierce = Convert.ToInt32(xe.GetAttribute("ad_pierce"));
 					t_origin.special = Convert.ToBoolean(xe.GetAttribute("special"));
-					t_origin.special_stat = Convert.ToSingle(xe.GetAttribute("special_stat"));
+					t_origin.special_stat = Convert.ToSingle(xe.GetAttribute("special_stat"), CultureInfo.InvariantCulture);
 					t_origin.price = Convert.ToInt32(xe.GetAttribute("price"));
 
 					t_origin.name = Armor_Name[t_origin.index].text;
@@ -1103,14 +1105,14 @@ public class Global : MonoBehaviour
 					t.ad_defence = Convert.ToInt32(xe.GetAttribute("ad_defence"));
 					t.ap_defence = Convert.ToInt32(xe.GetAttribute("ap_defence"));
 					t.hp = Convert.ToInt32(xe.GetAttribute("hp"));
-					t.speed = Convert.ToSingle(xe.GetAttribute("speed"));
+					t.speed = Convert.ToSingle(xe.GetAttribute("speed"), CultureInfo.InvariantCulture);
 					t.crit = Convert.ToInt32(xe.GetAttribute("crit"));
-					t.cooltime = Convert.ToSingle(xe.GetAttribute("cooltime"));
-					t.lifesteal = Convert.ToSingle(xe.GetAttribute("lifesteal"));
+					t.cooltime = Convert.ToSingle(xe.GetAttribute("cooltime"), CultureInfo.InvariantCulture);
+					t.lifesteal = Convert.ToSingle(xe.GetAttribute("lifesteal"), CultureInfo.InvariantCulture);
 					t.ap_pierce = Convert.ToInt32(xe.GetAttribute("ap_pierce"));
 					t.ad_pierce = Convert.ToInt32(xe.GetAttribute("ad_pierce"));
 					t.special = Convert.ToBoolean(xe.GetAttribute("special"));
-					t.special_stat = Convert.ToSingle(xe.GetAttribute("special_stat"));
+					t.special_stat = Convert.ToSingle(xe.GetAttribute("special_stat"), CultureInfo.InvariantCulture);
 					t.price = Convert.ToInt32(xe.GetAttribute("price"));
 
 					t.name = Acc_Name[t.index].text;
@@ -1126,14 +1128,14 @@ public class Global : MonoBehaviour
 					t_origin.ad_defence = Convert.ToInt32(xe.GetAttribute("ad_defence"));
 					t_origin.ap_defence = Convert.ToInt32(xe.GetAttribute("ap_defence"));
 					t_origin.hp = Convert.ToInt32(xe.GetAttribute("hp"));
-					t_origin.speed = Convert.ToSingle(xe.GetAttribute("speed"));
+					t_origin.speed = Convert.ToSingle(xe.GetAttribute("speed"), CultureInfo.InvariantCulture);
 					t_origin.crit = Convert.ToInt32(xe.GetAttribute("crit"));
-					t_origin.cooltime = Convert.ToSingle(xe.GetAttribute("cooltime"));
-					t_origin.lifesteal = Convert.ToSingle(xe.GetAttribute("lifesteal"));
+					t_origin.cooltime = Convert.ToSingle(xe.GetAttribute("cooltime"), CultureInfo.InvariantCulture);
+					t_origin.lifesteal = Convert.ToSingle(xe.GetAttribute("lifesteal"), CultureInfo.InvariantCulture);
 					t_origin.ap_pierce = Convert.ToInt32(xe.GetAttribute("ap_pierce"));
 					t_origin.ad_pierce = Convert.ToInt32(xe.GetAttribute("ad_pierce"));
 					t_origin.special = Convert.ToBoolean(xe.GetAttribute("special"));
-					t_origin.special_stat = Convert.ToSingle(xe.GetAttribute("special_stat"));
+					t_origin.special_stat = Convert.ToSingle(xe.GetAttribute("special_stat"), CultureInfo.InvariantCulture);
 					t_origin.price = Convert.ToInt32(xe.GetAttribute("price"));
 
 					t_origin.name = Acc_Name[t_origin.index].text;
@@ -1159,13 +1161,13 @@ public class Global : MonoBehaviour
 					t.ad_defence = Convert.ToInt32(xe.GetAttribute("ad_defence"));
 					t.ap_defence = Convert.ToInt32(xe.GetAttribute("ap_defence"));
 					t.hp = Convert.ToInt32(xe.GetAttribute("hp"));
-					t.speed = Convert.ToSingle(xe.GetAttribute("speed"));
+					t.speed = Convert.ToSingle(xe.GetAttribute("speed"), CultureInfo.InvariantCulture);
 					t.crit = Convert.ToInt32(xe.GetAttribute("crit"));
-					t.crit_d = Convert.ToSingle(xe.GetAttribute("crit_d"));
-					t.lifesteal = Convert.ToSingle(xe.GetAttribute("lifesteal"));
+					t.crit_d = Convert.ToSingle(xe.GetAttribute("crit_d"), CultureInfo.InvariantCulture);
+					t.lifesteal = Convert.ToSingle(xe.GetAttribute("lifesteal"), CultureInfo.InvariantCulture);
 					t.ap_pierce = Convert.ToInt32(xe.GetAttribute("ap_pierce"));
 					t.ad_pierce = Convert.ToInt32(xe.GetAttribute("ad_pierce"));
-					t.range = Convert.ToSingle(xe.GetAttribute("range"));
+					t.range = Convert.ToSingle(xe.GetAttribute("range"), CultureInfo.InvariantCulture);
 					Champion_Base.Add(t);
 					count5++;
 				}
@@ -1189,14 +1191,14 @@ public class Global : MonoBehaviour
 					t.index = Convert.ToInt32(xe.GetAttribute("index"));
 					t.AttackType = Convert.ToInt32(xe.GetAttribute("attacktype"));
 					t.damage = Convert.ToInt32(xe.GetAttribute("damage"));
-					t.ad_add = Convert.ToSingle(xe.GetAttribute("ad_add"));
-					t.ap_add = Convert.ToSingle(xe.GetAttribute("ap_add"));
+					t.ad_add = Convert.ToSingle(xe.GetAttribute("ad_add"), CultureInfo.InvariantCulture);
+					t.ap_add = Convert.ToSingle(xe.GetAttribute("ap_add"), CultureInfo.InvariantCulture);
 					t.increase = Convert.ToInt32(xe.GetAttribute("increase"));
-					t.cooltime = Convert.ToSingle(xe.GetAttribute("cooltime"));
+					t.cooltime = Convert.ToSingle(xe.GetAttribute("cooltime"), CultureInfo.InvariantCulture);
 
 					t.second_damage = Convert.ToInt32(xe.GetAttribute("second_damage"));
-					t.second_ad_add = Convert.ToSingle(xe.GetAttribute("second_ad_add"));
-					t.second_ap_add = Convert.ToSingle(xe.GetAttribute("second_ap_add"));
+					t.second_ad_add = Convert.ToSingle(xe.GetAttribute("second_ad_add"), CultureInfo.InvariantCulture);
+					t.second_ap_add = Convert.ToSingle(xe.GetAttribute("second_ap_add"), CultureInfo.InvariantCulture);
 					t.second_increase = Convert.ToInt32(xe.GetAttribute("second_increase"));
 					t.available_upgrade = Convert.ToBoolean(xe.GetAttribute("available_upgrade"));
 

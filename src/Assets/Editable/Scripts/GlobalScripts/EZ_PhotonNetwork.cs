@@ -30,7 +30,7 @@ public class EZ_PhotonNetwork : MonoBehaviourPunCallbacks
         bFriend_Join = false;
 
         // AI
-        int rand = Random.Range(0, 1);
+        int rand = Random.Range(0, 2);
         if (rand == 0)
         {
             Global.bPlay_pvp_ai = true;
@@ -434,6 +434,7 @@ public class EZ_PhotonNetwork : MonoBehaviourPunCallbacks
     {
         onDisconnect = true;
         Debug.Log("연결 해제");
+        if (cause != DisconnectCause.DisconnectByClientLogic) OnDisconnectedFromPhoton();
     }
 
     public override void OnPlayerEnteredRoom(Photon.Realtime.Player newPlayer)
