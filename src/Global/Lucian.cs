@@ -35,10 +35,12 @@ public class Lucian : Player
             if (Input.GetKey(KeyCode.E))
                 E();
 
-            if (Input.GetKey(KeyCode.R))
+            if (Input.GetKey(KeyCode.R) && !bHoldR)
                 R();
+            bHoldR = Input.GetKey(KeyCode.R);
         }
     }
+    bool bHoldR;
 
     public void Passive(float delay, Vector2 dir, bool bCrit)
     {
@@ -380,6 +382,8 @@ public class Lucian : Player
 
             yield return new WaitForSeconds(shootTime);
 
+            if (bUltimating == false || remainBullets <= 0 || CheckCrowdControl() == true)
+                break;
             remainBullets--;
 
             GameObject bullet_2 = ObjectPool.Pool(R_List, R_Bullet, true);
@@ -394,6 +398,8 @@ public class Lucian : Player
             yield return new WaitForSeconds(shootTime);
         }
 
+        if (bUltimating == true && GameEngine.mode == GameEngine.GameMode.PVP)
+            p_view.RPC("SendSkill", RpcTarget.Others, Player_Index, 3, Vector2.zero, false, false, Vector3.zero);
         SkillCooldown(3);
         bUltimating = false;
         bUsingSkill = false;

@@ -336,7 +336,10 @@ public class Vayne : Player
         if (SkillCooltime[3] <= 0)
         {
             if (GameEngine.mode == GameEngine.GameMode.PVP)
+            {
+                SkillCooldown(3, true);
                 p_view.RPC("SendSkill", RpcTarget.AllViaServer, Player_Index, 3, Vector2.zero, false, false, Vector3.zero);
+            }
             else
                 Use_R();
         }

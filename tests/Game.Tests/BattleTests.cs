@@ -85,6 +85,13 @@ public class BattleTests
 		Game.Wait(15f);
 		Assert.NotEqual(x, Ai.transform.position.x);
 		Assert.NotEmpty(Ai.Q_List.Concat(Ai.W_List));
+		// each aim reads my last moves afresh
+		Engine.HoldKey(KeyCode.RightArrow, 1f);
+		Game.Wait(1f);
+		Ai.AI_Aim();
+		x = Ai.x;
+		Ai.AI_Aim();
+		Assert.True(x != 0f && Ai.x == x);
 	}
 
 	[Fact]
@@ -151,12 +158,26 @@ public class BattleTests
 		Ai.Damaged(80, 1, false, Me);
 		Assert.Equal(10000 - 20, Ai.CurrentHP);
 		Assert.Empty(Ai.Shield_List);
+		// a broken shield hands the rest of the blow to the next
+		Ai.Shield_List.Add(new Shield(30, false, 5f, Shield.ShieldType.Sterak));
+		Ai.Shield_List.Add(new Shield(100, false, 5f, Shield.ShieldType.Seraph));
+		Ai.Damaged(50, 2, false, Me);
+		Assert.Equal(10000 - 20, Ai.CurrentHP);
+		Assert.Equal(80, Ai.Shield_List.Single().amount);
 
 		Me.CurrentHP = 1000;
 		Me.C.lifesteal = 0.5f;
 		Ai.ad_Defence = 100;
 		Ai.Damaged(100, 0, false, Me, true);
 		Assert.Equal(1000 + 42, Me.CurrentHP);
+
+		// with the blood item, lifesteal past full HP raises the blood shield beside another shield
+		Me.bEquipItem[0][26] = true;
+		Me.fBloodShieldStat = 300f;
+		Me.CurrentHP = Me.MaxHP;
+		Me.Shield_List.Add(new Shield(50, false, 5f, Shield.ShieldType.Sterak));
+		Ai.Damaged(100, 0, false, Me, true);
+		Assert.Contains(Me.Shield_List, sh => sh.type == Shield.ShieldType.Blood);
 	}
 
 	[Fact]
@@ -164,6 +185,7 @@ public class BattleTests
 	{
 		Game.Start();
 		Global.MySelectedChampion.equip[0] = new Item { type = 1, index = 22, level = 1 };
+		Global.MySelectedChampion.equip[1] = new Item { type = 2, index = 0, level = 1 };
 		Game.SoloBattle(0, 2);
 		Player crab = GameEngine.engine.Creature.creature;
 		Assert.True(crab.isCreature);
@@ -178,6 +200,13 @@ public class BattleTests
 		Assert.Equal(0.3f, Me.fCreatureSpeed);
 		Assert.True(Me.Speed > speed);
 		Assert.Equal(hp + (int)((Me.MaxHP - hp) * 0.1f), Me.CurrentHP);
+
+		// Doran's Shield (armour 0) heals a tenth of its stat a second after a hit
+		Ai.gameObject.SetActive(false);
+		Me.Damaged(10, 2, false, Ai);
+		hp = Me.CurrentHP;
+		Game.Wait(0.5f);
+		Assert.Equal(hp + Mathf.CeilToInt(Global.Item_Data[2][0].special_stat / 10), Me.CurrentHP);
 	}
 
 	[Fact]

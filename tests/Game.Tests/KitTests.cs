@@ -1,4 +1,5 @@
 // Each champion's kit in a solo battle: the skill buttons pressed as the host does, the hit seen on the enemy.
+using Photon.Pun;
 using UnityEngine;
 using Xunit;
 
@@ -75,6 +76,11 @@ public class KitTests
 		Press("R", 1.5f);
 		Press("R", 1.5f);
 		Assert.True(p.r_dashChance == 1 && p.transform.position.x != x);
+		// the dash the other client's Ahri sends ends with her skills free again
+		p.GetComponent<PhotonView>().RPC("SendSkill", RpcTarget.All, 0, 3, Vector2.zero, false, false, p.transform.position);
+		Assert.True(p.bUsingSkill);
+		Game.Wait(0.5f);
+		Assert.False(p.bUsingSkill);
 	}
 
 	[Fact]
@@ -104,6 +110,14 @@ public class KitTests
 		RReady(p);
 		Press("R", 2.2f);
 		Assert.True(e.Lelanc_W_RootEffect_R.activeSelf);
+		// E cooling down stays shut while R's copy of the dash runs
+		Press("E");
+		Press("E");
+		RReady(p);
+		Press("R");
+		x = p.transform.position.x;
+		Press("E");
+		Assert.True(x == p.transform.position.x && !p.bDash);
 		p.Damaged(p.CurrentHP - p.MaxHP / 3, 2, false, e);
 		Game.Wait(0.2f);
 		Assert.True(p.MirrorPassive != null && p.MirrorPassive.gameObject.activeSelf && p.bInvisible);
@@ -152,6 +166,11 @@ public class KitTests
 		hp = e.CurrentHP;
 		Press("R", 3.5f);
 		Assert.True(e.CurrentHP < hp - 10 * p.base_skillDamage[3] / 2);
+		// R held on the keyboard starts the volley once
+		RReady(p);
+		Engine.HoldKey(KeyCode.R, 0.2f);
+		Game.Wait(0.3f);
+		Assert.True(((Lucian)p).bUltimating);
 	}
 
 	[Fact]

@@ -117,7 +117,7 @@ public class Player_Network : MonoBehaviour, IPunObservable
 		c.CheckHP(true);
 	}
 
-	// a charged item is ready: Statikk (0,29), Luden (1,13), Deadman (2,14)
+	// a charged item is ready: Statikk (0,29) and Deadman (2,14) show it; Luden (1,13) has no ready effect, as in a solo battle
 	[PunRPC]
 	void ChargingItem(int playerIndex, int itemType, int itemIndex)
 	{

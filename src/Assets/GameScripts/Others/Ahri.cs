@@ -398,6 +398,7 @@ public class Ahri : Player
 
         bUsingSkill_base = false;
         bDash = false;
+        bUsingSkill = false;
         if (anim.GetCurrentAnimatorStateInfo(0).fullPathHash != Animator.StringToHash("Base Layer.Idle"))
         {
             anim.SetTrigger("isIdle");

@@ -532,6 +532,7 @@ public class Player : MonoBehaviourPunCallbacks {
 					if (Shield_List[i].duration <= 0) {
 						RemoveShield(Shield_List[i].type);
 						Shield_List.Remove(Shield_List[i]);
+						i--;
 						StatSetting();
 					}
 				}
@@ -796,6 +797,7 @@ public class Player : MonoBehaviourPunCallbacks {
 							RemoveShield(Shield_List [i].type);
 
 							Shield_List.Remove (Shield_List [i]);
+							i--;
 						}
 					}
 				}
@@ -813,6 +815,7 @@ public class Player : MonoBehaviourPunCallbacks {
 					RemoveShield(Shield_List [i].type);
 
 					Shield_List.Remove (Shield_List [i]);
+					i--;
 				}
 			}
 
@@ -969,7 +972,7 @@ public class Player : MonoBehaviourPunCallbacks {
 	IEnumerator DoranShield(){
 		while(bEquipItem[2][0]){
 			if(doranTime > 0){
-				int heal = Mathf.CeilToInt((float)Global.Item_Data[1][21].special_stat * healUp / 10); 
+				int heal = Mathf.CeilToInt((float)Global.Item_Data[2][0].special_stat * healUp / 10); 
 				doranTime--;
 				Heal(heal);
 				yield return new WaitForSeconds(1);
@@ -2124,7 +2127,7 @@ public class Player : MonoBehaviourPunCallbacks {
 		if (bEquipItem [1] [14]) {
 			int roa_amount = 0;
 			for (int i = 0; i < C.equip.Length; i++) {
-				if (C.equip [i].type == 1 && C.equip [i].index == 14) {
+				if (C.equip [i] != null && C.equip [i].type == 1 && C.equip [i].index == 14) {
 					roa_amount++;
 				}
 			}
@@ -2511,6 +2514,7 @@ public class Player : MonoBehaviourPunCallbacks {
 
 	//AI8
 	public void AI_Aim () {
+		x = y = 0;
 		if (playerPos.Count >= QueueStack) {
 			for (int i = QueueStack - 1; i > 0; i--) {
 				x += playerPos [i].x - playerPos [i - 1].x;
@@ -3352,6 +3356,54 @@ public class Player : MonoBehaviourPunCallbacks {
 				break;
 			}
 			break;
+		case 4:
+			switch(skillNum){
+			case 0:
+				this.GetComponent<Vayne>().Q();
+				break;
+			case 1:
+				this.GetComponent<Vayne>().W();
+				break;
+			case 2:
+				this.GetComponent<Vayne>().E();
+				break;
+			case 3:
+				this.GetComponent<Vayne>().R();
+				break;
+			}
+			break;
+		case 5:
+			switch(skillNum){
+			case 0:
+				this.GetComponent<Ahri>().Q(false);
+				break;
+			case 1:
+				this.GetComponent<Ahri>().W();
+				break;
+			case 2:
+				this.GetComponent<Ahri>().E(false);
+				break;
+			case 3:
+				this.GetComponent<Ahri>().R();
+				break;
+			}
+			break;
+		case 6:
+			switch(skillNum){
+			case 0:
+				this.GetComponent<Yasuo>().Q();
+				break;
+			case 1:
+				this.GetComponent<Yasuo>().W();
+				break;
+			case 2:
+				this.GetComponent<Yasuo>().E();
+				break;
+			case 3:
+				this.GetComponent<Yasuo>().R();
+				break;
+			}
+			break;
 		}
 	}
 
@@ -3708,7 +3760,7 @@ public class Player : MonoBehaviourPunCallbacks {
 			
 			if(CurrentHP + heal > MaxHP){
 				int over = CurrentHP + heal - MaxHP;
-				if(Shield_List.Count > 0){
+				if(Shield_List.Exists(shield => shield.type == Shield.ShieldType.Blood)){
 					for(int i = 0 ; i < Shield_List.Count; i++){
 						if(Shield_List[i].type == Shield.ShieldType.Blood){
 							Shield_List[i].amount += over;

@@ -197,12 +197,12 @@ public class Leblanc_W : Bullet
                     {
                         if (e.isCopySkill)
                         {
-                            e.Damaged(player.second_skillDamage[3], Global.Skill_Data[player.C.index][0].AttackType, false, player, false, false, false);
+                            e.Damaged(player.second_skillDamage[3], Global.Skill_Data[player.C.index][3].AttackType, false, player, false, false, false);
                             e.HitEffect(ObjectPool.Pool(e.Leblanc_Q_Hit_R_Pool, Global.Leblanc_Q_Hit_R, false), e.Lelanc_Q_Effect.transform.position);
                         }
                         else
                         {
-                            e.Damaged(player.second_skillDamage[0], Global.Skill_Data[player.C.index][3].AttackType, false, player, false, false, false);
+                            e.Damaged(player.second_skillDamage[0], Global.Skill_Data[player.C.index][0].AttackType, false, player, false, false, false);
                             e.HitEffect(ObjectPool.Pool(e.Leblanc_Q_Hit_Pool, Global.Leblanc_Q_Hit, false), e.Lelanc_Q_Effect.transform.position);
                         }
 

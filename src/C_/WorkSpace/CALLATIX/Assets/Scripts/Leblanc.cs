@@ -398,7 +398,7 @@ public class Leblanc : Player
     {
         if (bUsingSkill_base || bDashing || bRooted || CheckCrowdControl())
             return;
-        if (SkillCooltime[2] <= 0 || bUlt || bDash || bCopyDash)
+        if (SkillCooltime[2] <= 0 || bUlt || bDash)
         {
             UnInvisible();
 
@@ -724,7 +724,7 @@ public class Leblanc : Player
     #region r
     public void R()
     {
-        if(bUsingSkill_base || CheckCrowdControl())
+        if(bUsingSkill_base || CheckCrowdControl() || (prevSkill == 2 && bRooted))
         {
             return;
         }
