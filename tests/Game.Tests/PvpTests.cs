@@ -16,7 +16,7 @@ public class PvpTests
 	static Action<string> Stored(string build) => dir => File.WriteAllText(Path.Combine(dir, "firebase.json"),
 		"{\"UserData\":{\"0\":{" + string.Join(",", Enumerable.Range(0, 50).Select(n => "\"" + n + "\":" + build)) + "}}}");
 
-	// opens the ranked popup and searches; the seed fixes the draws of the stored builds (not the game server) and of the 1-in-5 AI build
+	// opens the ranked popup and searches; the seed fixes the draws: the stored builds (not the game server), then the 1-in-5 AI build
 	static void Search(int seed)
 	{
 		Game.Call("UIManager.OpenPVP");
