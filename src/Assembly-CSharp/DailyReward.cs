@@ -13,7 +13,7 @@ public class DailyReward : MonoBehaviour
 
 	public void Yes()
 	{
-		SoundManager.PlaySound(Global.SFX, 20U, -1f);
+		SoundManager.PlaySound(Global.SFX, 20);
 		Global.sb.Remove(0, Global.sb.Length);
 		Global.SetNoticeAlarm(Global.sb.AppendFormat(Global.Strings[25].text, 3).ToString());
 		Global.ClosePopup(base.gameObject);

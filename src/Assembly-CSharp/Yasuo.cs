@@ -118,7 +118,7 @@ public class Yasuo : Player
 		GameObject bullet = null;
 		if (this.bUsingSkill)
 		{
-			SoundManager.PlaySound(Global.SFX, 91U, -1f);
+			SoundManager.PlaySound(Global.SFX, 91);
 			bullet = ObjectPool.Pool(this.R_List, this.R_Bullet, true);
 			if (this.Q_Stack >= 2)
 			{
@@ -136,14 +136,14 @@ public class Yasuo : Player
 			switch (this.Q_Stack)
 			{
 			case 0:
-				SoundManager.PlaySound(Global.SFX, 87U, -1f);
+				SoundManager.PlaySound(Global.SFX, 87);
 				break;
 			case 1:
-				SoundManager.PlaySound(Global.SFX, 88U, -1f);
+				SoundManager.PlaySound(Global.SFX, 88);
 				break;
 			case 2:
-				SoundManager.PlaySound(Global.SFX, 89U, -1f);
-				SoundManager.PlaySound(Global.SFX, 93U, -1f);
+				SoundManager.PlaySound(Global.SFX, 89);
+				SoundManager.PlaySound(Global.SFX, (int)Global.Sound.Yasuo_Q3);
 				break;
 			}
 			if (this.Q_Stack >= 2)
@@ -201,7 +201,7 @@ public class Yasuo : Player
 
 	public void W(Vector2 dir, bool bCrit, Vector3 startPos)
 	{
-		SoundManager.PlaySound(Global.SFX, 95U, -1f);
+		SoundManager.PlaySound(Global.SFX, 95);
 		this.ChargingItem(true);
 		GameObject bullet = ObjectPool.Pool(this.W_List, this.W_Bullet, true);
 		this.Shoot(bullet, dir, false, 1, startPos);
@@ -215,7 +215,7 @@ public class Yasuo : Player
 		}
 		if (this.SkillCooltime[2] <= 0f)
 		{
-			SoundManager.PlaySound(Global.SFX, 85U, -1f);
+			SoundManager.PlaySound(Global.SFX, 85);
 			this.ChargingItem(true);
 			this.bUsingSkill = true;
 			float destX = 0f;
@@ -259,7 +259,7 @@ public class Yasuo : Player
 
 	public void E(bool RPC)
 	{
-		SoundManager.PlaySound(Global.SFX, 85U, -1f);
+		SoundManager.PlaySound(Global.SFX, 85);
 		this.ChargingItem(true);
 		this.bUsingSkill = true;
 		base.StartCoroutine(this.MoveDash());
@@ -410,7 +410,7 @@ public class Yasuo : Player
 
 	public void Use_R()
 	{
-		SoundManager.PlaySound(Global.SFX, 94U, -1f);
+		SoundManager.PlaySound(Global.SFX, 94);
 		this.bUsingSkill_Ultimate = true;
 		if (this.p_network != null)
 		{

@@ -16,11 +16,4 @@ public class SoundManager {
 			audio.PlayOneShot (Global.sfx [index], volumes [index]);
 		}
 	}
-
-	public static void PlaySound(AudioSource audio, uint index, float volume)
-	{
-		if (!Global.bMute) {
-			audio.PlayOneShot (Global.sfx [(int)index], volume < 0 ? volumes [index] : volume);
-		}
-	}
 }
