@@ -205,7 +205,7 @@ public class ItemData
         }
         else
         {
-			SoundManager.PlaySound(Global.SFX, 6);
+			SoundManager.PlaySound(Global.SFX, (int)Global.Sound.Ani_Failed);
 			if(Global.pData.ip < price)
             {
 				Global.SetNoticeAlarm(Global.Strings[26].text);

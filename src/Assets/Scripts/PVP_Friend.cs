@@ -52,7 +52,7 @@ public class PVP_Friend : MonoBehaviour
         }
         else
         {
-            SoundManager.PlaySound(Global.SFX, 6);
+            SoundManager.PlaySound(Global.SFX, (int)Global.Sound.Ani_Failed);
             Global.SetNoticeAlarm(Global.Strings[123].text);
         }
     }
@@ -66,7 +66,7 @@ public class PVP_Friend : MonoBehaviour
         }
         else
         {
-            SoundManager.PlaySound(Global.SFX, 6);
+            SoundManager.PlaySound(Global.SFX, (int)Global.Sound.Ani_Failed);
             Global.SetNoticeAlarm(Global.Strings[123].text);
         }
     }

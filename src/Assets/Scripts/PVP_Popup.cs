@@ -97,7 +97,7 @@ public class PVP_Popup : MonoBehaviour
         }
         else
         {
-            SoundManager.PlaySound(Global.SFX, 6);
+            SoundManager.PlaySound(Global.SFX, (int)Global.Sound.Ani_Failed);
             if (Global.@global.isLightVersion)
             {
                 Global.SetNoticeAlarm(Global.Strings[141].text);

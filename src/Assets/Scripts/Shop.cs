@@ -141,7 +141,7 @@ public class Shop : MonoBehaviour {
 			UIManager.uiManager.CheckItemGuide ();
 			PlayerData.Save ();
 		} else {
-			SoundManager.PlaySound (Global.SFX, 6);
+			SoundManager.PlaySound (Global.SFX, (int)Global.Sound.Ani_Failed);
 			Global.SetNoticeAlarm (Global.Strings [26].text);
 		}
 	}
@@ -159,7 +159,7 @@ public class Shop : MonoBehaviour {
 			Global.RefreshShopList ();
 			Global.pData.refreshShopList = Global.RefreshShopTime;
 		}  else {
-			SoundManager.PlaySound (Global.SFX, 6);
+			SoundManager.PlaySound (Global.SFX, (int)Global.Sound.Ani_Failed);
 			Global.SetNoticeAlarm (Global.Strings [26].text);
 		}
 	}

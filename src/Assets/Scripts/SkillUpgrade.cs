@@ -105,7 +105,7 @@ public class SkillUpgrade : MonoBehaviour {
 			LevelUp.SetActive (false);
 			LevelUp.SetActive (true);
 		} else {
-			SoundManager.PlaySound (Global.SFX, 6);
+			SoundManager.PlaySound (Global.SFX, (int)Global.Sound.Ani_Failed);
 
 			if (Global.pData.ip < price)
 				Global.SetNoticeAlarm (Global.Strings [26].text);

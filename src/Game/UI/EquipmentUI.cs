@@ -351,7 +351,7 @@ public class EquipmentUI : MonoBehaviour {
 						UIManager.uiManager.Champ_Item [itemSlotNum].item = Selected_Item;
 						UIManager.uiManager.Champ_Item [itemSlotNum].Setting ();
 					} else {
-						SoundManager.PlaySound (Global.SFX, 6);
+						SoundManager.PlaySound (Global.SFX, (int)Global.Sound.Ani_Failed);
 						Global.SetNoticeAlarm (Global.Strings [29].text);
 					}
 
@@ -364,11 +364,11 @@ public class EquipmentUI : MonoBehaviour {
 					UIManager.uiManager.Champ_Item [itemSlotNum].Setting ();
 				}
 			} else {
-				SoundManager.PlaySound (Global.SFX, 6);
+				SoundManager.PlaySound (Global.SFX, (int)Global.Sound.Ani_Failed);
 				Global.SetNoticeAlarm (Global.Strings [26].text);
 			}
 		} else {
-			SoundManager.PlaySound (Global.SFX, 6);
+			SoundManager.PlaySound (Global.SFX, (int)Global.Sound.Ani_Failed);
 			if (Global.global.isLightVersion) {
 				Global.SetNoticeAlarm (Global.Strings [141].text);
 			} else {

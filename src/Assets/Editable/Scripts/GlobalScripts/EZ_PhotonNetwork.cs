@@ -202,7 +202,7 @@ public class EZ_PhotonNetwork : MonoBehaviourPunCallbacks
             {
                 UIManager.uiManager.PVPPopup.GetComponent<PVP_Popup>().btn_Search.SetActive(true);
             }
-            SoundManager.PlaySound(Global.SFX, 6);
+            SoundManager.PlaySound(Global.SFX, (int)Global.Sound.Ani_Failed);
             Global.SetNoticeAlarm(Global.Strings[124].text);
         }
     }
@@ -254,7 +254,7 @@ public class EZ_PhotonNetwork : MonoBehaviourPunCallbacks
 
         Debug.LogWarning("DemoAnimator/Launcher: OnDisconnectedFromPhoton() was called by PUN");
 
-        SoundManager.PlaySound(Global.SFX, 6);
+        SoundManager.PlaySound(Global.SFX, (int)Global.Sound.Ani_Failed);
         Global.SetNoticeAlarm(Global.Strings[125].text);
     }
 
@@ -284,7 +284,7 @@ public class EZ_PhotonNetwork : MonoBehaviourPunCallbacks
 
     public override void OnCreateRoomFailed(short returnCode, string message)
     {
-        SoundManager.PlaySound(Global.SFX, 6);
+        SoundManager.PlaySound(Global.SFX, (int)Global.Sound.Ani_Failed);
         Global.SetNoticeAlarm(Global.Strings[126].text);
 
         if (UIManager.uiManager.PVP_Friend_Room.activeInHierarchy)
@@ -302,7 +302,7 @@ public class EZ_PhotonNetwork : MonoBehaviourPunCallbacks
     {
         Debug.Log("DemoAnimator/Launcher:OnPhotonRandomJoinFailed() was called by PUN. No random room available, so we create one.\nCalling: PhotonNetwork.CreateRoom(null, new RoomOptions() {maxPlayers = 4}, null);");
 
-        SoundManager.PlaySound(Global.SFX, 6);
+        SoundManager.PlaySound(Global.SFX, (int)Global.Sound.Ani_Failed);
         Global.SetNoticeAlarm(Global.Strings[127].text);
 
         if (UIManager.uiManager.PVP_Friend_Room.activeInHierarchy)
@@ -455,7 +455,7 @@ public class EZ_PhotonNetwork : MonoBehaviourPunCallbacks
         {
             if (Global.bSearchingPlayer)
             {
-                SoundManager.PlaySound(Global.SFX, 6);
+                SoundManager.PlaySound(Global.SFX, (int)Global.Sound.Ani_Failed);
                 Global.SetNoticeAlarm(Global.Strings[128].text);
 
                 UIManager.uiManager.PVPPopup.GetComponent<PVP_Popup>().CancelPVP();
@@ -476,7 +476,7 @@ public class EZ_PhotonNetwork : MonoBehaviourPunCallbacks
         {
             if (GameEngine.engine.bGameStart)
             {
-                SoundManager.PlaySound(Global.SFX, 6);
+                SoundManager.PlaySound(Global.SFX, (int)Global.Sound.Ani_Failed);
                 Global.SetNoticeAlarm(Global.Strings[128].text);
 
                 if (otherPlayer.IsMasterClient)
