@@ -25,14 +25,14 @@ public class ScalableCamera : MonoBehaviour
         baseRatio = baseWidth / baseHeight;
         currentSize = cam.orthographicSize;
 
-        Scailing();
+        Scaling();
 
         scene = SceneManager.GetActiveScene();
         if(UI_Camera)
             this.transform.localScale = new Vector3(resultSize, resultSize, resultSize);
     }
 
-    private void Scailing()
+    private void Scaling()
     {
         aspectRatio = (float)Screen.width / (float)Screen.height;
 

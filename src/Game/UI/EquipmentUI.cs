@@ -339,7 +339,7 @@ public class EquipmentUI : MonoBehaviour {
 
 
 
-		if (CheckFullItemSlot ()) {
+		if (HasEmptyItemSlot ()) {
 			if (Global.pData.ip >= Selected_Item.price) {
 
 				if ( (Selected_Item.type == 3) && (Selected_Item.index == 0 || Selected_Item.index == 1 || Selected_Item.index == 2 || Selected_Item.index == 3 || Selected_Item.index == 4 || Selected_Item.index == 5) ) {
@@ -391,7 +391,7 @@ public class EquipmentUI : MonoBehaviour {
 
 	}
 
-	public bool CheckFullItemSlot(){
+	public bool HasEmptyItemSlot(){
 		for (int i = 0; i < Global.MySelectedChampion.equip.Length; i++) {
 			if (Global.MySelectedChampion.equip [i] == null) {
 				return true;

@@ -169,7 +169,7 @@ public class Global : MonoBehaviour
 
 	public float searchTime;
 
-	public static bool bReservSorry;
+	public static bool bReserveSorry;
 
 	private static List<int> ai_item_levels = new List<int>();
 	private static List<int> ai_item_tier = new List<int>();
@@ -448,7 +448,7 @@ public class Global : MonoBehaviour
         userDataRef.SetRawJsonValueAsync(JsonUtility.ToJson(dataPvp));
     }
 
-    public void SearchigTimeCheck()
+    public void SearchingTimeCheck()
     {
         if (searchTime > 0)
         {

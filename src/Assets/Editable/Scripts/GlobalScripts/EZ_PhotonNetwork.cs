@@ -189,7 +189,7 @@ public class EZ_PhotonNetwork : MonoBehaviourPunCallbacks
         if (PhotonNetwork.CountOfPlayers < 100)
         {
             if (onDisconnect) PhotonNetwork.ConnectUsingSettings();
-            else if (!waitDisconnect) StartCoroutine(WaitingForDisconnetSuccess());
+            else if (!waitDisconnect) StartCoroutine(WaitingForDisconnectSuccess());
         }
         else
         {
@@ -207,7 +207,7 @@ public class EZ_PhotonNetwork : MonoBehaviourPunCallbacks
         }
     }
 
-    IEnumerator WaitingForDisconnetSuccess()
+    IEnumerator WaitingForDisconnectSuccess()
     {
         waitDisconnect = true;
         while(!onDisconnect)
@@ -337,14 +337,14 @@ public class EZ_PhotonNetwork : MonoBehaviourPunCallbacks
     public void AcceptJoinRoom()
     {
         PhotonNetwork.SetPlayerCustomProperties(PrepareNetworkData());
-        StartCoroutine("WaitngForReadyPlayer");
+        StartCoroutine("WaitingForReadyPlayer");
         Debug.Log("Accept!");
         Debug.Log(PrepareNetworkData().ToString());
     }
 
     public void MatchCanceled()
     {
-        StopCoroutine("WaitngForReadyPlayer");
+        StopCoroutine("WaitingForReadyPlayer");
         if (Global.bSearchingPlayer)
             Global.SetNoticeAlarm(Global.Strings[37].text);
 
@@ -355,7 +355,7 @@ public class EZ_PhotonNetwork : MonoBehaviourPunCallbacks
         }
     }
 
-    IEnumerator WaitngForReadyPlayer()
+    IEnumerator WaitingForReadyPlayer()
     {
         Photon.Realtime.Player opp = PhotonNetwork.PlayerListOthers[0];
         while (opp.CustomProperties.Count == 0)
