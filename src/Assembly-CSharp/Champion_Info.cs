@@ -12,7 +12,7 @@ public class Champion_Info : MonoBehaviour
 		this.txt_Name.text = Global.ChampName[this.index].text;
 		this.txt_Level.text = "Lv." + Global.MySelectedChampion.level;
 		this.img_tier.spriteName = "Mastery_" + Global.MySelectedChampion.level;
-		this.exp_guage.fillAmount = (float)Global.MySelectedChampion.exp / (float)Global.MySelectedChampion.CheckNeedEXP();
+		this.exp_guage.fillAmount = (float)Global.MySelectedChampion.exp / Global.MySelectedChampion.CheckNeedEXP();
 		this.hp_guage.fillAmount = Global.Champion_Base[this.index].hp / this.maxHP;
 		this.range_guage.fillAmount = Global.Champion_Base[this.index].range / 20f;
 	}

@@ -46,7 +46,7 @@ public class Equip_ItemList_Slot : MonoBehaviour
 			this.img_Grade.GetComponent<UISprite>().alpha = 0.5f;
 		}
 		this.txt_Card.text = this.item_card + "/" + this.item.CheckNeedEXP();
-		this.img_cardGuage.fillAmount = (float)this.item_card / (float)this.item.CheckNeedEXP();
+		this.img_cardGuage.fillAmount = (float)this.item_card / this.item.CheckNeedEXP();
 	}
 
 	public void OnClick()

@@ -47,7 +47,7 @@ public class PVP_Popup : MonoBehaviour
         float temp_winRate = 0;
         if(Global.pData.pvp_win + Global.pData.pvp_lose > 0)
         {
-            temp_winRate = ((float)Global.pData.pvp_win / ((float)Global.pData.pvp_win + (float)Global.pData.pvp_lose)) * 100f;
+            temp_winRate = ((float)Global.pData.pvp_win / (Global.pData.pvp_win + Global.pData.pvp_lose)) * 100f;
         }
 
         this.txt_Search.text = Global.Strings[132].text;

@@ -34,7 +34,7 @@ public class ScalableCamera : MonoBehaviour
 
     private void Scaling()
     {
-        aspectRatio = (float)Screen.width / (float)Screen.height;
+        aspectRatio = (float)Screen.width / Screen.height;
 
         differSize = currentSize / aspectRatio;
         resultSize = differSize * baseRatio;

@@ -72,7 +72,7 @@ public class SkillUpgrade : MonoBehaviour {
 				txt_SkillUpstat_Title.text = Global.Strings [58].text;
 				txt_SkillUpstat.text = damage1 + " -> " + damage2;
 			}
-			float rate = (float)currentCard / (float)needCard;
+			float rate = (float)currentCard / needCard;
 			if (rate >= 1)
 				rate = 1;
 			Card_Guage.fillAmount = rate;

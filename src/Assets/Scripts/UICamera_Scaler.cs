@@ -18,7 +18,7 @@ public class UICamera_Scaler : MonoBehaviour {
 		float optimalNumerator = 9f;
 		float optimalDenominator = 16;
 		float optimalAspectRatio = optimalNumerator / optimalDenominator;
-		float currentAspectRatio = ((float)Screen.width / (float)Screen.height);
+		float currentAspectRatio = (float)Screen.width / Screen.height;
 
 		float constantSizeFromWidth = baseSize * optimalAspectRatio;
 

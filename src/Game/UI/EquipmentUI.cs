@@ -119,7 +119,7 @@ public class EquipmentUI : MonoBehaviour {
 		case 0: // All
 			Global.SortingItemList(Global.AllItem);
 			for(int i=0;i<Global.AllItem.Count;i++){
-				GameObject cObj = (GameObject)Instantiate (Global.Equip_Item_Slot);
+				GameObject cObj = Instantiate (Global.Equip_Item_Slot);
 				Equip_ItemList_Slot eItem = cObj.GetComponent<Equip_ItemList_Slot> ();
 				cObj.transform.SetParent (itemList_Grid.transform);
 				cObj.transform.localScale = Vector3.one;
@@ -139,7 +139,7 @@ public class EquipmentUI : MonoBehaviour {
 		case 1: // AD
 			Global.SortingItemList (Global.Item_Data [0]);
 			for(int i=0;i<Global.Item_Data[0].Count;i++){
-				GameObject cObj = (GameObject)Instantiate (Global.Equip_Item_Slot);
+				GameObject cObj = Instantiate (Global.Equip_Item_Slot);
 				Equip_ItemList_Slot eItem = cObj.GetComponent<Equip_ItemList_Slot> ();
 				cObj.transform.SetParent (itemList_Grid.transform);
 				cObj.transform.localScale = Vector3.one;
@@ -159,7 +159,7 @@ public class EquipmentUI : MonoBehaviour {
 		case 2: // AP
 			Global.SortingItemList (Global.Item_Data [1]);
 			for(int i=0;i<Global.Item_Data[1].Count;i++){
-				GameObject cObj = (GameObject)Instantiate (Global.Equip_Item_Slot);
+				GameObject cObj = Instantiate (Global.Equip_Item_Slot);
 				Equip_ItemList_Slot eItem = cObj.GetComponent<Equip_ItemList_Slot> ();
 				cObj.transform.SetParent (itemList_Grid.transform);
 				cObj.transform.localScale = Vector3.one;
@@ -179,7 +179,7 @@ public class EquipmentUI : MonoBehaviour {
 		case 3: // Armor
 			Global.SortingItemList (Global.Item_Data [2]);
 			for(int i=0;i<Global.Item_Data[2].Count;i++){
-				GameObject cObj = (GameObject)Instantiate (Global.Equip_Item_Slot);
+				GameObject cObj = Instantiate (Global.Equip_Item_Slot);
 				Equip_ItemList_Slot eItem = cObj.GetComponent<Equip_ItemList_Slot> ();
 				cObj.transform.SetParent (itemList_Grid.transform);
 				cObj.transform.localScale = Vector3.one;
@@ -196,7 +196,7 @@ public class EquipmentUI : MonoBehaviour {
 		case 4: // Acc
 			Global.SortingItemList (Global.Item_Data [3]);
 			for(int i=0;i<Global.Item_Data[3].Count;i++){
-				GameObject cObj = (GameObject)Instantiate (Global.Equip_Item_Slot);
+				GameObject cObj = Instantiate (Global.Equip_Item_Slot);
 				Equip_ItemList_Slot eItem = cObj.GetComponent<Equip_ItemList_Slot> ();
 				cObj.transform.SetParent (itemList_Grid.transform);
 				cObj.transform.localScale = Vector3.one;
@@ -271,7 +271,7 @@ public class EquipmentUI : MonoBehaviour {
 					SelectItem_Card_Guage.fillAmount = 0;
 				} else {
 					txt_ItemCards.text = selected_item_card + "/" + Selected_Item.CheckNeedEXP();
-					SelectItem_Card_Guage.fillAmount = (float)selected_item_card / (float)Selected_Item.CheckNeedEXP();
+					SelectItem_Card_Guage.fillAmount = (float)selected_item_card / Selected_Item.CheckNeedEXP();
 					txt_ItemLevel.text = "Lv." + selected_item_level;
 				}
 
@@ -281,7 +281,7 @@ public class EquipmentUI : MonoBehaviour {
 
 			} else {
 				txt_ItemCards.text = selected_item_card + "/" + Selected_Item.CheckNeedEXP();
-				SelectItem_Card_Guage.fillAmount = (float)selected_item_card / (float)Selected_Item.CheckNeedEXP();
+				SelectItem_Card_Guage.fillAmount = (float)selected_item_card / Selected_Item.CheckNeedEXP();
 				txt_ItemLevel.text = Global.Strings [61].text;
 				btn_Equip.enabled = false;
 				btn_Equip.GetComponent<UISprite>().alpha = 0.5f;

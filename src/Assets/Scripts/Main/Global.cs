@@ -193,7 +193,7 @@ public class Global : MonoBehaviour
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		Application.targetFrameRate = 60;
 
-		float aspect = (float)Screen.width / (float)Screen.height;
+		float aspect = (float)Screen.width / Screen.height;
 		if (aspect > (16f / 9f))
 		{
 			bLongAspect = true;
