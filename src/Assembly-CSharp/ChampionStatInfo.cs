@@ -14,20 +14,8 @@ public class ChampionStatInfo : MonoBehaviour
 		this.txt_champ_crit.text = this.champ.crit + "%";
 		this.txt_champ_cooltime.text = Mathf.RoundToInt(this.champ.cooltime * 100f) + "%";
 		this.txt_champ_lifesteal.text = Mathf.RoundToInt(this.champ.lifesteal * 100f) + "%";
-		this.txt_champ_ap_pierce.text = string.Concat(new object[]
-		{
-			this.champ.ap_pierce,
-			" | ",
-			this.champ.ap_pierce_percent * 100f,
-			"%"
-		});
-		this.txt_champ_ad_pierce.text = string.Concat(new object[]
-		{
-			this.champ.ad_pierce,
-			" | ",
-			this.champ.ad_pierce_percent * 100f,
-			"%"
-		});
+		this.txt_champ_ap_pierce.text = this.champ.ap_pierce + " | " + this.champ.ap_pierce_percent * 100f + "%";
+		this.txt_champ_ad_pierce.text = this.champ.ad_pierce + " | " + this.champ.ad_pierce_percent * 100f + "%";
 	}
 
 	public Champion champ;

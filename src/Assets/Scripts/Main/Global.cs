@@ -2136,8 +2136,7 @@ public class Global : MonoBehaviour
 					{
 						GameEngine.engine.NetworkLoading.SetActive(true);
 
-						int value1 = (int)TimeSpan.FromTicks(Focus_BattleTime - noneFocus_BattleTime).TotalSeconds;
-						GameEngine.engine.CalcOfflineTimeBattle(value1);
+						GameEngine.engine.CalcOfflineTimeBattle((int)TimeSpan.FromTicks(Focus_BattleTime - noneFocus_BattleTime).TotalSeconds);
 					}
 				}
 			}
