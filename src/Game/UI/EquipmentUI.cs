@@ -291,7 +291,7 @@ public class EquipmentUI : MonoBehaviour {
 
 			if (!Global.global.isLightVersion) {
 
-				if (selected_item_card >= Selected_Item.CheckNeedEXP () && Global.pData.ip >= Selected_Item.SetUpgradePrice () && selected_item_level < 30) {
+				if (selected_item_card >= Selected_Item.CheckNeedEXP () && Global.pData.ip >= Selected_Item.SetUpgradePrice () && selected_item_level < Global.item_MaxLevel) {
 					btn_Upgrade.GetComponent<UISprite> ().alpha = 1;
 					btn_Upgrade.enabled = true;
 					upgrade_alarm.SetActive (true);
