@@ -31,7 +31,7 @@ public class PVP_Popup : MonoBehaviour
 
     private void Start()
     {
-        if (Global.@global.isLightVersion)
+        if (Global.global.isLightVersion)
         {
             img_gold.spriteName = "img_Gold";
         }
@@ -98,7 +98,7 @@ public class PVP_Popup : MonoBehaviour
         else
         {
             SoundManager.PlaySound(Global.SFX, (int)Global.Sound.Ani_Failed);
-            if (Global.@global.isLightVersion)
+            if (Global.global.isLightVersion)
             {
                 Global.SetNoticeAlarm(Global.Strings[141].text);
             }

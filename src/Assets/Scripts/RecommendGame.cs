@@ -18,7 +18,7 @@ public class RecommendGame : MonoBehaviour
 
 	private void Start()
 	{
-        if (Global.@global.isLightVersion)
+        if (Global.global.isLightVersion)
         {
             switch (this.index)
             {
@@ -131,7 +131,7 @@ public class RecommendGame : MonoBehaviour
 
             SoundManager.PlaySound(Global.SFX, 20);
             Global.sb.Remove(0, Global.sb.Length);
-            if (Global.@global.isLightVersion)
+            if (Global.global.isLightVersion)
             {
                 Global.GetIP(rp);
                 Global.SetNoticeAlarm(Global.sb.AppendFormat(Global.Strings[142].text, rp).ToString());
@@ -172,7 +172,7 @@ public class RecommendGame : MonoBehaviour
 
         Global.pData.RecommendGame[this.index] = true;
 
-        if (Global.@global.isLightVersion)
+        if (Global.global.isLightVersion)
         {
             Global.GetIP(rp);
             Global.SetNoticeAlarm(Global.sb.AppendFormat(Global.Strings[142].text, rp).ToString());

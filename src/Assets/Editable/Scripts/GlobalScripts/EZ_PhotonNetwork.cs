@@ -60,7 +60,7 @@ public class EZ_PhotonNetwork : MonoBehaviourPunCallbacks
                 CustomRoomProperties = new Hashtable(),
                 CleanupCacheOnLeave = true
             };
-            roomOptions.CustomRoomProperties["version"] = Global.@global.isLightVersion;
+            roomOptions.CustomRoomProperties["version"] = Global.global.isLightVersion;
             roomOptions.CustomRoomProperties["tier"] = tier;
             Debug.Log(roomOptions.CustomRoomProperties);
             roomOptions.MaxPlayers = 2;
@@ -102,7 +102,7 @@ public class EZ_PhotonNetwork : MonoBehaviourPunCallbacks
             CustomRoomProperties = new Hashtable(),
             CleanupCacheOnLeave = true
         };
-        room.CustomRoomProperties["version"] = Global.@global.isLightVersion;
+        room.CustomRoomProperties["version"] = Global.global.isLightVersion;
         room.CustomRoomProperties["tier"] = tier;
         Debug.Log(room.CustomRoomProperties);
         room.MaxPlayers = 2;
@@ -130,7 +130,7 @@ public class EZ_PhotonNetwork : MonoBehaviourPunCallbacks
                 CustomRoomPropertiesForLobby = new string[] { "password", "version" },
                 CustomRoomProperties = new Hashtable()
             };
-            room.CustomRoomProperties["version"] = Global.@global.isLightVersion;
+            room.CustomRoomProperties["version"] = Global.global.isLightVersion;
             room.CustomRoomProperties["password"] = room_name;
             room.IsVisible = false;
             room.MaxPlayers = 2;
@@ -167,7 +167,7 @@ public class EZ_PhotonNetwork : MonoBehaviourPunCallbacks
                 CustomRoomPropertiesForLobby = new string[] { "password", "version" },
                 CustomRoomProperties = new Hashtable()
             };
-            room.CustomRoomProperties["version"] = Global.@global.isLightVersion;
+            room.CustomRoomProperties["version"] = Global.global.isLightVersion;
             room.CustomRoomProperties["password"] = room_name;
             room.IsVisible = false;
             room.MaxPlayers = 2;
@@ -271,7 +271,7 @@ public class EZ_PhotonNetwork : MonoBehaviourPunCallbacks
         Debug.Log("Room Joined!");
 
         Global.bSearchingPlayer = true;
-        Global.@global.searchTime = 5.0f * 60;
+        Global.global.searchTime = 5.0f * 60;
         if (!PhotonNetwork.IsMasterClient)
         {
             if (PhotonNetwork.CurrentRoom.PlayerCount == 2)
@@ -327,7 +327,7 @@ public class EZ_PhotonNetwork : MonoBehaviourPunCallbacks
             CustomRoomProperties = new Hashtable(),
             CleanupCacheOnLeave = true
         };
-        roomOptions.CustomRoomProperties["version"] = Global.@global.isLightVersion;
+        roomOptions.CustomRoomProperties["version"] = Global.global.isLightVersion;
         roomOptions.CustomRoomProperties["tier"] = tier;
         Debug.Log(roomOptions.CustomRoomProperties);
         roomOptions.MaxPlayers = 2;
