@@ -352,7 +352,7 @@ public class Lucian : Player
             SkillCooldown(3);
         }
     }
-    public void Net_UltimateShhot(Vector2 dir, Vector3 pos)
+    public void Net_UltimateShot(Vector2 dir, Vector3 pos)
     {
         SoundManager.PlaySound(Global.SFX, 47);
         GameObject bullet = ObjectPool.Pool(R_List, R_Bullet, true);

@@ -75,7 +75,7 @@ public class Player_Network : MonoBehaviour, IPunObservable
 				else if (skill == 2) lu.E(true, dir, bCrit);
 				else if (skill == 3) lu.R(dir, bCrit, startPos);
 				else if (skill == 4) lu.Net_PassiveAttack(dir, bCrit, startPos);
-				else lu.Net_UltimateShhot(dir, startPos);
+				else lu.Net_UltimateShot(dir, startPos);
 				break;
 			case Player.CharacterType.Kennen:
 				Kennen ke = c.GetComponent<Kennen>();
