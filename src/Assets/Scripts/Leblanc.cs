@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Photon.Pun;
-using SFX = Global.Sound;
 
 public class Leblanc : Player
 {
@@ -296,7 +295,7 @@ public class Leblanc : Player
 
     public void Q(Vector2 dir, bool bCrit, bool bUlt, Vector3 startPos)
     {
-        SoundManager.PlaySound(Global.SFX, (int)SFX.Leblanc_Q);
+        SoundManager.PlaySound(Global.SFX, (int)Global.Sound.Leblanc_Q);
 
         ChargingItem(true);
         GameObject newObj = null;
@@ -360,7 +359,7 @@ public class Leblanc : Player
 
     public void W(Vector2 dir, bool bCrit, bool bUlt, Vector3 startPos)
     {
-        SoundManager.PlaySound(Global.SFX, (int)SFX.Leblanc_W);
+        SoundManager.PlaySound(Global.SFX, (int)Global.Sound.Leblanc_W);
 
         ChargingItem(true);
         GameObject newObj = null;
@@ -469,7 +468,7 @@ public class Leblanc : Player
             {
                 if (!bDash)
                 {
-                    SoundManager.PlaySound(Global.SFX, (int)SFX.Leblanc_E);
+                    SoundManager.PlaySound(Global.SFX, (int)Global.Sound.Leblanc_E);
                     ChargingItem(true);
                     prevSkill = 2;
                     bDash = true;
@@ -571,7 +570,7 @@ public class Leblanc : Player
         {
             if (!bDash)
             {
-                SoundManager.PlaySound(Global.SFX, (int)SFX.Leblanc_E);
+                SoundManager.PlaySound(Global.SFX, (int)Global.Sound.Leblanc_E);
                 ChargingItem(true);
                 prevSkill = 2;
                 bDash = true;
@@ -654,7 +653,7 @@ public class Leblanc : Player
 
     public IEnumerator MoveDash(bool RPC)
     {
-        SoundManager.PlaySound(Global.SFX, (int)SFX.Leblanc_E_2);
+        SoundManager.PlaySound(Global.SFX, (int)Global.Sound.Leblanc_E_2);
         bUsingSkill_base = true;
         if (anim.GetCurrentAnimatorStateInfo(0).fullPathHash != Animator.StringToHash("Base Layer.Skill"))
             anim.SetTrigger("isSkill");
@@ -664,7 +663,7 @@ public class Leblanc : Player
         bStopSkill = true;
         bStopMove = true;
         yield return new WaitForSeconds(0.4f);
-        SoundManager.PlaySound(Global.SFX, (int)SFX.CommonDash);
+        SoundManager.PlaySound(Global.SFX, (int)Global.Sound.CommonDash);
 
         bUsingSkill_base = false;
         if (anim.GetCurrentAnimatorStateInfo(0).fullPathHash != Animator.StringToHash("Base Layer.Idle"))
@@ -678,7 +677,7 @@ public class Leblanc : Player
 
     public IEnumerator MoveDash(Vector3 pos)
     {
-        SoundManager.PlaySound(Global.SFX, (int)SFX.Leblanc_E_2);
+        SoundManager.PlaySound(Global.SFX, (int)Global.Sound.Leblanc_E_2);
         if (pos.x > transform.position.x)
         {
             if (!lookRight)
@@ -709,7 +708,7 @@ public class Leblanc : Player
             transform.position = Vector3.MoveTowards(transform.position, pos, 30 * Time.deltaTime);
             yield return null;
         }
-        SoundManager.PlaySound(Global.SFX, (int)SFX.CommonDash);
+        SoundManager.PlaySound(Global.SFX, (int)Global.Sound.CommonDash);
         bUsingSkill_base = false;
         if (anim.GetCurrentAnimatorStateInfo(0).fullPathHash != Animator.StringToHash("Base Layer.Idle"))
             anim.SetTrigger("isIdle");
