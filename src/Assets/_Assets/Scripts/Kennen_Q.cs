@@ -9,7 +9,7 @@ public class Kennen_Q : Bullet
 
     void OnTriggerEnter2D(Collider2D col)
     {
-        if (col.gameObject.layer == p.enemy.gameObject.layer || col.gameObject.layer == 11)
+        if (col.gameObject.layer == p.enemy.gameObject.layer || col.gameObject.layer == (int)Global.Layers.Monster)
         {
             Player e = col.GetComponent<Player>();
 

@@ -28,7 +28,7 @@ public class Kennen_R : MonoBehaviour
                  e = col.GetComponent<Player>();
             }
         }
-        else if (col.gameObject.layer == 11)
+        else if (col.gameObject.layer == (int)Global.Layers.Monster)
         {
             c = col.GetComponent<Player>();
         }
@@ -47,7 +47,7 @@ public class Kennen_R : MonoBehaviour
                 e = null;
             }
         }
-        else if (col.gameObject.layer == 11)
+        else if (col.gameObject.layer == (int)Global.Layers.Monster)
         {
             c = null;
         }

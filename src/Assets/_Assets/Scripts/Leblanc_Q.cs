@@ -12,7 +12,7 @@ public class Leblanc_Q : Bullet
 
     void OnTriggerEnter2D(Collider2D col)
     {
-        if (col.gameObject.layer == p.enemy.gameObject.layer || col.gameObject.layer == 11)
+        if (col.gameObject.layer == p.enemy.gameObject.layer || col.gameObject.layer == (int)Global.Layers.Monster)
         {
             Player e = col.GetComponent<Player>();
 

@@ -65,7 +65,7 @@ public class Leblanc_W : Bullet
             return;
         }
 
-        if (col.gameObject.layer == p.enemy.gameObject.layer || col.gameObject.layer == 11)
+        if (col.gameObject.layer == p.enemy.gameObject.layer || col.gameObject.layer == (int)Global.Layers.Monster)
         {
             bHit = true;
             Player e = col.GetComponent<Player>();

@@ -43,7 +43,7 @@ public class Lucian_W : Bullet
 
     void OnTriggerEnter2D(Collider2D col)
     {
-        if (col.gameObject.layer == p.enemy.gameObject.layer || col.gameObject.layer == 11)
+        if (col.gameObject.layer == p.enemy.gameObject.layer || col.gameObject.layer == (int)Global.Layers.Monster)
         {
             Explode();
         }

@@ -14,7 +14,7 @@ public class Lucian_W_Explosion : Bullet
 
     void OnTriggerEnter2D(Collider2D col)
     {
-        if (col.gameObject.layer == p.enemy.gameObject.layer || col.gameObject.layer == 11)
+        if (col.gameObject.layer == p.enemy.gameObject.layer || col.gameObject.layer == (int)Global.Layers.Monster)
         {
             Player e = col.GetComponent<Player>();
             e.Damaged(p.base_skillDamage[1], Global.Skill_Data[p.C.index][skillNum].AttackType, false, p, false, false, false);
