@@ -409,7 +409,7 @@ public class Ahri : Player
 
         if(r_dashChance > 0)
         {
-            SkillCooltime[3] = 1;
+            SkillCooltime[(int)Global.Skills.R] = 1;
         }
         
     }
@@ -462,7 +462,7 @@ public class Ahri : Player
 
         if(r_dashChance > 0)
         {
-            SkillCooltime[3] = 1;
+            SkillCooltime[(int)Global.Skills.R] = 1;
         }
     }
 
