@@ -166,7 +166,6 @@ public class Yasuo : Player
 		yield return new WaitForSeconds(0.4f);
 		this.channelling_Q = false;
 		this.SkillCooldown(0, false);
-		yield break;
 	}
 
 	public void W()
@@ -221,8 +220,7 @@ public class Yasuo : Player
 			float destX = 0f;
 			if (this.bAI && GameEngine.mode == GameEngine.GameMode.PVE)
 			{
-				int n = UnityEngine.Random.Range(0, 2);
-				if (n == 0)
+				if (UnityEngine.Random.Range(0, 2) == 0)
 				{
 					destX = base.transform.position.x + 10f;
 				}
@@ -308,7 +306,6 @@ public class Yasuo : Player
 		}
 		this.bUsingSkill = false;
 		this.bStopMove = false;
-		yield break;
 	}
 
 	public IEnumerator MoveDash(Vector3 pos)
@@ -380,7 +377,6 @@ public class Yasuo : Player
 		}
 		this.bUsingSkill = false;
 		this.bStopMove = false;
-		yield break;
 	}
 
 	public void R()
@@ -449,7 +445,7 @@ public class Yasuo : Player
 			}
 			offset = 3;
 		}
-		base.transform.position = new Vector3(this.enemy.transform.position.x + (float)offset, this.enemy.transform.position.y, base.transform.position.z);
+		base.transform.position = new Vector3(this.enemy.transform.position.x + offset, this.enemy.transform.position.y, base.transform.position.z);
 		this.enemy.Yasuo_R.transform.position = this.enemy.transform.position;
 		this.enemy.Yasuo_R.SetActive(true);
 		this.SkillCooldown(3, false);
@@ -490,7 +486,6 @@ public class Yasuo : Player
 		this.bStopSkill = false;
 		this.bStopMove = false;
 		this.bUltimating = false;
-		yield break;
 	}
 
 	private void Q_Duration()
