@@ -58,18 +58,13 @@ public class Leblanc : Player
     }
     IEnumerator StartInvisible()
     {
-        Invisible();
+        Invisible(false);
         MirrorPassive.gameObject.SetActive(true);
-        MirrorPassive.Invisible();
+        MirrorPassive.Invisible(false);
 
        
         yield return new WaitForSeconds(1f);
         UnInvisible();
-    }
-
-    void Invisible()
-    {
-        Invisible(false);
     }
 
     void UnInvisible()
