@@ -600,8 +600,7 @@ public class Leblanc : Player
 
     public IEnumerator AI_Return()
     {
-        float ran = Random.Range(1, 3.8f);
-        yield return new WaitForSeconds(ran);
+        yield return new WaitForSeconds(Random.Range(1, 3.8f));
         E();
     }
 

@@ -256,13 +256,9 @@ public class Ahri : Player
         return target;
     }
 
-    float DistFromEnemy(Transform enemy)
+    float DistFromEnemy(Transform target)
     {
-        float dist = 0;
-
-        dist = Vector3.Distance(transform.position, enemy.position);
-
-        return dist;
+        return Vector3.Distance(transform.position, target.position);
     }
 
     public void E(bool bRPC = false)
@@ -343,33 +339,33 @@ public class Ahri : Player
 
         if (!bRPC)
         {
-            float lookDir = 0;
+            float destX = 0;
             if (bAI && GameEngine.mode == GameEngine.GameMode.PVE)
             {
                 int randomDir = Random.Range(0, 2);
 
                 if (randomDir == 0)
                 {
-                    lookDir = transform.position.x + 10;
+                    destX = transform.position.x + 10;
                 }
                 else
                 {
-                    lookDir = transform.position.x - 10;
+                    destX = transform.position.x - 10;
                 }
             }
             else
             {
                 if (lookRight)
                 {
-                    lookDir = transform.position.x + 10;
+                    destX = transform.position.x + 10;
                 }
                 else
                 {
-                    lookDir = transform.position.x - 10;
+                    destX = transform.position.x - 10;
                 }
             }
 
-            Vector3 pos = new Vector3(MoveLimit(lookDir, GameEngine.minScreenSize, GameEngine.maxScreenSize), transform.position.y, transform.position.z);
+            Vector3 pos = new Vector3(MoveLimit(destX, GameEngine.minScreenSize, GameEngine.maxScreenSize), transform.position.y, transform.position.z);
 
             StartCoroutine(MoveDash(pos));
         }

@@ -149,7 +149,7 @@ public class Ezreal : Player
                 anim.SetTrigger("isSkill");
             }
 
-            float dir = 0;
+            float destX = 0;
 
             if (bAI && GameEngine.mode == GameEngine.GameMode.PVE)
             {
@@ -157,26 +157,26 @@ public class Ezreal : Player
 
                 if (randomDir == 0)
                 {
-                    dir = transform.position.x + 10;
+                    destX = transform.position.x + 10;
                 }
                 else
                 {
-                    dir = transform.position.x - 10;
+                    destX = transform.position.x - 10;
                 }
             }
             else
             {
                 if (lookRight)
                 {
-                    dir = transform.position.x + 10;
+                    destX = transform.position.x + 10;
                 }
                 else
                 {
-                    dir = transform.position.x - 10;
+                    destX = transform.position.x - 10;
                 }
             }
 
-            Vector3 pos = new Vector3(MoveLimit(dir, GameEngine.minScreenSize, GameEngine.maxScreenSize), transform.position.y, transform.position.z);
+            Vector3 pos = new Vector3(MoveLimit(destX, GameEngine.minScreenSize, GameEngine.maxScreenSize), transform.position.y, transform.position.z);
 
             StartCoroutine(MoveFlash(pos));
             SkillCooldown((int)Global.Skills.E);

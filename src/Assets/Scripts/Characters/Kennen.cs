@@ -104,10 +104,10 @@ public class Kennen : Player
     {
         SoundManager.PlaySound(Global.SFX, 25);
         ChargingItem(true);
-        GameObject Q = ObjectPool.Pool(Q_List, Q_Bullet, true);
+        GameObject bullet = ObjectPool.Pool(Q_List, Q_Bullet, true);
         StopAiming(0.35f);
         StopMove(0.2f);
-        Shoot(Q, dir, bCrit, 0, startPos);
+        Shoot(bullet, dir, bCrit, 0, startPos);
     }
 
     public void W(bool bRPC = false)

@@ -30,8 +30,8 @@ public class Vayne_Q : Bullet
 
                 if (bAddDamage)
                 {
-                    float dmg = 0.5f + 0.05f * p.C.skillLevel[skillNum];
-                    e.Damaged((int)(p.ad * dmg), Global.Skill_Data[p.C.index][skillNum].AttackType, false, p, false, false, false);
+                    float ratio = 0.5f + 0.05f * p.C.skillLevel[skillNum];
+                    e.Damaged((int)(p.ad * ratio), Global.Skill_Data[p.C.index][skillNum].AttackType, false, p, false, false, false);
                 }
 
                 if (v.Q_Stack_Target == null)
