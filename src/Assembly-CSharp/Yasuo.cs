@@ -66,7 +66,7 @@ public class Yasuo : Player
 		{
 			this.Ult_Arrow.gameObject.SetActive(false);
 		}
-		if (this.bAI && GameEngine.mode == GameEngine.GameMode.PVE && this.enemy.bAirborne)
+		if (this.bAI && GameEngine.mode == GameEngine.GameMode.Solo && this.enemy.bAirborne)
 		{
 			this.R();
 		}
@@ -218,7 +218,7 @@ public class Yasuo : Player
 			this.ChargingItem(true);
 			this.bUsingSkill = true;
 			float destX = 0f;
-			if (this.bAI && GameEngine.mode == GameEngine.GameMode.PVE)
+			if (this.bAI && GameEngine.mode == GameEngine.GameMode.Solo)
 			{
 				if (UnityEngine.Random.Range(0, 2) == 0)
 				{

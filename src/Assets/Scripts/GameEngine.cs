@@ -30,7 +30,6 @@ public class GameEngine : MonoBehaviour
         Solo,
         PVP,
         PVP_AI,
-        PVE = Solo, SINGLE = Solo, SinglePlay = Solo
     };
 
     public static Player[] Players;

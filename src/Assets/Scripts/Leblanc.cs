@@ -406,7 +406,7 @@ public class Leblanc : Player
                     ReturnEffect_Copy.transform.position = new Vector3(copyOriginPos.x, copyOriginPos.y - 2.5F, 1);
                     ReturnEffect_Copy.SetActive(true);
                     float x = 0;
-                    if (bAI && GameEngine.mode == GameEngine.GameMode.PVE)
+                    if (bAI && GameEngine.mode == GameEngine.GameMode.Solo)
                     {
                         int random = Random.Range(0, 2);
 
@@ -471,7 +471,7 @@ public class Leblanc : Player
                     ReturnEffect.transform.position = new Vector3(originPos.x, originPos.y - 2.5F, 1);
                     ReturnEffect.SetActive(true);
                     float x = 0;
-                    if (bAI && GameEngine.mode == GameEngine.GameMode.PVE)
+                    if (bAI && GameEngine.mode == GameEngine.GameMode.Solo)
                     {
                         int random = Random.Range(0, 2);
 

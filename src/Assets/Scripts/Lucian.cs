@@ -191,7 +191,7 @@ public class Lucian : Player
             bool bCrit = CalcCritChance(Crit);
 
             float pos_x = 0f;
-            if (bAI == true && GameEngine.mode == GameEngine.GameMode.SINGLE)
+            if (bAI == true && GameEngine.mode == GameEngine.GameMode.Solo)
             {
                 int random = Random.Range(0, 2);
 

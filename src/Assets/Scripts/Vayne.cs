@@ -203,7 +203,7 @@ public class Vayne : Player
 
             float pos_x = 0f;
 
-            if (bAI == true && GameEngine.mode == GameEngine.GameMode.SINGLE)
+            if (bAI == true && GameEngine.mode == GameEngine.GameMode.Solo)
             {
                 int random = Random.Range(0, 2);
 

@@ -340,7 +340,7 @@ public class Ahri : Player
         if (!bRPC)
         {
             float destX = 0;
-            if (bAI && GameEngine.mode == GameEngine.GameMode.PVE)
+            if (bAI && GameEngine.mode == GameEngine.GameMode.Solo)
             {
                 int randomDir = Random.Range(0, 2);
 

@@ -151,7 +151,7 @@ public class Ezreal : Player
 
             float destX = 0;
 
-            if (bAI && GameEngine.mode == GameEngine.GameMode.PVE)
+            if (bAI && GameEngine.mode == GameEngine.GameMode.Solo)
             {
                 int randomDir = Random.Range(0, 2);
 

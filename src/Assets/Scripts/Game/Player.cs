@@ -2502,7 +2502,7 @@ public class Player : MonoBehaviourPunCallbacks {
 	List<Vector3> playerPos = new List<Vector3> ();
 
 	void AI_ChasingPlayer () {
-		if ((GameEngine.mode == GameEngine.GameMode.SinglePlay || GameEngine.mode == GameEngine.GameMode.PVP_AI)) {
+		if ((GameEngine.mode == GameEngine.GameMode.Solo || GameEngine.mode == GameEngine.GameMode.PVP_AI)) {
 			if (GameEngine.engine.bGameStart && !enemy.bInvisible) {
 				playerPos.Add (enemy.transform.position);
 				if (playerPos.Count > QueueStack) {
