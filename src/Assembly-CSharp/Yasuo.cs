@@ -336,7 +336,7 @@ public class Yasuo : Player
 			this.Yasuo_PassiveGuage += Time.deltaTime * 30f;
 			if (GameEngine.mode == GameEngine.GameMode.PVP)
 			{
-				this.p_view.RPC("ChargingYasuoPassvie", RpcTarget.AllViaServer, new object[]
+				this.p_view.RPC("ChargingYasuoPassive", RpcTarget.AllViaServer, new object[]
 				{
 					this.Player_Index,
 					this.Yasuo_PassiveGuage

@@ -318,7 +318,7 @@ public class PvpTests
 		me.RPC("ChargingItem", RpcTarget.AllViaServer, 0, 0, 29);
 		me.RPC("ChargingItem", RpcTarget.AllViaServer, 0, 2, 14);
 		Assert.True(Me.Stattik_ReadyEffect[0].activeSelf && Me.Deadman_Effect.activeSelf);
-		ai.RPC("ChargingYasuoPassvie", RpcTarget.AllViaServer, 1, 55f);
+		ai.RPC("ChargingYasuoPassive", RpcTarget.AllViaServer, 1, 55f);
 		Assert.Equal(0.55f, Ai.HP_Bar.Yasuo_Guage_Bar.fillAmount, 3);
 
 		foreach (string cc in new[] { "Stun", "Root", "Airborne", "Charming" })

@@ -135,7 +135,7 @@ public class Player_Network : MonoBehaviour, IPunObservable
 	}
 
 	[PunRPC]
-	void ChargingYasuoPassvie(int playerIndex, float guage)
+	void ChargingYasuoPassive(int playerIndex, float guage)
 	{
 		Yasuo y = GameEngine.Players[playerIndex].GetComponent<Yasuo>();
 		y.Yasuo_PassiveGuage = guage;

@@ -2481,7 +2481,7 @@ public class Player : MonoBehaviourPunCallbacks {
 				HP_Bar.Yasuo_Guage_Bar.fillAmount = this.GetComponent<Yasuo> ().Yasuo_PassiveGuage / 100;
 
 				if (GameEngine.mode == GameEngine.GameMode.PVP) {
-					p_view.RPC ("ChargingYasuoPassvie", RpcTarget.AllViaServer, Player_Index, this.GetComponent<Yasuo> ().Yasuo_PassiveGuage);
+					p_view.RPC ("ChargingYasuoPassive", RpcTarget.AllViaServer, Player_Index, this.GetComponent<Yasuo> ().Yasuo_PassiveGuage);
 				}
 			}
 		}
