@@ -41,7 +41,7 @@ public class HP_Status : MonoBehaviour
 		txt_HP.text = hp.ToString();
 	}
 
-	public void GetCrowdControll(float time, string text)
+	public void GetCrowdControl(float time, string text)
 	{
 		ccTime = time;
 		txt_CrowdControl.text = text;

@@ -3088,7 +3088,7 @@ public class Player : MonoBehaviourPunCallbacks {
 				fCharmTime = time * prevTenacity;
 				
 				if(HP_Bar != null){
-					HP_Bar.GetCrowdControll(fCharmTime, Global.Strings[139].text);
+					HP_Bar.GetCrowdControl(fCharmTime, Global.Strings[139].text);
 				}
 			}
 		}
@@ -3110,7 +3110,7 @@ public class Player : MonoBehaviourPunCallbacks {
 				fStunTime = time * prevTenacity;
 				
 				if(HP_Bar != null){
-					HP_Bar.GetCrowdControll(fStunTime, Global.Strings[93].text);
+					HP_Bar.GetCrowdControl(fStunTime, Global.Strings[93].text);
 				}
 			}
 			reduceStunTimer = 2;
@@ -3142,7 +3142,7 @@ public class Player : MonoBehaviourPunCallbacks {
 				
 				
 				if(HP_Bar != null){
-					HP_Bar.GetCrowdControll(fAirborne_Time, Global.Strings[140].text);
+					HP_Bar.GetCrowdControl(fAirborne_Time, Global.Strings[140].text);
 				}
 			}
 		}
@@ -3165,7 +3165,7 @@ public class Player : MonoBehaviourPunCallbacks {
 				fRootTime = time * prevTenacity;
 				
 				if(HP_Bar != null){
-					HP_Bar.GetCrowdControll(fRootTime, Global.Strings[92].text);
+					HP_Bar.GetCrowdControl(fRootTime, Global.Strings[92].text);
 				}
 			}
 		}
