@@ -20,8 +20,7 @@ public class Creatures : MonoBehaviour
 
 	public void SetDirection()
 	{
-		int n = UnityEngine.Random.Range(0, 2);
-		if (n == 0)
+		if (UnityEngine.Random.Range(0, 2) == 0)
 		{
 			this.creature.Speed *= 1f;
 		}
@@ -75,7 +74,6 @@ public class Creatures : MonoBehaviour
 			yield return new WaitForSeconds(timer);
 			this.creature.Speed *= -1f;
 		}
-		yield break;
 	}
 
 	private IEnumerator DashTimer()
@@ -98,7 +96,6 @@ public class Creatures : MonoBehaviour
 		this.bDamaged = false;
 		this.bDash = false;
 		base.StartCoroutine("DashTimer");
-		yield break;
 	}
 
 	public void Damaged()

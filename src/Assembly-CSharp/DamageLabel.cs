@@ -18,10 +18,9 @@ public class DamageLabel : MonoBehaviour
 		this.AD_Critical.SetActive(false);
 		this.AP_Critical.SetActive(false);
 		this.Gold.SetActive(this.bGold);
-		int type = this.Type;
-		if (type != 0)
+		if (this.Type != 0)
 		{
-			if (type == 1)
+			if (this.Type == 1)
 			{
 				base.transform.localScale = new Vector3(-1f, -1f, 1f);
 			}
@@ -37,10 +36,9 @@ public class DamageLabel : MonoBehaviour
 			this.text.color = new Color(1f, 0.7647059f, 0f);
 			this.text.applyGradient = true;
 			this.text.gradientBottom = new Color(1f, 0.39215687f, 0f);
-			int type2 = this.Type;
-			if (type2 != 0)
+			if (this.Type != 0)
 			{
-				if (type2 == 1)
+				if (this.Type == 1)
 				{
 					base.transform.localScale = new Vector3(-1.5f, -1.5f, 1.5f);
 				}
@@ -78,10 +76,9 @@ public class DamageLabel : MonoBehaviour
 			this.text.color = new Color(0.627451f, 0.27450982f, 1f);
 			this.text.applyGradient = false;
 			base.transform.position = new Vector3(base.transform.position.x, base.transform.position.y + 1f, base.transform.position.z);
-			int type3 = this.Type;
-			if (type3 != 0)
+			if (this.Type != 0)
 			{
-				if (type3 == 1)
+				if (this.Type == 1)
 				{
 					base.transform.localScale = new Vector3(-1.5f, -1.5f, 1.5f);
 				}
@@ -112,7 +109,6 @@ public class DamageLabel : MonoBehaviour
 		this.bHeal = false;
 		this.bMagicDamage = false;
 		base.gameObject.SetActive(false);
-		yield break;
 	}
 
 	public Animator anim;

@@ -4,8 +4,7 @@ public class DistanceCheck : MonoBehaviour
 {
 	private void Update()
 	{
-		float num = Vector2.Distance(this.a.position, this.b.position);
-		Debug.Log(num);
+		Debug.Log(Vector2.Distance(this.a.position, this.b.position));
 	}
 
 	public Transform a;

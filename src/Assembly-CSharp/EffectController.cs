@@ -28,7 +28,6 @@ public class EffectController : MonoBehaviour
 		{
 			base.gameObject.SetActive(false);
 		}
-		yield break;
 	}
 
 	public bool bDestroy;
