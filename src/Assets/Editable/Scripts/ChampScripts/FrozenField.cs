@@ -21,7 +21,7 @@ public class FrozenField : MonoBehaviour
             Player enemy = col.GetComponent<Player>();
             enemy.SlowDebuff(0.3f, 0.5f);
         }
-        else if (col.gameObject.layer == 11)
+        else if (col.gameObject.layer == (int)Global.Layers.Monster)
         {
             Player enemy = col.GetComponent<Player>();
             enemy.SlowDebuff(0.3f, 0.5f);
