@@ -443,13 +443,13 @@ public class Player : MonoBehaviourPunCallbacks {
 			base_skillDamage = new int[4];
 			for(int i = 0 ; i < Global.Skill_Data[C.index].Count; i++){
 				base_skillDamage[i] = Global.Skill_Data[C.index][i].damage + (Global.Skill_Data[C.index][i].increase * C.skillLevel[i]);
-				base_skillDamage[i] = (int)((float)base_skillDamage[i] + ((float)ad * Global.Skill_Data[C.index][i].ad_add)  +  ((float)ap * Global.Skill_Data[C.index][i].ap_add));
+				base_skillDamage[i] = (int)(base_skillDamage[i] + (ad * Global.Skill_Data[C.index][i].ad_add)  +  (ap * Global.Skill_Data[C.index][i].ap_add));
 			}
 		
 			second_skillDamage = new int[4];
 			for(int i = 0 ; i < Global.Skill_Data[C.index].Count; i++){
 				second_skillDamage[i] = Global.Skill_Data[C.index][i].second_damage + (Global.Skill_Data[C.index][i].second_increase * C.skillLevel[i]);
-				second_skillDamage[i] = (int)((float)second_skillDamage[i] + ((float)ad * Global.Skill_Data[C.index][i].second_ad_add)  +  ((float)ap * Global.Skill_Data[C.index][i].second_ap_add));
+				second_skillDamage[i] = (int)(second_skillDamage[i] + (ad * Global.Skill_Data[C.index][i].second_ad_add)  +  (ap * Global.Skill_Data[C.index][i].second_ap_add));
 			}
 			
 			nBasicShield_Current = 0;
@@ -745,7 +745,7 @@ public class Player : MonoBehaviourPunCallbacks {
 			per = 1;
 		}else{
 			if(fReduce_Damage > 0){
-				dmg = (int)((float)dmg * (1f - fReduce_Damage));
+				dmg = (int)(dmg * (1f - fReduce_Damage));
 			}
 			
 			if (dmgType == 0) {
@@ -769,12 +769,12 @@ public class Player : MonoBehaviourPunCallbacks {
 			}
 		}
 		
-		dmg = (int)( (float)dmg * per);
+		dmg = (int)( dmg * per);
 		
 		if(bEquipItem != null && bEquipItem [0][27]) {
-			nDeathDance_Damage += (int)((float)dmg * 0.3f);
+			nDeathDance_Damage += (int)(dmg * 0.3f);
 			nSeparateDeathDanceDamage = nDeathDance_Damage / 3;
-			dmg = (int)((float)dmg * 0.7f);
+			dmg = (int)(dmg * 0.7f);
 		}
 		
 		return dmg;
@@ -916,7 +916,7 @@ public class Player : MonoBehaviourPunCallbacks {
 				if (bEquipItem [0][22] && !bUse_Sterak && !bUse_LifeLine) {
 					bUse_LifeLine = true;
 					bUse_Sterak = true;
-					Shield_List.Add (new Shield(Mathf.CeilToInt((float)type [maxType] * shieldUp), false, 3f, Shield.ShieldType.Sterak));
+					Shield_List.Add (new Shield(Mathf.CeilToInt(type [maxType] * shieldUp), false, 3f, Shield.ShieldType.Sterak));
 					SoundManager.PlaySound (Global.SFX, 55);
 					Shield_Sterak.SetActive(true);
 					Use_SterakEffect();
@@ -930,7 +930,7 @@ public class Player : MonoBehaviourPunCallbacks {
 						SoundManager.PlaySound (Global.SFX, 52);
 						Shield_Spell.SetActive (true);
 
-						Shield_List.Add(new Shield(Mathf.CeilToInt((float)type [maxType] * shieldUp), true, 5f, Shield.ShieldType.Hex));
+						Shield_List.Add(new Shield(Mathf.CeilToInt(type [maxType] * shieldUp), true, 5f, Shield.ShieldType.Hex));
 					}
 				}
 				break;
@@ -941,7 +941,7 @@ public class Player : MonoBehaviourPunCallbacks {
 					SoundManager.PlaySound(Global.SFX, 52);
 					Shield_Ghost.SetActive(true);
 					
-					Shield_List.Add(new Shield(Mathf.CeilToInt((float)type [maxType] * shieldUp), true, 2f, Shield.ShieldType.Ghost));
+					Shield_List.Add(new Shield(Mathf.CeilToInt(type [maxType] * shieldUp), true, 2f, Shield.ShieldType.Ghost));
 				}
 				break;
 			}
@@ -949,7 +949,7 @@ public class Player : MonoBehaviourPunCallbacks {
 				bUse_AngelStaffShield = true;
 				SoundManager.PlaySound (Global.SFX, 7);
 				Shield_Angel.SetActive(true);
-				Shield_List.Add(new Shield(Mathf.CeilToInt((float)MaxHP * Global.Item_Data [1][21].special_stat * shieldUp), false, 3f, Shield.ShieldType.Seraph));
+				Shield_List.Add(new Shield(Mathf.CeilToInt(MaxHP * Global.Item_Data [1][21].special_stat * shieldUp), false, 3f, Shield.ShieldType.Seraph));
 			}
 			
 			StatSetting ();
@@ -972,7 +972,7 @@ public class Player : MonoBehaviourPunCallbacks {
 	IEnumerator DoranShield(){
 		while(bEquipItem[2][0]){
 			if(doranTime > 0){
-				int heal = Mathf.CeilToInt((float)Global.Item_Data[2][0].special_stat * healUp / 10); 
+				int heal = Mathf.CeilToInt(Global.Item_Data[2][0].special_stat * healUp / 10); 
 				doranTime--;
 				Heal(heal);
 				yield return new WaitForSeconds(1);
@@ -1674,7 +1674,7 @@ public class Player : MonoBehaviourPunCallbacks {
 
 			if(!isCreature){
 				if (C_Type == CharacterType.Leblanc) {
-					if (CurrentHP < (int)((float)MaxHP * 0.4f)) {
+					if (CurrentHP < (int)(MaxHP * 0.4f)) {
 						this.GetComponent<Leblanc>().Passive();
 					}
 				}
@@ -1711,8 +1711,8 @@ public class Player : MonoBehaviourPunCallbacks {
 				switch (C_Type) {
 				case CharacterType.Ezreal:
 					SoundManager.PlaySound (Global.SFX, 18);
-					((Ezreal)this.GetComponent<Ezreal> ()).bUltimating = false;
-					((Ezreal)this.GetComponent<Ezreal> ()).Ezreal_R_PrepareEffect.SetActive (false);
+					this.GetComponent<Ezreal> ().bUltimating = false;
+					this.GetComponent<Ezreal> ().Ezreal_R_PrepareEffect.SetActive (false);
 					break;
 				case CharacterType.Leblanc:
 					SoundManager.PlaySound (Global.SFX, 30);
@@ -1726,20 +1726,20 @@ public class Player : MonoBehaviourPunCallbacks {
 					break;
 				case CharacterType.Lucian:
 					SoundManager.PlaySound (Global.SFX, 41);
-					((Lucian)this.GetComponent<Lucian> ()).bUltimating = false;
-					((Lucian)this.GetComponent<Lucian> ()).bUsingSkill = false;
-					((Lucian)this.GetComponent<Lucian> ()).DashEffect.SetActive (false);
+					this.GetComponent<Lucian> ().bUltimating = false;
+					this.GetComponent<Lucian> ().bUsingSkill = false;
+					this.GetComponent<Lucian> ().DashEffect.SetActive (false);
 					break;
 				case CharacterType.Kennen:
 					SoundManager.PlaySound (Global.SFX, 21);
-					((Kennen)this.GetComponent<Kennen> ()).Kennen_Ultimate.SetActive (false);
+					this.GetComponent<Kennen> ().Kennen_Ultimate.SetActive (false);
 					if (this.GetComponent<Kennen>().bKennenDash == true) {
 						this.GetComponent<Kennen>().ReturnDash();
 					}
 					break;
 				case CharacterType.Ahri:
 					SoundManager.PlaySound (Global.SFX, 68);
-					Ahri ah = ((Ahri)this.GetComponent<Ahri> ());
+					Ahri ah = this.GetComponent<Ahri> ();
 					ah.Ball.SetActive (false);
 					for (int i = 0; i < ah.Fire_Fox.Length; i++) {
 						ah.Fire_Fox [i].SetActive (false);
@@ -2099,7 +2099,7 @@ public class Player : MonoBehaviourPunCallbacks {
 		while (bEquipItem[2][18] && MaxHP >= 3000) {
 			if(!GameEngine.engine.bGameOver){
 				if(fNoneDamageTime >= 10){
-					int heal = (int)((float)MaxHP * Global.Item_Data [2] [18].special_stat);
+					int heal = (int)(MaxHP * Global.Item_Data [2] [18].special_stat);
 					Heal (heal);
 					yield return new WaitForSeconds(1);
 				}
@@ -2136,8 +2136,8 @@ public class Player : MonoBehaviourPunCallbacks {
 					if (nROA_Stack < 10) {
 						yield return new WaitForSeconds(10);
 						nROA_Stack++;
-						nROA_Stack_Ap = (int)(Global.Item_Data [1] [14].ap * Global.Item_Data [1] [14].special_stat * (float)nROA_Stack) * roa_amount;
-						nROA_Stack_Hp = (int)(Global.Item_Data [1] [14].hp * Global.Item_Data [1] [14].special_stat * (float)nROA_Stack) * roa_amount;
+						nROA_Stack_Ap = (int)(Global.Item_Data [1] [14].ap * Global.Item_Data [1] [14].special_stat * nROA_Stack) * roa_amount;
+						nROA_Stack_Hp = (int)(Global.Item_Data [1] [14].hp * Global.Item_Data [1] [14].special_stat * nROA_Stack) * roa_amount;
 						CurrentHP += (int)(Global.Item_Data [1] [14].hp * Global.Item_Data [1] [14].special_stat);
 						StatSetting();
 					}
@@ -2198,7 +2198,7 @@ public class Player : MonoBehaviourPunCallbacks {
 			while(bActiveLiandry){
 
 				if(!GameEngine.engine.bGameOver){
-					int dmg = (int)((float)MaxHP * Global.Item_Data[1][17].special_stat * 0.5f);
+					int dmg = (int)(MaxHP * Global.Item_Data[1][17].special_stat * 0.5f);
 					if(drakthar_debuffSpeed + item_slow > 0){
 						dmg *= 2;
 					}
@@ -2396,11 +2396,11 @@ public class Player : MonoBehaviourPunCallbacks {
 
 		if(heal > 0){
 			if(fDeadlyWonds_Remain > 0){
-				heal = Mathf.CeilToInt((float)heal * 0.6f);
+				heal = Mathf.CeilToInt(heal * 0.6f);
 			}
 			
 			//Heal up
-			heal = Mathf.CeilToInt((float)heal * healUp);
+			heal = Mathf.CeilToInt(heal * healUp);
 			
 			//Label
 			if(!bInvisible || this.gameObject.layer == 9)
@@ -2558,7 +2558,7 @@ public class Player : MonoBehaviourPunCallbacks {
 
 		Vector2 dir = Vector2.zero;
 
-		float randomRad = 10f / (float)(Global.pData.pvp_rating * 0.00025f + GameEngine.engine.nSetEnemyDifficulty);
+		float randomRad = 10f / (Global.pData.pvp_rating * 0.00025f + GameEngine.engine.nSetEnemyDifficulty);
         float randomDir = Random.Range(-randomRad, randomRad);
 
 		if(enemy.anim.GetCurrentAnimatorStateInfo(0).fullPathHash != Animator.StringToHash("Base Layer.Idle")
@@ -2597,7 +2597,7 @@ public class Player : MonoBehaviourPunCallbacks {
 			ai_pos = new Vector3 (pos_X, 6.5f, this.transform.position.z);
 		}
 
-		float difficult = ((float)C.rating - 1000f) * 0.0005f;
+		float difficult = (C.rating - 1000f) * 0.0005f;
 		if(difficult > 3.5f){
 			difficult = 3.5f;
 		}
@@ -2834,7 +2834,7 @@ public class Player : MonoBehaviourPunCallbacks {
 
 			yield return new WaitForSeconds (SkillCooltime [skill] + add_time);
 
-			float difficult = ((float)C.rating - 1000f) * 0.001f;
+			float difficult = (C.rating - 1000f) * 0.001f;
 			if (difficult > 6f) {
 				difficult = 6f;
 			}
@@ -3489,7 +3489,7 @@ public class Player : MonoBehaviourPunCallbacks {
 					
 					//라바돈 먹낫
 					if(C.equip[i].index == 23){
-						int dmg = (int)((float)hit.CurrentHP * C.equip[i].special_stat);
+						int dmg = (int)(hit.CurrentHP * C.equip[i].special_stat);
 						if(dmg < 1){
 							dmg = 1;
 						}
@@ -3503,11 +3503,11 @@ public class Player : MonoBehaviourPunCallbacks {
 
 					if (C.equip [i].index == 15 && fStormClaw_Charge >= 100) {
 						SoundManager.PlaySound (Global.SFX, 53);
-						int dmg = (int)((float)C.equip [i].special_stat);
+						int dmg = (int)C.equip [i].special_stat;
 						
 						//몰락한 왕의 검 판토스의 효과
 						if(bEquipItem[0][15]){
-							dmg = (int)((float)dmg * 1.35f);
+							dmg = (int)(dmg * 1.35f);
 						}
 						if (dmg < 1)
 							dmg = 1;
@@ -3530,7 +3530,7 @@ public class Player : MonoBehaviourPunCallbacks {
 						
 						//몰락한 왕의 검 판토스의 효과
 						if(bEquipItem[0][15]){
-							dmg = (int)((float)dmg * 1.35f);
+							dmg = (int)(dmg * 1.35f);
 						}
 						if (dmg < 1)
 							dmg = 1;
@@ -3552,7 +3552,7 @@ public class Player : MonoBehaviourPunCallbacks {
 					
 					//다뇌리 근력아령
 					if(C.equip[i].index == 32){
-						int dmg = (int)((float)ad * C.equip[i].special_stat);
+						int dmg = (int)(ad * C.equip[i].special_stat);
 						if(dmg < 1){
 							dmg = 1;
 						}
