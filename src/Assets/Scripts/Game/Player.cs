@@ -211,7 +211,7 @@ public class Player : MonoBehaviourPunCallbacks {
 	int touchNum;
 	bool bTouch;
 	
-	int mostSheanDamage;
+	int mostSheenDamage;
 	
 	int nDeathDance_Damage, nSeparateDeathDanceDamage;
 	
@@ -247,7 +247,7 @@ public class Player : MonoBehaviourPunCallbacks {
 
 		if (isCreature) {
 
-			CreatuerSetting ();
+			CreatureSetting ();
 			this.GetComponent<Creatures> ().SetDirection ();
 
 			if(HP_Bar == null){
@@ -329,7 +329,7 @@ public class Player : MonoBehaviourPunCallbacks {
 		}
 	}
 
-	void CreatuerSetting(){
+	void CreatureSetting(){
 		nCreatureLevel = (GameEngine.Players [0].C.level + GameEngine.Players [1].C.level) / 2;
 		if (GameEngine.mode == GameEngine.GameMode.PVP_AI && nCreatureLevel < Global.pData.pvp_tier) {
 			nCreatureLevel = Global.pData.pvp_tier;
@@ -636,7 +636,7 @@ public class Player : MonoBehaviourPunCallbacks {
 	
 	//데미지를 입을 때
 	bool bAvailableDashing, bEnemyEz_UseUlt;
-	public void Damaged(int dmg, int dmgType, bool bCrit, Player e, bool isBaseSkill = false, bool itemffect = false, bool noneLabel = false){		//사용자 입장에서
+	public void Damaged(int dmg, int dmgType, bool bCrit, Player e, bool isBaseSkill = false, bool itemEffect = false, bool noneLabel = false){		//사용자 입장에서
 		
 		if(bDead || GameEngine.engine.bGameOver){
 			return;
@@ -668,8 +668,8 @@ public class Player : MonoBehaviourPunCallbacks {
 				StartCoroutine(RedBuffDotDamage(e.C.level * 10));
 		}
 		
-		if(e.bEquipItem[1][17] && !itemffect){
-			GetLianrdy_Effect(e);
+		if(e.bEquipItem[1][17] && !itemEffect){
+			GetLiandry_Effect(e);
 		}
 		
 		if(bCrit){
@@ -696,12 +696,12 @@ public class Player : MonoBehaviourPunCallbacks {
 			e.Heal(t);
 		}
 		
-		if(fThrons > 0 && dmgType == 0 && !itemffect){
+		if(fThrons > 0 && dmgType == 0 && !itemEffect){
 			float baseAD = ad_Defence - (Global.Champion_Base[C.index].ad_defence * (1f + (C.level * 0.05f)));
-			int thronsV3Value = 3;
+			int thornsBaseDamage = 3;
 			if(bEquipItem[2][13])
-				thronsV3Value = 25;
-			e.Damaged((int)(thronsV3Value + (baseAD * fThrons)), 1, false, this, false, true, false);
+				thornsBaseDamage = 25;
+			e.Damaged((int)(thornsBaseDamage + (baseAD * fThrons)), 1, false, this, false, true, false);
 			e.GetDeadlyWound(1f);
 		}
 		
@@ -1136,8 +1136,8 @@ public class Player : MonoBehaviourPunCallbacks {
 	}
 	
 	//PVP 스킬을 맞을 수 있는 상황인지, 평타를 쓸 수 있는 상황인지에 따른 처리
-	void CheckDash_Available(float a, float b){
-		float diff = a - b;
+	void CheckDash_Available(float enemyAngle, float aimAngle){
+		float diff = enemyAngle - aimAngle;
 		float x_diff = this.transform.position.x - enemy.transform.position.x;
 		
 		if(x_diff < 11 && x_diff > 9){
@@ -1267,22 +1267,22 @@ public class Player : MonoBehaviourPunCallbacks {
 				//Aim_Arrow
 				Vector2 chase = chase_player();//chase Arrow1
 				//적과 자신의 각도 차이(조준 전 각도)
-				float train = Mathf.Atan2(chase.normalized.y, chase.normalized.x) * Mathf.Rad2Deg;
+				float enemyAngle = Mathf.Atan2(chase.normalized.y, chase.normalized.x) * Mathf.Rad2Deg;
 				//적과 자신의 각도 차이(조준 후 각도)
-				float ting = Mathf.Atan2(dir.normalized.y, dir.normalized.x) * Mathf.Rad2Deg;
+				float aimAngle = Mathf.Atan2(dir.normalized.y, dir.normalized.x) * Mathf.Rad2Deg;
 				
-				CheckDash_Available(train, ting);
+				CheckDash_Available(enemyAngle, aimAngle);
 				
-				float creature = Mathf.Atan2(chase_creature.normalized.y, chase_creature.normalized.x) * Mathf.Rad2Deg;
-				float mirror = Mathf.Atan2(chase_mirrorpassive.normalized.y, chase_mirrorpassive.normalized.x) * Mathf.Rad2Deg;
+				float creatureAngle = Mathf.Atan2(chase_creature.normalized.y, chase_creature.normalized.x) * Mathf.Rad2Deg;
+				float mirrorAngle = Mathf.Atan2(chase_mirrorpassive.normalized.y, chase_mirrorpassive.normalized.x) * Mathf.Rad2Deg;
 				
 				//Creature Set Life steal
 				if(GameEngine.engine.Creature.gameObject.activeInHierarchy && LifeSteal > 0 && CurrentHP < MaxHP * 0.4f){
-					float ran_dist_creature = Mathf.Abs(Mathf.Abs(creature) - Mathf.Abs(ting));
-					LifeSteal_Algorithm(ran_dist_creature);
+					float dist_creature = Mathf.Abs(Mathf.Abs(creatureAngle) - Mathf.Abs(aimAngle));
+					LifeSteal_Algorithm(dist_creature);
 				}
 				
-				float dist = Mathf.Abs(train - ting);
+				float dist = Mathf.Abs(enemyAngle - aimAngle);
 				float x_dist = Mathf.Abs(this.transform.position.x - enemy.transform.position.x);
 				
 				if(enemy.bInvisible){
@@ -2010,13 +2010,13 @@ public class Player : MonoBehaviourPunCallbacks {
 		if(this.gameObject.activeInHierarchy)
 			StartCoroutine(MaskPassive_Effect());
 
-		mostSheanDamage = CheckMostDamagedShean ();
+		mostSheenDamage = CheckMostDamagedSheen ();
 	}
 	
 	//Set skill cooltime (cooltime - cooltimeDown (item or passive))
 	public void SkillCooldown (int skillType, bool bStart = false) {
 		if(!bStart)
-			CheckSheanEffect();
+			CheckSheenEffect();
 		
 		if (GameEngine.mode == GameEngine.GameMode.PVP_AI) {
 			if (!bAI) {
@@ -2042,13 +2042,13 @@ public class Player : MonoBehaviourPunCallbacks {
 		}
 	}
 	
-	void CheckSheanEffect(){
-		if(mostSheanDamage > 2)
+	void CheckSheenEffect(){
+		if(mostSheenDamage > 2)
 			return;
 		
 		nSheanStack++;
 		if(nSheanStack == 1){
-			switch(mostSheanDamage){
+			switch(mostSheenDamage){
 			case 0:
 				for(int i = 0 ; i < SheenEffect.Length; i++){
 					SheenEffect[i].GetComponent<SpriteRenderer>().color = Color.red;
@@ -2183,7 +2183,7 @@ public class Player : MonoBehaviourPunCallbacks {
 		StatSetting ();
 	}
 	
-	public void GetLianrdy_Effect(Player e){
+	public void GetLiandry_Effect(Player e){
 		Liandry_Effect.SetActive (true);
 		fLiandryEffect = 3;
 		
@@ -3080,12 +3080,12 @@ public class Player : MonoBehaviourPunCallbacks {
 			
 			Ahri_E_Effect.SetActive(true);
 			
-			float prevTenacity = 1;
+			float durationRate = 1;
 			if(!isCreature)
-				prevTenacity = 1f - C.tenacity;
+				durationRate = 1f - C.tenacity;
 			
-			if (fCharmTime < (time * prevTenacity)) {
-				fCharmTime = time * prevTenacity;
+			if (fCharmTime < (time * durationRate)) {
+				fCharmTime = time * durationRate;
 				
 				if(HP_Bar != null){
 					HP_Bar.GetCrowdControl(fCharmTime, Global.Strings[139].text);
@@ -3102,12 +3102,12 @@ public class Player : MonoBehaviourPunCallbacks {
 		} else {
 			bStuned = true;
 
-			float prevTenacity = 1;
+			float durationRate = 1;
 			if(!isCreature)
-				prevTenacity = 1f - C.tenacity;
+				durationRate = 1f - C.tenacity;
 
-			if (fStunTime < (time * prevTenacity)) {
-				fStunTime = time * prevTenacity;
+			if (fStunTime < (time * durationRate)) {
+				fStunTime = time * durationRate;
 				
 				if(HP_Bar != null){
 					HP_Bar.GetCrowdControl(fStunTime, Global.Strings[93].text);
@@ -3131,12 +3131,12 @@ public class Player : MonoBehaviourPunCallbacks {
 				}
 			}
 			
-			float prevTenacity = 1;
+			float durationRate = 1;
 			if(!isCreature)
-				prevTenacity = 1f - C.tenacity;
+				durationRate = 1f - C.tenacity;
 			
-			if (fAirborne_Time < (time * prevTenacity)) {
-				fAirborne_Time = time * prevTenacity;
+			if (fAirborne_Time < (time * durationRate)) {
+				fAirborne_Time = time * durationRate;
 				
 				fAirborning = fAirborne_Time * 5f;
 				
@@ -3157,12 +3157,12 @@ public class Player : MonoBehaviourPunCallbacks {
 		} else {
 			bRooted = true;
 			
-			float prevTenacity = 1;
+			float durationRate = 1;
 			if(!isCreature)
-				prevTenacity = 1f - C.tenacity;
+				durationRate = 1f - C.tenacity;
 			
-			if (fRootTime < (time * prevTenacity)) {
-				fRootTime = time * prevTenacity;
+			if (fRootTime < (time * durationRate)) {
+				fRootTime = time * durationRate;
 				
 				if(HP_Bar != null){
 					HP_Bar.GetCrowdControl(fRootTime, Global.Strings[92].text);
@@ -3648,7 +3648,7 @@ public class Player : MonoBehaviourPunCallbacks {
 		}
 	}
 
-	int CheckMostDamagedShean(){
+	int CheckMostDamagedSheen(){
 		int[] damage = new int[3];
 		for(int i = 0 ; i < damage.Length; i++){
 			damage[i] = 0;
