@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using PhotonHashtable = ExitGames.Client.Photon.Hashtable;
 using Photon.Pun;
 using Photon.Realtime;
 using UnityEngine;
@@ -269,8 +268,8 @@ public class GameEngine : MonoBehaviour
                 {
                     if (limitTime < 0)
                     {
-                        float gage_0 = (float)Players[0].CurrentHP / (float)Players[0].MaxHP;
-                        float gage_1 = (float)Players[1].CurrentHP / (float)Players[1].MaxHP;
+                        float gage_0 = (float)Players[0].CurrentHP / Players[0].MaxHP;
+                        float gage_1 = (float)Players[1].CurrentHP / Players[1].MaxHP;
                         if (gage_0 >= gage_1)
                         {
                             Players[1].CurrentHP = 0;
@@ -424,14 +423,14 @@ public class GameEngine : MonoBehaviour
             player_network[0] = player.GetComponent<PhotonView>();
 
             int rand = Random.Range(0, 1);
-            string rockKillerName = string.Empty;
+            string creatureName = string.Empty;
             switch (rand)
             {
                 case 0:
-                    rockKillerName = "RockCrab";
+                    creatureName = "RockCrab";
                     break;
             }
-            Creature = PhotonNetwork.Instantiate(rockKillerName, Vector3.zero, Quaternion.identity, 0).GetComponent<Creatures>();
+            Creature = PhotonNetwork.Instantiate(creatureName, Vector3.zero, Quaternion.identity, 0).GetComponent<Creatures>();
             Creature.t_view = Creature.GetComponent<PhotonTransformView>();
             Creature.t_view.bCreature = true;
             Creature.gameObject.SetActive(false);
@@ -537,8 +536,8 @@ public class GameEngine : MonoBehaviour
 
     public static bool CalculateCritical(int crit)
     {
-        int quotient = Random.Range(0, 100);
-        if (quotient < crit)
+        int rand = Random.Range(0, 100);
+        if (rand < crit)
             return true;
         else
             return false;
@@ -786,8 +785,8 @@ public class GameEngine : MonoBehaviour
                     else
                     {
                         Global.MySelectedChampion.farming_mmr = 1000 + Global.MySelectedChampion.level * 100 + Random.Range(-50, 50);
-                        int index2 = Random.Range(0, Global.Champion_Base.Count);
-                        Global.pData.AI = Global.SetAI(index2, Global.MySelectedChampion.farming_mmr);
+                        int index = Random.Range(0, Global.Champion_Base.Count);
+                        Global.pData.AI = Global.SetAI(index, Global.MySelectedChampion.farming_mmr);
                     }
 
                     Global.sb.Remove(0, Global.sb.Length);
@@ -817,10 +816,10 @@ public class GameEngine : MonoBehaviour
                 txt_ChampLevel.text = "Lv." + Global.MySelectedChampion.level;
                 currentEXP = Global.MySelectedChampion.exp;
                 currentMaxEXP = Global.MySelectedChampion.CheckNeedEXP();
-                int exp_deta = Players[1].C.level - Players[0].C.level;
-                if (exp_deta <= 0)
-                    exp_deta = 0;
-                Global.MySelectedChampion.GetEXP(30 + exp_deta);
+                int exp_delta = Players[1].C.level - Players[0].C.level;
+                if (exp_delta <= 0)
+                    exp_delta = 0;
+                Global.MySelectedChampion.GetEXP(30 + exp_delta);
                 txt_ChampName.text = Global.ChampName[Global.MySelectedChampion.index].text;
                 StartCoroutine(AnimationGetExp());
             }
@@ -891,7 +890,7 @@ public class GameEngine : MonoBehaviour
             case 8:
             case 11:
             case 15:
-                if (Global.Skill_Data[(int)Global.MySelectedChampion.index][0].available_upgrade)
+                if (Global.Skill_Data[Global.MySelectedChampion.index][0].available_upgrade)
                 {
                     txt_notice[3].text = Global.sb.AppendFormat(Global.Strings[152].text, Global.SkillName[Global.MySelectedChampion.index * 4].text).ToString();
                     notice[3].SetActive(true);
@@ -902,7 +901,7 @@ public class GameEngine : MonoBehaviour
             case 9:
             case 13:
             case 16:
-                if (Global.Skill_Data[(int)Global.MySelectedChampion.index][1].available_upgrade)
+                if (Global.Skill_Data[Global.MySelectedChampion.index][1].available_upgrade)
                 {
                     txt_notice[3].text = Global.sb.AppendFormat(Global.Strings[152].text, Global.SkillName[Global.MySelectedChampion.index * 4 + 1].text).ToString();
                     notice[3].SetActive(true);
@@ -913,7 +912,7 @@ public class GameEngine : MonoBehaviour
             case 10:
             case 14:
             case 17:
-                if (Global.Skill_Data[(int)Global.MySelectedChampion.index][2].available_upgrade)
+                if (Global.Skill_Data[Global.MySelectedChampion.index][2].available_upgrade)
                 {
                     txt_notice[3].text = Global.sb.AppendFormat(Global.Strings[152].text, Global.SkillName[Global.MySelectedChampion.index * 4 + 2].text).ToString();
                     notice[3].SetActive(true);
@@ -922,7 +921,7 @@ public class GameEngine : MonoBehaviour
             case 6:
             case 12:
             case 18:
-                if (Global.Skill_Data[(int)Global.MySelectedChampion.index][3].available_upgrade)
+                if (Global.Skill_Data[Global.MySelectedChampion.index][3].available_upgrade)
                 {
                     txt_notice[3].text = Global.sb.AppendFormat(Global.Strings[152].text, Global.SkillName[Global.MySelectedChampion.index * 4 + 3].text).ToString();
                     notice[3].SetActive(true);
@@ -939,7 +938,7 @@ public class GameEngine : MonoBehaviour
             if (mode == GameMode.Solo)
             {
                 if (!Global.global.isLightVersion)
-                    reward_ip = 100 + (int)((float)(Global.pData.ai_rating * 0.05f));
+                    reward_ip = 100 + (int)(Global.pData.ai_rating * 0.05f);
                 else
                     reward_gold = 100;
 
@@ -950,7 +949,7 @@ public class GameEngine : MonoBehaviour
             {
                 if (!Global.bFriendBattle)
                 {
-                    reward_ip = 200 + (int)((float)(Global.pData.pvp_rating * 0.15f));
+                    reward_ip = 200 + (int)(Global.pData.pvp_rating * 0.15f);
 
                     if (Global.pData.pvp_rating > 1000)
                         boxAdd = (int)((Global.pData.pvp_rating - 1000) / 7f);
@@ -997,14 +996,14 @@ public class GameEngine : MonoBehaviour
             if (mode == GameMode.Solo)
             {
                 if (!Global.global.isLightVersion)
-                    reward_ip = 100 + (int)((float)(Global.pData.ai_rating * 0.05f));
+                    reward_ip = 100 + (int)(Global.pData.ai_rating * 0.05f);
                 else
                     reward_gold = 50;
             }
             else if (mode == GameMode.PVP || mode == GameMode.PVP_AI)
             {
                 if (!Global.bFriendBattle)
-                    reward_ip = 100 + (int)((float)(Global.pData.pvp_rating * 0.15f));
+                    reward_ip = 100 + (int)(Global.pData.pvp_rating * 0.15f);
                 else
                     reward_ip = 0;
             }
@@ -1116,8 +1115,8 @@ public class GameEngine : MonoBehaviour
             else
             {
                 Global.MySelectedChampion.farming_mmr -= minus;
-                int index2 = Random.Range(0, Global.Champion_Base.Count);
-                Global.pData.AI = Global.SetAI(index2, Global.MySelectedChampion.farming_mmr);
+                int index = Random.Range(0, Global.Champion_Base.Count);
+                Global.pData.AI = Global.SetAI(index, Global.MySelectedChampion.farming_mmr);
             }
         }
 
@@ -1221,19 +1220,19 @@ public class GameEngine : MonoBehaviour
 
     public void CalcOfflineTimeBattle(float time)
     {
-        int skillE = Players[1].base_skillDamage[0];
-        int skillQ = Players[1].base_skillDamage[1];
-        int skillW = Players[1].base_skillDamage[2];
+        int skillQ = Players[1].base_skillDamage[0];
+        int skillW = Players[1].base_skillDamage[1];
+        int skillE = Players[1].base_skillDamage[2];
 
-        float E_Coolhelper = Global.Skill_Data[Players[1].C.index][0].cooltime * (1f - Players[1].cooltime);
-        float Q_Coolhelper = Global.Skill_Data[Players[1].C.index][1].cooltime * (1f - Players[1].cooltime);
-        float W_Coolhelper = Global.Skill_Data[Players[1].C.index][2].cooltime * (1f - Players[1].cooltime);
+        float Q_Cooltime = Global.Skill_Data[Players[1].C.index][0].cooltime * (1f - Players[1].cooltime);
+        float W_Cooltime = Global.Skill_Data[Players[1].C.index][1].cooltime * (1f - Players[1].cooltime);
+        float E_Cooltime = Global.Skill_Data[Players[1].C.index][2].cooltime * (1f - Players[1].cooltime);
 
-        int skillE_count = (int)(time / E_Coolhelper);
-        int skillQ_count = (int)(time / Q_Coolhelper);
-        int skillW_count = (int)(time / W_Coolhelper);
+        int skillQ_count = (int)(time / Q_Cooltime);
+        int skillW_count = (int)(time / W_Cooltime);
+        int skillE_count = (int)(time / E_Cooltime);
 
-        int sum_damage = (skillE * skillE_count) + (skillQ * skillQ_count) + (skillW * skillW_count);
+        int sum_damage = (skillQ * skillQ_count) + (skillW * skillW_count) + (skillE * skillE_count);
         if (!bLoadNetworkLoading && time > 3 && bGameStart)
         {
             bLoadNetworkLoading = true;
